@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Bonus hook whose methods run no code.
+/// </summary>
+public class csBonus : MonoBehaviour
+{
+	void DisplayTimer(int numOfBonus)
+	{
+		
+	}
+
+	public void BonusClaim()
+	{
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class csInstagram : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+		AndroidInstagramManager.OnPostingCompleteAction += OnPostingCompleteAction;
+	}
+
+	/// <summary>
+	/// A successful post counts toward quest 8 and saves that quest at once. A failure only shows a
+	/// toast.
+	/// </summary>
+	void OnPostingCompleteAction(InstagramPostResult result) 
+	{
+	    
+		if(result == InstagramPostResult.OK)
+		{
+			csAchievement.Inst.AddInsta();
+			csAchievement.Inst.SaveStat(8);
+		}
+		else
+		{
+			AndroidToast.ShowToastNotification("Oops, post failed, something was wrong", 1);
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class csTestParticle : MonoBehaviour {
+	
+	public GameObject[] gos;
+	IEnumerator Start()
+	{
+		while(true)
+		{
+			for( int i =0; i < gos.Length; i ++)
+				
+			{
+				GameObject go;
+				go = (GameObject)Instantiate (gos[i]);
+			}
+		yield return new WaitForSeconds (0.5f);
+		}
+	}
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class csUIRootModifier : MonoBehaviour {
+
+	/// <summary>
+	/// Set in Awake so the scaling style applies before the root first lays out widgets.
+	/// </summary>
+	void Awake () {
+		UIRoot uiRoot = GetComponent<UIRoot>();
+		uiRoot.scalingStyle = UIRoot.Scaling.ConstrainedOnMobiles;
+	}
+
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,107 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+using System.Collections;
+
+public class csUnityADManager : MonoBehaviour {
+
+	public static csUnityADManager Inst {
+		get {
+			if (inst == null) {
+				inst = FindObjectOfType(typeof(csUnityADManager)) as csUnityADManager;
+			}
+			return inst;
+		}
+	}
+	private static csUnityADManager inst;
+	
+	WaitForSeconds wait = new WaitForSeconds(0.5f);
+	
+	
+	public bool GetReadyToUnityAD(string str) {
+		return Advertisement.IsReady(str);
+	}
+	
+	
+	public void ShowAd(string adName, int code) {
+
+		ShowOptions showOpt = new ShowOptions();
+		// Only a fully watched ad grants a reward; skipped or failed results do nothing.
+		showOpt.resultCallback = (ShowResult result) => {
+			if(result == ShowResult.Finished) {OnADEnd(code);}
+			return; };
+		Advertisement.Show(adName, showOpt);
+	}
+	
+	public void OnADEnd(int code) {
+		// Every reward code resets the angel timer before granting.
+		csAngel.Inst.SetFTimeZero();
+		switch(code) {
+		case 0:
+			long gold = csAngel.Inst.GetAngelGold();
+			csGameController.Inst.DisplayAward(0, gold);
+			csData.Inst.Gold += gold;
+			csData.Inst.Set(csWords.GOLD, csData.Inst.Gold);
+			csGameController.Inst.GoldUpdate();
+			StartCoroutine(csGoldenChest.Inst.GenerateCoin(gold, csAngel.Inst.AngelTf));
+			break;
+		case 1:
+			int curIron = csData.Inst.GetInt(csWords.IRON);
+			curIron += csData.Inst.IronForAD;
+			csWeaponManager.Inst.IronQ(curIron);
+			csGameController.Inst.DisplayAward(3, csData.Inst.IronForAD);
+			StartCoroutine(csDailyReward.Inst.GenerateETC(csData.Inst.IronForAD, csAngel.Inst.AngelTf, 3));
+			break;
+		case 2:
+			csTapjoy.Inst.AwardCurrency(csData.Inst.GemForAD);
+			StartCoroutine(csDailyReward.Inst.GenerateETC(csData.Inst.GemForAD, csAngel.Inst.AngelTf, 1));
+			break;
+		case 3:
+			// About 51% more attack; OneMinute resets it back to 1.
+			csGameController.Inst.adATKIncreaseFactor = 1.51f;
+			StartCoroutine("OneMinute");
+			break;
+		case 4:
+			csItemManager.Inst.TurnOnGuardian();
+			csGuardianshipOfGK.Inst.StartCoroutine("UpdatingGuardianship");
+			break;
+		case 5:
+			csGameController.Inst.maxSpeed = true;
+			StartCoroutine("OneMinute");
+			break;
+		case 6:
+			csGoldenChest.Inst.FeverDouble();
+			break;
+		case 7:
+			csXmasReward.Inst.Rouletting();
+			break;
+		}
+
+	}
+	
+	/// <summary>
+	/// Counts 0.5 s per tick only while the UI is IDLE, so time in menus does not use up the boost;
+	/// 120 idle ticks end it.
+	/// </summary>
+	IEnumerator OneMinute() {
+		float fTime = 0;
+		while(true) {
+			if(csGameController.Inst.uState == csGameController.UI_STATE.IDLE) {
+				fTime += 0.5f;
+				if(fTime >= 60) {
+
+					// Clears both boosts at once, so a second boost started earlier ends with the
+					// first timer.
+					if(csGameController.Inst.maxSpeed){
+						csGameController.Inst.maxSpeed = false;
+					}
+					if(csGameController.Inst.adATKIncreaseFactor > 1) {
+						csGameController.Inst.adATKIncreaseFactor = 1f;
+					}
+					break;
+				}
+			}
+			yield return wait;
+		}
+	}
+}
