@@ -461,7 +461,7 @@ public class csAngel : MonoBehaviour
             switch(factor)
             {
                 case 0:
-                    adLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.EN) ?
+                    adLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
                     "Watch promotion video and get [ffff00]" + GetAngelGold() + " gold[-]":
                     "홍보 영상을 보면 [ffff00]" + GetAngelGold() + " 골드[-]선물로 줄게요";
                     break;

@@ -153,7 +153,7 @@ public class csBoss : MonoBehaviour
 			if (csHeroManager.Inst.playerSc.uState == csUnit.UNIT_STATE.DEATH) 
 				break;
 
-			if (csGameController.Inst.uState == csGameController.GAME_STATE.ON_GAME) {
+			if (csGameController.Inst.uState == csGameController.UI_STATE.IDLE) {
 				switch (look) {
 					case 0: {
 						csGameController.Inst.PlaySound(11);

@@ -122,7 +122,7 @@ public class csDragon : MonoBehaviour
                 break;
 
             // Damage is skipped, not queued, while the game is out of the ASCENT state.
-            if (csGameController.Inst.uState == GAME_STATE.ASCENT)
+            if (csGameController.Inst.uState == csGameController.UI_STATE.IDLE)
                 csHeroManager.Inst.playerSc.InevitableDamage(damage);
 
             yield return wait;
@@ -141,7 +141,7 @@ public class csDragon : MonoBehaviour
             if (csHeroManager.Inst.playerSc.uState == csUnit.UNIT_STATE.DEATH)
                 break;
 
-            if (csGameController.Inst.uState == GAME_STATE.ASCENT)
+            if (csGameController.Inst.uState == csGameController.UI_STATE.IDLE)
             {
                 if (csDragonDungeon.Inst.RareDragonNum % 2 == 0)
                 {

@@ -30,7 +30,7 @@ public class csFallback : MonoBehaviour
     private void Start()
     {
         int fallbackNum = csData.Inst.GetInt(csWords.FALLBACK);
-        fallbackLbl.text = Linguist.Inst.currentLanguage == Language.ENGLISH ? string.Format("[ffff00]lv.{0}[-] Fall back", fallbackNum) : string.Format("[ffff00]레벨.{0}[-] 회군", fallbackNum);
+        fallbackLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? string.Format("[ffff00]lv.{0}[-] Fall back", fallbackNum) : string.Format("[ffff00]레벨.{0}[-] 회군", fallbackNum);
         fallbackTitleLbl.text = Linguist.Inst.GetString(StringUID.FALLBACK);
     }
 
@@ -134,10 +134,10 @@ public class csFallback : MonoBehaviour
         int distance = csData.Inst.GetInt(csWords.DISTANCE);
         meterLbl.text = distance.ToString();
         meterLbl.text += " m ";
-        meterLbl.text += Linguist.Inst.currentLanguage == Language.ENGLISH ? "Reward" : "보상";
+        meterLbl.text += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Reward" : "보상";
         meatLbl.text = GetMeatAfterConvertMeter().ToString();
         
-        levelLbl.text = Linguist.Inst.currentLanguage == Language.ENGLISH ? "Total level reward" : "총 레벨 보상";
+        levelLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Total level reward" : "총 레벨 보상";
         meat2Lbl.text = GetMeatAfterConvertLevel().ToString();
     }
 

@@ -1107,4 +1107,7 @@ public class csGameController : MonoBehaviour
 
 	public enum GAME_STATE{	TOWN = 0,	BATTLE = 1,	OVER = 2	}
     public enum UI_STATE{	IDLE = 0,	QUIT = 1,	OVER = 2,	UPDOWN = 3,	LEFTRIGHT = 4,	WAIT = 5	}
+    public enum SOUND{	CLICK = 6,	DENY = 7	}
+    public enum HERO{	MAX = 8	}
+    public enum CASHE{	BEGINNER = 1	}
 }

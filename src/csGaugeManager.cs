@@ -71,7 +71,7 @@ public class csGaugeManager : MonoBehaviour
                 break;
             }
            
-            if ( csGameController.Inst.uState == csGameController.UNIT_STATE.NORMAL )
+            if ( csGameController.Inst.uState == csGameController.UI_STATE.IDLE )
             {
                 // Drains 0.36 per second only while the unit state is NORMAL, so a gauge at 1.0
                 // empties in about 2.8 seconds; the setter floors the value at 0.

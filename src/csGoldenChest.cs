@@ -64,11 +64,11 @@ public class csGoldenChest : MonoBehaviour
         long tier1Gold = Get2TierGold();
         long tier2Gold = Get3TierGold();
 
-        chest0Lbl.text = ( Language.English == Linguist.Inst.currentLanguage ) ? tier0Gold + " gold" : tier0Gold + " 금화";
-        chest1Lbl.text = ( Language.English == Linguist.Inst.currentLanguage ) ? tier1Gold + " gold" : tier1Gold + " 금화";
-        chest2Lbl.text = ( Language.English == Linguist.Inst.currentLanguage ) ? tier2Gold + " gold" : tier2Gold + " 금화";
+        chest0Lbl.text = ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? tier0Gold + " gold" : tier0Gold + " 금화";
+        chest1Lbl.text = ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? tier1Gold + " gold" : tier1Gold + " 금화";
+        chest2Lbl.text = ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? tier2Gold + " gold" : tier2Gold + " 금화";
         // The purchase prompt shows the tier 0 to tier 1 range.
-        goldFor300GemLbl.text = ( Language.English == Linguist.Inst.currentLanguage ) ? "Do you want to buy a golden chest [ffff00](" + tier0Gold + "~" + tier1Gold + " gold[-])?" : "황금 상자 [ffff00](" + tier0Gold + "~" + tier1Gold + " 금화)[-]를 구입하시겠습니까?";
+        goldFor300GemLbl.text = ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? "Do you want to buy a golden chest [ffff00](" + tier0Gold + "~" + tier1Gold + " gold[-])?" : "황금 상자 [ffff00](" + tier0Gold + "~" + tier1Gold + " 금화)[-]를 구입하시겠습니까?";
     }
 
     public long Get1TierGold()
@@ -296,7 +296,7 @@ public class csGoldenChest : MonoBehaviour
     {
         while ( true )
         {
-            if ( csTapjoy.CASH_CHECK.OK == csTapjoy.Inst.cashCheck )
+            if ( csTapjoy.CASH_CHECK.SUCCESS == csTapjoy.Inst.cashCheck )
             {
                 AndroidNativeUtility.HidePreloader();
                 ConfirmGem( i );
@@ -403,11 +403,11 @@ public class csGoldenChest : MonoBehaviour
 
                 string weaponSprName = ( ( WEAPON_TYPE )randWeaponType ).ToString().ToLower() + randWeaponLook;
                 string explain = csInfo.Inst.GetWhosWeapon( randWeaponType );
-                explain = explain + ( ( Language.English == Linguist.Inst.currentLanguage ) ? "[0080FF] only[-]" : "[0080FF] 전용[-]" );
+                explain = explain + ( ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? "[0080FF] only[-]" : "[0080FF] 전용[-]" );
                 explain = explain + "\r\n[FE2E64]" + csInfo.Inst.GetWeaponName( randWeaponType, randWeaponLook ) + "[-]";
                 explain = explain + "\r\n" + csInfo.Inst.GetWeaponTraitString( randWeaponTrait );
 
-                csWeaponManager.Inst.forgeExplainLbl.text = ( Language.English == Linguist.Inst.currentLanguage ) ? string.Empty : "무기를 제작 중입니다";
+                csWeaponManager.Inst.forgeExplainLbl.text = ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? string.Empty : "무기를 제작 중입니다";
                 StartCoroutine( csWeaponManager.Inst.ForgeEnd( isAlreadyForged, weaponSprName, csData.Inst.GetWeaponStar( randWeaponLook ), randWeaponPlus, explain ) );
 
                 if ( false == isAlreadyForged )

@@ -60,8 +60,8 @@ public class csGooglePlay : MonoBehaviour
                 }
                 if (csGameController.Inst)
                 {
-                    string msg_up = Linguist.Inst.currentLanguage == Linguist.LANGUAGE.ENG ? "Checking save data..." : "저장된 정보를 확인중입니다";
-                    string msg_down = Linguist.Inst.currentLanguage == Linguist.LANGUAGE.ENG ? "Do not close the application" : "어플리케이션을 종료하지 마십시오";
+                    string msg_up = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Checking save data..." : "저장된 정보를 확인중입니다";
+                    string msg_down = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Do not close the application" : "어플리케이션을 종료하지 마십시오";
                     csGameController.Inst.ShowScreenLoader(msg_up, msg_down);
                 }
             }
@@ -144,7 +144,7 @@ public class csGooglePlay : MonoBehaviour
 		g.SetActive(false);
         g = GameObject.Find("GoogleSaveLabel");
         UILabel lbl = g.GetComponent<UILabel>();
-        lbl.text = Linguist.Inst.currentLanguage == Linguist.LANGUAGE.ENG ? "loading" : "불러오는 중";
+        lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "loading" : "불러오는 중";
         this.StartCoroutine("LoadingGameData");
     }
     IEnumerator LoadingGameData()
@@ -155,7 +155,7 @@ public class csGooglePlay : MonoBehaviour
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                csGameController.Inst.PlaySound((int)csGameController.EFFECT_SOUND_INDEX.NO);
+                csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                 csGameController.Inst.ShowInfoMessege(StringUID.INTERNET_REACHABLITY);
                 break;
             }

@@ -118,7 +118,7 @@ public class csGuardianshipOfGK : MonoBehaviour
     string GetEffect()
     {
         string s = string.Empty;
-        s = Linguist.Inst.currentLanguage == Linguist.LANGUAGE.ENG ? 
+        s = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
             "[FE642E]drink potion automatically[-]" : 
             "[FE642E]포션을 스스로 마십니다[-]";
 
@@ -126,7 +126,7 @@ public class csGuardianshipOfGK : MonoBehaviour
         if (adGold > 0.0f)
         {
             s += "\r\n";
-            s += Linguist.Inst.currentLanguage == Linguist.LANGUAGE.ENG ? 
+            s += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
                 "[FE642E]Increase monster gold by " + (adGold * 100).ToString("n0") + "%[-]" : 
                 "[FE642E]몬스터 금화 " + (adGold * 100).ToString("n0") + "% 증가[-]";
         }
@@ -135,7 +135,7 @@ public class csGuardianshipOfGK : MonoBehaviour
         if (adATK > 0.0f)
         {
             s += "\r\n";
-            s += Linguist.Inst.currentLanguage == Linguist.LANGUAGE.ENG ? 
+            s += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
                 "[FE642E]Increase ATK of heros by " + (adATK * 100).ToString("n0") + "%[-]" :
                 "[FE642E]영웅, 용병 공격력 " + (adATK * 100).ToString("n0") + "% 증가[-]";
         }
@@ -152,7 +152,7 @@ public class csGuardianshipOfGK : MonoBehaviour
         span = csTimer.Inst.GetCurrentTime() - viewTime;
         if (span.TotalSeconds < during.TotalSeconds)
         {
-            csGameController.Inst.PlaySound((int)csGameController.EFFECT_SOUND_INDEX.NO);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 
             return;
         }
@@ -170,7 +170,7 @@ public class csGuardianshipOfGK : MonoBehaviour
         }
         else if (csVungleManager.Inst.GetReadyToVungle())
         {
-            csVungleManager.Inst.ShowVungleAD((int)csVungleManager.AD_Type.SPECIAL_LETTER);
+            csVungleManager.Inst.ShowVungleAD((int)csUnityADManager.AD_TYPE.SPECIAL_LETTER);
         }
         else
         {

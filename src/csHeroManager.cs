@@ -184,4 +184,9 @@ public class csHeroManager : MonoBehaviour
 		csObjectPool.Inst.projectileList[wpntype].pooledObjects.Clear();
 		csObjectPool.Inst.projectileList[wpntype].pooledObjects.Add(tf);
 	}
+
+	/// <summary>
+	/// 유닛 번호 (0:주인공, 나머지:용병)
+	/// </summary>
+	public enum Name { LUCIA = 0, HAERIN, LAURA, ADRIANA, IRIS, EMILY, KARIN, SOFIA }
 }

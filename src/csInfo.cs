@@ -128,8 +128,8 @@ public class csInfo : MonoBehaviour
             Ability newAbility = new Ability();
 
             // Any language other than English falls back to the Korean columns.
-            newAbility.name = (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
-            newAbility.effect = Linguist.Inst.currentLanguage == LANGUAGE.ENG ? GetStr(elem, "EFFECT_EN") : GetStr(elem, "EFFECT_KR");
+            newAbility.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
+            newAbility.effect = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? GetStr(elem, "EFFECT_EN") : GetStr(elem, "EFFECT_KR");
             abilList.Add(newAbility);
         }
     }
@@ -151,7 +151,7 @@ public class csInfo : MonoBehaviour
             {
                 Weapon newWeapon = new Weapon();
 
-                newWeapon.name = (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
+                newWeapon.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
                 list.Add(newWeapon);
             }
 
@@ -171,7 +171,7 @@ public class csInfo : MonoBehaviour
         {
             Weapon newWeapon = new Weapon();
 
-            newWeapon.name = (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
+            newWeapon.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
             bossList.Add(newWeapon);
         }
     }
@@ -194,7 +194,7 @@ public class csInfo : MonoBehaviour
 
                 // Names are added to a local list that is never stored; only the grade buckets
                 // below persist.
-                newWeapon.name = (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? GetStr(root.ChildNodes[j], "NAME_EN") : GetStr(root.ChildNodes[j], "NAME_KR");
+                newWeapon.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(root.ChildNodes[j], "NAME_EN") : GetStr(root.ChildNodes[j], "NAME_KR");
                 list.Add(newWeapon);
 
                 // Grades come only from the class with value 1. Look index j is assumed to mean
@@ -306,43 +306,43 @@ public class csInfo : MonoBehaviour
     public string GetCombineSentence()
     {
         // Literals are chosen inline by language instead of looked up in the string table.
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "combine" : "조합";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "combine" : "조합";
     }
 
     public string GetEquipSentence()
     {
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "equip" : "장착";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "equip" : "장착";
     }
 
     public string GetLevelLetter()
     {
         // Square-bracket hex tags are NGUI color markup; [-] restores the previous color.
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "[FFFF00]lv[-]" : "[FFFF00]레벨[-]";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "[FFFF00]lv[-]" : "[FFFF00]레벨[-]";
     }
 
     public string GetHPLetter()
     {
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "[FFFF00]hp[-]" : "[FFFF00]체력[-]";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "[FFFF00]hp[-]" : "[FFFF00]체력[-]";
     }
 
     public string GetATKLetter()
     {
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "[FFFF00]atk[-]" : "[FFFF00]공격력[-]";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "[FFFF00]atk[-]" : "[FFFF00]공격력[-]";
     }
 
     public string GetDEFLetter()
     {
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "[FFFF00]def[-]" : "[FFFF00]방어력[-]";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "[FFFF00]def[-]" : "[FFFF00]방어력[-]";
     }
 
     public string GetLCKLetter()
     {
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "[FFFF00]lck[-]" : "[FFFF00]행운[-]";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "[FFFF00]lck[-]" : "[FFFF00]행운[-]";
     }
 
     public string GetTPALetter()
     {
-        return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "[ffff00]tpa[-]" : "[ffff00]필요탭[-]";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "[ffff00]tpa[-]" : "[ffff00]필요탭[-]";
     }
 
     /// <summary>
@@ -463,31 +463,31 @@ public class csInfo : MonoBehaviour
         for (int i = 0; i < Inst.CommonList.Count; i++)
         {
             if (Inst.CommonList[i] == id)
-            { return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "Grade : [92D050]common[-]" : "등급 : [92D050]커먼[-]"; }
+            { return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Grade : [92D050]common[-]" : "등급 : [92D050]커먼[-]"; }
         }
 
         for (int i = 0; i < Inst.UncommonList.Count; i++)
         {
             if (Inst.UncommonList[i] == id)
-            { return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "Grade : [00B0F0]uncommon[-]" : "등급 : [00B0F0]언커먼[-]"; }
+            { return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Grade : [00B0F0]uncommon[-]" : "등급 : [00B0F0]언커먼[-]"; }
         }
 
         for (int i = 0; i < Inst.RareList.Count; i++)
         {
             if (Inst.RareList[i] == id)
-            { return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "Grade : [9252C2]rare[-]" : "등급 : [9252C2]레어[-]"; }
+            { return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Grade : [9252C2]rare[-]" : "등급 : [9252C2]레어[-]"; }
         }
 
         for (int i = 0; i < Inst.EpicList.Count; i++)
         {
             if (Inst.EpicList[i] == id)
-            { return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "Grade : [FFC000]epic[-]" : "등급 : [FFC000]에픽[-]"; }
+            { return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Grade : [FFC000]epic[-]" : "등급 : [FFC000]에픽[-]"; }
         }
 
         for (int i = 0; i < Inst.LegendList.Count; i++)
         {
             if (Inst.LegendList[i] == id)
-            { return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? "Grade : [C00000]legend[-]" : "등급 : [C00000]레전드[-]"; }
+            { return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Grade : [C00000]legend[-]" : "등급 : [C00000]레전드[-]"; }
         }
 
         return string.Empty;
@@ -502,46 +502,46 @@ public class csInfo : MonoBehaviour
         switch (id)
         {
             case 0:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+1[-]" : " [FE642E]행운+1[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+1[-]" : " [FE642E]행운+1[-]";
 
             case 1:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+5%[-]" : " [FE642E]공격력+5%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+5%[-]" : " [FE642E]공격력+5%[-]";
 
             case 2:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
 
             case 3:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+2[-]" : " [FE642E]행운+2[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+2[-]" : " [FE642E]행운+2[-]";
 
             case 4:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+10%[-]" : " [FE642E]공격력+10%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+10%[-]" : " [FE642E]공격력+10%[-]";
 
             case 5:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
 
             case 6:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+3, atk+15%[-]" : " [FE642E]행운+3, 공격력+15%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+3, atk+15%[-]" : " [FE642E]행운+3, 공격력+15%[-]";
 
             case 7:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+15%, tpa-2[-]" : " [FE642E]공격력+15%, 필요탭-2[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+15%, tpa-2[-]" : " [FE642E]공격력+15%, 필요탭-2[-]";
 
             case 8:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-2, lck+3[-]" : " [FE642E]필요탭-2, 행운+3[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-2, lck+3[-]" : " [FE642E]필요탭-2, 행운+3[-]";
 
             case 9:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+4, atk+20%[-]" : " [FE642E]행운+4, 공격력+20%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+4, atk+20%[-]" : " [FE642E]행운+4, 공격력+20%[-]";
 
             case 10:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+20%, tpa-2[-]" : " [FE642E]공격력+20%, 필요탭-2[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+20%, tpa-2[-]" : " [FE642E]공격력+20%, 필요탭-2[-]";
 
             case 11:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-2, lck+4[-]" : " [FE642E]필요탭-2, 행운+4[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-2, lck+4[-]" : " [FE642E]필요탭-2, 행운+4[-]";
 
             case 12:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+5, atk+40%[-]" : " [FE642E]행운+5, 공격력+40%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+5, atk+40%[-]" : " [FE642E]행운+5, 공격력+40%[-]";
 
             case 13:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-2, atk+30%[-]" : " [FE642E]필요탭-2, 공격력+30%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-2, atk+30%[-]" : " [FE642E]필요탭-2, 공격력+30%[-]";
 
             default:
                 return string.Empty;
@@ -557,64 +557,64 @@ public class csInfo : MonoBehaviour
         switch (trait)
         {
             case 1:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]hp+2%[-]" : " [FE642E]체력+2%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]hp+2%[-]" : " [FE642E]체력+2%[-]";
 
             case 11:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]hp+3%[-]" : " [FE642E]체력+3%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]hp+3%[-]" : " [FE642E]체력+3%[-]";
 
             case 21:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]hp+5%[-]" : " [FE642E]체력+5%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]hp+5%[-]" : " [FE642E]체력+5%[-]";
 
             case 31:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]hp+7%[-]" : " [FE642E]체력+7%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]hp+7%[-]" : " [FE642E]체력+7%[-]";
 
             case 41:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]hp+11%[-]" : " [FE642E]체력+11%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]hp+11%[-]" : " [FE642E]체력+11%[-]";
 
             case 2:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+5%[-]" : " [FE642E]공격력+5%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+5%[-]" : " [FE642E]공격력+5%[-]";
 
             case 12:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+10%[-]" : " [FE642E]공격력+10%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+10%[-]" : " [FE642E]공격력+10%[-]";
 
             case 22:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+15%[-]" : " [FE642E]공격력+15%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+15%[-]" : " [FE642E]공격력+15%[-]";
 
             case 32:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+20%[-]" : " [FE642E]공격력+20%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+20%[-]" : " [FE642E]공격력+20%[-]";
 
             case 42:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]atk+30%[-]" : " [FE642E]공격력+30%[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]atk+30%[-]" : " [FE642E]공격력+30%[-]";
 
             case 3:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+1[-]" : " [FE642E]행운+1[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+1[-]" : " [FE642E]행운+1[-]";
 
             case 13:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+2[-]" : " [FE642E]행운+2[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+2[-]" : " [FE642E]행운+2[-]";
 
             case 23:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+3[-]" : " [FE642E]행운+3[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+3[-]" : " [FE642E]행운+3[-]";
 
             case 33:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+4[-]" : " [FE642E]행운+4[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+4[-]" : " [FE642E]행운+4[-]";
 
             case 43:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]lck+5[-]" : " [FE642E]행운+5[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]lck+5[-]" : " [FE642E]행운+5[-]";
 
             case 4:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
 
             case 14:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-1[-]" : " [FE642E]필요탭-1[-]";
 
             case 24:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-2[-]" : " [FE642E]필요탭-2[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-2[-]" : " [FE642E]필요탭-2[-]";
 
             case 34:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-2[-]" : " [FE642E]필요탭-2[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-2[-]" : " [FE642E]필요탭-2[-]";
 
             case 44:
-                return (Linguist.Inst.currentLanguage == LANGUAGE.ENG) ? " [FE642E]tpa-3[-]" : " [FE642E]필요탭-3[-]";
+                return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? " [FE642E]tpa-3[-]" : " [FE642E]필요탭-3[-]";
 
             default:
                 return string.Empty;

@@ -316,7 +316,7 @@ public class csLookManager : MonoBehaviour
 
         if (itmTmplt.Up > 0)
         {
-            npcExplainLbl.text += Linguist.Inst.currentLanguage == LANGUAGE_TYPE.ENGLISH ? ("[FFFF00], atk+") : ("[FFFF00], 공격력+");
+            npcExplainLbl.text += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? ("[FFFF00], atk+") : ("[FFFF00], 공격력+");
             npcExplainLbl.text += itmTmplt.Up + "%[-]";
         }
 
@@ -806,4 +806,9 @@ public class csLookManager : MonoBehaviour
                 return Linguist.Inst.GetString(StringUID.NIGHTMARE);
         }
     }
+
+    /// <summary>
+    /// A unit's look (HERO_LOOK + id); look i has the trait csInfo.GetMercTraitString(i) names.
+    /// </summary>
+    public enum Look { SUIT1 = 0, SUIT2, SUIT3, SUIT4, SUIT5, SUIT6, SUIT7, SUIT8, SUIT9, SUIT10, SUIT11, SUIT12, SUIT13, SUIT14 }
 }

@@ -147,7 +147,7 @@ public class csMove : MonoBehaviour
             switch (csGameController.Inst.uState)
             {
                 // 전투일때만 move 함
-                case csGameController.UI_STATE.NORMAL:
+                case csGameController.UI_STATE.IDLE:
                     {
                         // 피버 타임이라면 
                         if (playerSc.uState == csUnit.UNIT_STATE.FEVER)
@@ -691,6 +691,7 @@ public class csMove : MonoBehaviour
         // dragons.
         MoveX++;
         locX++;
+        if (playerSc.uState == csUnit.UNIT_STATE.IDLE) playerSc.uState = csUnit.UNIT_STATE.RUN;
         LeanTween.cancel(playerSc.chGo);
         LeanTween.moveX(playerSc.chGo, locX, runTime).setEase(LeanTweenType.easeOutCubic);
         

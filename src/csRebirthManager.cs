@@ -106,8 +106,8 @@ public class csRebirthManager : MonoBehaviour {
         int increase = lvl * 2;
         int cost = (lvl * 2) + 1;
 
-        weaponMasterLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]Weapon Master" : "[ffff00]레벨." + lvl.ToString() + " [-]무기 전서";
-        weaponMasterLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "increase weapon atk by " + increase + "%" : "무기 공격력 " + increase + "% 증가";
+        weaponMasterLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]Weapon Master" : "[ffff00]레벨." + lvl.ToString() + " [-]무기 전서";
+        weaponMasterLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "increase weapon atk by " + increase + "%" : "무기 공격력 " + increase + "% 증가";
         weaponMasterLbls[2].text = cost.ToString();
 
         // Multiplier, so level 0 yields 1.0 and leaves attack unchanged.
@@ -155,8 +155,8 @@ public class csRebirthManager : MonoBehaviour {
         // level.
         int cost = (lvl + 1) * 3;
 
-        mercMasterLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]Mercenary Master" : "[ffff00]레벨." + lvl.ToString() + " [-]용병 전서";
-        mercMasterLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "increase atk of mercenaries by " + guildMercATK + "%" : "용병 공격력 " + guildMercATK + "% 증가";
+        mercMasterLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]Mercenary Master" : "[ffff00]레벨." + lvl.ToString() + " [-]용병 전서";
+        mercMasterLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "increase atk of mercenaries by " + guildMercATK + "%" : "용병 공격력 " + guildMercATK + "% 증가";
         mercMasterLbls[2].text = cost.ToString();
 
         mercATKIncreaseFactor = 1 + (0.01f * guildMercATK);
@@ -197,8 +197,8 @@ public class csRebirthManager : MonoBehaviour {
         int criticalIncreaseFactor = lvl * 5;
         int cost = (lvl * 2) + 1;
 
-        slashMasterLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]slash Master" : "[ffff00]레벨." + lvl.ToString() + " [-]훈련 도감";
-        slashMasterLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "increase critical dmg by " + criticalIncreaseFactor + "%" : "치명타 피해 " + criticalIncreaseFactor + "% 증가";
+        slashMasterLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]slash Master" : "[ffff00]레벨." + lvl.ToString() + " [-]훈련 도감";
+        slashMasterLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "increase critical dmg by " + criticalIncreaseFactor + "%" : "치명타 피해 " + criticalIncreaseFactor + "% 증가";
         slashMasterLbls[2].text = cost.ToString();
 
         // Unlike the other attack factors this is an additive bonus with no 1 added: level 0 gives
@@ -238,8 +238,8 @@ public class csRebirthManager : MonoBehaviour {
         int magicIncrease = lvl * 2;
         int cost = (lvl * 2) + 1;
 
-        skillMasterLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]magic Master" : "[ffff00]레벨." + lvl.ToString() + " [-]마법 도감";
-        skillMasterLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "increase magic atk by " + magicIncrease + "%" : "마법 공격력 " + magicIncrease + "% 증가";
+        skillMasterLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]magic Master" : "[ffff00]레벨." + lvl.ToString() + " [-]마법 도감";
+        skillMasterLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "increase magic atk by " + magicIncrease + "%" : "마법 공격력 " + magicIncrease + "% 증가";
         skillMasterLbls[2].text = cost.ToString();
         // Level 5 gives a factor of 1.10, which csSkillManager multiplies into spell power.
         magicATKIncreaseFactor = 1 +0.01f * magicIncrease;
@@ -280,8 +280,8 @@ public class csRebirthManager : MonoBehaviour {
         // Luck adds one point per level, so the factor equals the level.
         heroLCKIncreaseFactor = (ObscuredInt)lvl;
         int cost = (lvl + 1) * 3;
-        luckyStrikeLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]lucky strike" : "[ffff00]레벨." + lvl.ToString() + " [-]행운 도감";
-        luckyStrikeLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "increase hero's lck by " + lvl : "영웅의 행운 " + lvl + " 증가";
+        luckyStrikeLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]lucky strike" : "[ffff00]레벨." + lvl.ToString() + " [-]행운 도감";
+        luckyStrikeLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "increase hero's lck by " + lvl : "영웅의 행운 " + lvl + " 증가";
         luckyStrikeLbls[2].text = cost.ToString();
 
         // Pushes the new luck into hero stats; needs csHeroManager.Inst and statScs[0] to exist.
@@ -329,8 +329,8 @@ public class csRebirthManager : MonoBehaviour {
         int goldIncrease = lvl * 5;
         int cost = (lvl * 2) + 1;
 
-        goldCollectorLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]gold collector" : "[ffff00]레벨." + lvl.ToString() + " [-]금화 도감";
-        goldCollectorLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "increase monster gold by " + goldIncrease + "%" : "몬스터 금화 " + goldIncrease + "% 증가";
+        goldCollectorLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]gold collector" : "[ffff00]레벨." + lvl.ToString() + " [-]금화 도감";
+        goldCollectorLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "increase monster gold by " + goldIncrease + "%" : "몬스터 금화 " + goldIncrease + "% 증가";
         goldCollectorLbls[2].text = cost.ToString();
         goldIncreaseFactor = 1 + (0.01f * goldIncrease);
     }
@@ -369,8 +369,8 @@ public class csRebirthManager : MonoBehaviour {
         // Anatomy costs 5 per level plus 2: level 0 costs 2, level 10 costs 52.
         int cost = (lvl * 5) + 2;
 
-        monsterHpLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]Monster anatomy" : "[ffff00]레벨." + lvl.ToString() + " [-]해부학";
-        monsterHpLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "decrease monster's hp (except bosses) by " + monsterHpDecreaberse + "%" : "몬스터 (보스 제외) 체력 " + monsterHpDecreaberse + "% 감소";
+        monsterHpLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]Monster anatomy" : "[ffff00]레벨." + lvl.ToString() + " [-]해부학";
+        monsterHpLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease monster's hp (except bosses) by " + monsterHpDecreaberse + "%" : "몬스터 (보스 제외) 체력 " + monsterHpDecreaberse + "% 감소";
         monsterHpLbls[2].text = cost.ToString();
 
         // At the cap of 33 the factor is 1 - 0.99 = 0.01.
@@ -417,8 +417,8 @@ public class csRebirthManager : MonoBehaviour {
         // The boss upgrade costs 11 per level plus 5: level 0 costs 5, level 32 costs 357.
         int cost = (lvl * 11) + 5;
 
-        bossHpLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]Hunter Master" : "[ffff00]레벨." + lvl.ToString() + " [-]상급 해부학";
-        bossHpLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "decrease boss's hp by " + monsterHpDecreaberse + "%" : "보스 체력 " + monsterHpDecreaberse + "% 감소";
+        bossHpLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]Hunter Master" : "[ffff00]레벨." + lvl.ToString() + " [-]상급 해부학";
+        bossHpLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease boss's hp by " + monsterHpDecreaberse + "%" : "보스 체력 " + monsterHpDecreaberse + "% 감소";
         bossHpLbls[2].text = cost.ToString();
 
         bossHPDecreaseFactor = 1 - (0.01f * monsterHpDecreaberse);
@@ -464,8 +464,8 @@ public class csRebirthManager : MonoBehaviour {
         int decreaseFactor = lvl * 5;
         int cost = (lvl * 2) + 1;
 
-        heroCostLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]hero cost" : "[ffff00]레벨." + lvl.ToString() + " [-]영웅 비용 도감";
-        heroCostLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "decrease hero level up cost by " + decreaseFactor + "%" : "영웅 레벨업 비용 " + decreaseFactor + "% 감소";
+        heroCostLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]hero cost" : "[ffff00]레벨." + lvl.ToString() + " [-]영웅 비용 도감";
+        heroCostLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease hero level up cost by " + decreaseFactor + "%" : "영웅 레벨업 비용 " + decreaseFactor + "% 감소";
         heroCostLbls[2].text = cost.ToString();
 
         heroCostDecreaseFactor = 1 - (0.01f * decreaseFactor);
@@ -513,8 +513,8 @@ public class csRebirthManager : MonoBehaviour {
         // 0.5).
         int cost = (lvl * 3) + 1;
 
-        mercCostLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]mercenary cost" : "[ffff00]레벨." + lvl.ToString() + " [-]용병 비용 도감";
-        mercCostLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "decrease mercenary level up cost by " + decreaseFactor + "%" : "용병 레벨업 비용 " + decreaseFactor + "% 감소";
+        mercCostLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]mercenary cost" : "[ffff00]레벨." + lvl.ToString() + " [-]용병 비용 도감";
+        mercCostLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease mercenary level up cost by " + decreaseFactor + "%" : "용병 레벨업 비용 " + decreaseFactor + "% 감소";
         mercCostLbls[2].text = cost.ToString();
 
         mercCostDecreaseFactor = 1 - (0.01f * decreaseFactor);
@@ -568,8 +568,8 @@ public class csRebirthManager : MonoBehaviour {
         int decreaseFactor = lvl * 2;
         int cost = (lvl * 2) + 1;
 
-        skillCostLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]magic cost" : "[ffff00]레벨." + lvl.ToString() + " [-]마법 비용 도감";
-        skillCostLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "decrease magic level up cost by " + decreaseFactor + "%" : "마법 레벨업 비용 " + decreaseFactor + "% 감소";
+        skillCostLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]magic cost" : "[ffff00]레벨." + lvl.ToString() + " [-]마법 비용 도감";
+        skillCostLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease magic level up cost by " + decreaseFactor + "%" : "마법 레벨업 비용 " + decreaseFactor + "% 감소";
         skillCostLbls[2].text = cost.ToString();
 
         magicCostDecreaseFactor = 1 - (0.01f * decreaseFactor);
@@ -614,8 +614,8 @@ public class csRebirthManager : MonoBehaviour {
         int potionIncreaseFactor = lvl;
         int cost = (lvl * 2) + 1;
 
-        potionMasterLbls[0].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[ffff00]Lv." + lvl + " [-]potion master" : "[ffff00]레벨." + lvl.ToString() + " [-]회복약 도감";
-        potionMasterLbls[1].text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "increase potion effectiveness by " + potionIncreaseFactor + "%" : "회복량 " + potionIncreaseFactor + "% 증가";
+        potionMasterLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]potion master" : "[ffff00]레벨." + lvl.ToString() + " [-]회복약 도감";
+        potionMasterLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "increase potion effectiveness by " + potionIncreaseFactor + "%" : "회복량 " + potionIncreaseFactor + "% 증가";
         potionMasterLbls[2].text = cost.ToString();
 
         // Additive bonus like critical damage: level 0 gives 0.

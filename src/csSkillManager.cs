@@ -70,19 +70,19 @@ public class csSkillManager : MonoBehaviour
     {
 		switch (csAngel.Inst.AngelLook) {
 		case 0:
-			explainLbl.text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[FE2E64]thunderbolt[-]\r\nattack all monsters" : "[FE2E64]번개[-]\r\n모든 적을 공격합니다";
+			explainLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FE2E64]thunderbolt[-]\r\nattack all monsters" : "[FE2E64]번개[-]\r\n모든 적을 공격합니다";
 			break;
 		case 1:
-			explainLbl.text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[FE2E64]Ice Ball[-]\r\nattack nearest monsters" : "[FE2E64]빙구[-]\r\n가장 가까운 적을 공격합니다";
+			explainLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FE2E64]Ice Ball[-]\r\nattack nearest monsters" : "[FE2E64]빙구[-]\r\n가장 가까운 적을 공격합니다";
 			break;
 		case 2:
-			explainLbl.text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[FE2E64]Strengthen[-]\r\nStrengthens the ally's ATK for 150 turns" : "[FE2E64]강화[-]\r\n150턴 동안 아군의 공격력을 강화합니다";
+			explainLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FE2E64]Strengthen[-]\r\nStrengthens the ally's ATK for 150 turns" : "[FE2E64]강화[-]\r\n150턴 동안 아군의 공격력을 강화합니다";
 			break;
 		}
 		
         atkLbl.text = csInfo.Inst.GetATKLetter() + " : " + skillPool[0].power;
 
-        lvlLbl.text = Linguist.Inst.currentLanguage == Linguist.Language.English ? "[FFFF00]lv." + lvl : "[FFFF00]레벨." + lvl;
+        lvlLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]lv." + lvl : "[FFFF00]레벨." + lvl;
 
         SkillCostUpdate(lvl);
     }

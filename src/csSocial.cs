@@ -84,7 +84,7 @@ public class csSocial : MonoBehaviour
     string GetTitleText()
     {
         // Any language other than EN gets the Korean title. GetShareText follows the same rule.
-        string titleValue = (Linguist.Inst.currentLanguage == LanguageUID.EN) ?
+        string titleValue = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
         "Tap Knight and The Dark Castle" : "용사는 돌파중";
         return titleValue;
     }
@@ -97,7 +97,7 @@ public class csSocial : MonoBehaviour
         int distance = csData.Inst.GetInt(csWords.DISTANCE);
         int meter = csMove.Inst.MoveX;
 
-        value = (Linguist.Inst.currentLanguage == LanguageUID.EN) ?
+        value = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
         meter + " on #tapknightandthedarkcastle My Best is " + distance :
         "#tapknightandthedarkcastle 에서 " + meter + ", 최고 기록은 " + distance;
 

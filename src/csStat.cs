@@ -211,66 +211,66 @@ public class csStat : MonoBehaviour {
 		lck = (ObscuredInt)0;
 		preq = (ObscuredInt)0;
 		switch (look) {
-		case (int)csLook.Look.SUIT1:
+		case (int)csLookManager.Look.SUIT1:
 			lck = (ObscuredInt)1;
 			break;
 			
-		case (int)csLook.Look.SUIT2:
+		case (int)csLookManager.Look.SUIT2:
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.05f);
 			break;
 			
-		case (int)csLook.Look.SUIT3:
+		case (int)csLookManager.Look.SUIT3:
 			preq = (ObscuredInt)1;
 			break;
 			
-		case (int)csLook.Look.SUIT4:
+		case (int)csLookManager.Look.SUIT4:
 			lck = (ObscuredInt)2;
 			break;
 			
-		case (int)csLook.Look.SUIT5:
+		case (int)csLookManager.Look.SUIT5:
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.1f);
 			break;
 			
-		case (int)csLook.Look.SUIT6:
+		case (int)csLookManager.Look.SUIT6:
 			preq = (ObscuredInt)1;
 			break;
 			
-		case (int)csLook.Look.SUIT7:
+		case (int)csLookManager.Look.SUIT7:
 			lck = (ObscuredInt)3;
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.15f);
 			break;
 			
-		case (int)csLook.Look.SUIT8: 
+		case (int)csLookManager.Look.SUIT8: 
 			preq = (ObscuredInt)2;
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.15f);
 			break;
 			
-		case (int)csLook.Look.SUIT9:
+		case (int)csLookManager.Look.SUIT9:
 			preq = (ObscuredInt)2;
 			lck = (ObscuredInt)3;
 			break;
 			
-		case (int)csLook.Look.SUIT10:
+		case (int)csLookManager.Look.SUIT10:
 			lck = (ObscuredInt)4;
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.2f);
 			break;
 			
-		case (int)csLook.Look.SUIT11:
+		case (int)csLookManager.Look.SUIT11:
 			preq = (ObscuredInt)2;
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.2f);
 			break;
 			
-		case (int)csLook.Look.SUIT12:
+		case (int)csLookManager.Look.SUIT12:
 			preq = (ObscuredInt)2;
 			lck = (ObscuredInt)4;
 			break;
 			
-		case (int)csLook.Look.SUIT13:
+		case (int)csLookManager.Look.SUIT13:
 			lck = (ObscuredInt)5;
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.4f);
 			break;
 			
-		case (int)csLook.Look.SUIT14:
+		case (int)csLookManager.Look.SUIT14:
 			preq = (ObscuredInt)2;
 			atk = (ObscuredInt)Mathf.RoundToInt(atk * 1.3f);
 			break;

@@ -69,7 +69,7 @@ public class csTutorial : MonoBehaviour {
 			}
 		}else {
 		
-			if(csGameController.Inst.gState == GAME_STATE.IDLE) {
+			if(csGameController.Inst.gState == csGameController.GAME_STATE.TOWN) {
 				// Battle UI visibility flips only while the game is idle, so the tap is ignored
 				// mid-battle for alpha.
 				if(widget.alpha > 0) {widget.alpha = 0f;}
@@ -112,7 +112,7 @@ public class csTutorial : MonoBehaviour {
 	}
 	
 	public void ShowBattleUI(UIWidget widget) {
-		if(csGameController.Inst.gState == GAME_STATE.IDLE) {
+		if(csGameController.Inst.gState == csGameController.GAME_STATE.TOWN) {
 			if(widget.alpha > 0) {widget.alpha = 0f;}
 			else { widget.alpha = 1f;}
 		}

@@ -5,7 +5,7 @@ using System.Collections;
 /// Base combat unit; subclasses supply Kill and UpdateHP, which are empty here.
 /// </summary>
 public class csUnit : MonoBehaviour , IKillable, IDamageable<float>, IInevitableDamageable<int> {
-	public enum UNIT_STATE{IDLE = 0, ATTACK, DEATH, FEVER}
+	public enum UNIT_STATE{IDLE = 0, ATTACK, DEATH, FEVER, RUN}
 	
 	public UNIT_STATE uState = UNIT_STATE.IDLE;
 

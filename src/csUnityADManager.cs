@@ -104,4 +104,9 @@ public class csUnityADManager : MonoBehaviour {
 			yield return wait;
 		}
 	}
+	
+	/// <summary>
+	/// Reward codes of OnADEnd; Vungle finishes with the same codes.
+	/// </summary>
+	public enum AD_TYPE { SPECIAL_LETTER = 4 }
 }

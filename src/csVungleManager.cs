@@ -45,11 +45,11 @@ public class csVungleManager : MonoBehaviour {
        	options.Add("orientation", true);
        	options.Add("large", true);
 
-		options.Add("alertTitle", Linguist.Inst.currentLanguage == LANGUAGE.ENG ? "Careful!" : "조심");
-        options.Add("alertText", Linguist.Inst.currentLanguage == LANGUAGE.ENG ? 
+		options.Add("alertTitle", Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Careful!" : "조심");
+        options.Add("alertText", Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
             "If the video isn't completed you won't get your reward! Are you sure you want to close early?" : "지금 창을 닫으면 보상을 얻을 수 없습니다. 창을 닫으시겠습니까?");
-        options.Add("closeText", Linguist.Inst.currentLanguage == LANGUAGE.ENG ? "Close" : "닫기");
-		options.Add("continueText", Linguist.Inst.currentLanguage == LANGUAGE.ENG ? "Keep Watching" : "계속 보기");
+        options.Add("closeText", Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Close" : "닫기");
+		options.Add("continueText", Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Keep Watching" : "계속 보기");
 		
        	Vungle.playAdWithOptions(options);
 	}

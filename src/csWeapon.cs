@@ -39,4 +39,12 @@ public class csWeapon : MonoBehaviour {
 		iTf.localPosition = Vector3.zero;
 		iTf.name = "w";
 	}
+
+	/// <summary>
+	/// Trait codes: tier*10 + kind (1 hp, 2 atk, 3 lck, 4 tpa), as in csInfo.GetWeaponTraitString.
+	/// </summary>
+	public enum Trait { Glow = 1, Strong = 11, Protect = 21, Genious = 31, Legend = 41,
+		GlowL = 2, StrongL = 12, ProtectL = 22, GeniousL = 32, LegendL = 42,
+		Wisdom = 3, Intelligence = 13, Sage = 23, Brillance = 33, Divine = 43,
+		Consecration = 4, Well = 14, Revival = 24, Prayer = 34, Rapture = 44 }
 }

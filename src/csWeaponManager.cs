@@ -235,7 +235,7 @@ public class csWeaponManager : MonoBehaviour
 		string weaponSpr = ((WEAPON_TYPE)typ).ToString().ToLower()+pe;
 
 		string str = csInfo.Inst.GetWhosWeapon(typ);
-		str += (Linguist.Language.ENGLISH==Linguist.Inst.currentLanguage) ? "[0080FF] only[-]" : "[0080FF] 전용[-]";
+		str += (LanguageUID.ENGLISH==Linguist.Inst.currentLanguage) ? "[0080FF] only[-]" : "[0080FF] 전용[-]";
 		str += "\r\n[FE2E64]"+csInfo.Inst.GetWeaponName(typ,pe)+"[-]";
 		str += "\r\n"+csInfo.Inst.GetWeaponTraitString(trt);
 
@@ -572,7 +572,7 @@ public class csWeaponManager : MonoBehaviour
 		int plus = csData.Inst.GetInt(csWords.WEAPON_PLUS+itmTmplt.EssentialID);
 		int trt = csData.Inst.GetInt(csWords.WEAPON_TRAIT+itmTmplt.EssentialID);
 		explainLbl.text = csInfo.Inst.GetWhosWeapon(itmTmplt.WeaponType);
-		explainLbl.text += (Linguist.Language.ENGLISH==Linguist.Inst.currentLanguage) ? "[0080FF] only[-]" : "[0080FF] 전용[-]";
+		explainLbl.text += (LanguageUID.ENGLISH==Linguist.Inst.currentLanguage) ? "[0080FF] only[-]" : "[0080FF] 전용[-]";
 		explainLbl.text += "\r\n[FE2E64]"+csInfo.Inst.GetWeaponName(itmTmplt.WeaponType,itmTmplt.WeaponLook)+"[-]";
 		explainLbl.text += (plus==0) ? string.Empty : "+"+plus;
 		explainLbl.text += "\r\n"+csInfo.Inst.GetLevelLetter()+"[-] : "+lvl+"  ";

@@ -104,4 +104,6 @@ public class csWords
 	public static readonly string FIRST_PLAY_TIME = "firstplaytime";
 	public static readonly string GK_GUARDIANSHIP_TIME = "gkguardian";
 	public static readonly string EXIT_TIME = "exittime";
+	/** Order of the meat upgrades in the cloud save (csGooglePlay). */
+	public enum MEAT_INDEX { MEAT_WEAPON_ATK = 0, MEAT_MERC_ATK, MEAT_SLASH_CRITICAL, MEAT_MAGIC_ATK, MEAT_LUCKY, MEAT_GOLD, MEAT_HERO_COST, MEAT_MAGIC_COST, MEAT_POTION_Q, MEAT_MERC_COST, MEAT_MONTER_HP, MEAT_BOSS_HP }
 }

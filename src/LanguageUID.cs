@@ -1,0 +1,9 @@
+/// <summary>
+/// Languages of the string table; the names are the language elements of Text/StringDictionary.
+/// Code tests (int)currentLanguage == 0 for English.
+/// </summary>
+public enum LanguageUID
+{
+    ENGLISH = 0,
+    KOREAN = 1
+}
