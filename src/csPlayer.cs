@@ -119,11 +119,11 @@ public class csPlayer : csUnit
     }
 
     /// <summary>
-    /// The hero's death ends the run.
+    /// The hero's death ends the run, once: csMove's ResetAttack may set a dead hero back to IDLE.
     /// </summary>
     public override void Kill()
     {
-        if (uState == UNIT_STATE.DEATH)
+        if (csGameController.Inst.gState == csGameController.GAME_STATE.OVER)
         {
             return;
         }

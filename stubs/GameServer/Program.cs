@@ -20,9 +20,10 @@ public static class Program
         Console.WriteLine("GameServer listening on 127.0.0.1:" + port);
         while (true)
         {
-            using (TcpClient client = listener.AcceptTcpClient())
-            using (NetworkStream stream = client.GetStream())
+            try
             {
+                using TcpClient client = listener.AcceptTcpClient();
+                using NetworkStream stream = client.GetStream();
                 var reader = new StreamReader(stream, Encoding.ASCII);
                 string request = reader.ReadLine() ?? "";
                 while (!string.IsNullOrEmpty(reader.ReadLine())) { }
@@ -35,6 +36,7 @@ public static class Program
                 stream.Write(body, 0, body.Length);
                 Console.WriteLine(request);
             }
+            catch (IOException) { } // the client went away
         }
     }
 

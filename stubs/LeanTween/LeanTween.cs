@@ -4,12 +4,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutCubic, easeInCubic, easeOutQuint, easeSpring, easeShake }
+public enum LeanTweenType { linear, easeOutQuad, easeInOutQuad, easeOutCubic, easeOutQuint, easeSpring, easeShake }
 
 public class LTDescr
 {
     internal GameObject target;
-    internal float time, delay, passed;
+    internal float time, passed;
     internal bool started;
     internal Vector3 from, to;
     internal Func<Transform, Vector3> get;
@@ -20,10 +20,8 @@ public class LTDescr
     internal object param;
 
     public LTDescr setEase(LeanTweenType e) { ease = e; return this; }
-    public LTDescr setDelay(float d) { delay = d; return this; }
     public LTDescr setOnComplete(Action a) { onComplete = a; return this; }
     public LTDescr setOnComplete(Action<object> a) { onCompleteObj = a; return this; }
-    public LTDescr setOnComplete(Action<object> a, object p) { onCompleteObj = a; param = p; return this; }
     public LTDescr setOnCompleteParam(object p) { param = p; return this; }
 }
 
@@ -68,9 +66,8 @@ public static class LeanTween
             if (!tweens.Contains(d)) continue;
             if (d.target == null) { tweens.Remove(d); continue; }
             d.passed += dt;
-            if (d.passed < d.delay) continue;
             if (!d.started) { d.from = d.get(d.target.transform); d.started = true; }
-            float u = d.time <= 0 ? 1f : Math.Min(1f, (d.passed - d.delay) / d.time);
+            float u = d.time <= 0 ? 1f : Math.Min(1f, d.passed / d.time);
             d.set(d.target.transform, d.from + (d.to - d.from) * Ease(d.ease, u));
             if (u < 1f) continue;
             tweens.Remove(d);
@@ -87,10 +84,8 @@ public static class LeanTween
     static float Ease(LeanTweenType e, float t) => e switch
     {
         LeanTweenType.easeOutQuad => 1 - (1 - t) * (1 - t),
-        LeanTweenType.easeInQuad => t * t,
         LeanTweenType.easeInOutQuad => t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t),
         LeanTweenType.easeOutCubic => 1 - (float)Math.Pow(1 - t, 3),
-        LeanTweenType.easeInCubic => t * t * t,
         LeanTweenType.easeOutQuint => 1 - (float)Math.Pow(1 - t, 5),
         LeanTweenType.easeSpring => ((float)Math.Sin(t * Math.PI * (0.2f + 2.5f * t * t * t)) * (float)Math.Pow(1f - t, 2.2f) + t) * (1f + 1.2f * (1f - t)),
         LeanTweenType.easeShake => (float)Math.Sin(t * Math.PI * 6) * (1 - t),

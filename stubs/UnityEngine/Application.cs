@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's Application, Time, Debug, Screen and SystemInfo (Unity is not on this machine).
 // Settings come from environment variables: GAME_ONLINE, GAME_LANGUAGE.
 using System;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -9,7 +8,6 @@ namespace UnityEngine
 {
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { Korean = 23, English = 10 }
-    public enum RuntimePlatform { Android = 11 }
 
     public static class Application
     {
@@ -19,11 +17,6 @@ namespace UnityEngine
         internal static bool Online => Environment.GetEnvironmentVariable("GAME_ONLINE") == "1";
         public static SystemLanguage systemLanguage =>
             Environment.GetEnvironmentVariable("GAME_LANGUAGE") == "Korean" ? SystemLanguage.Korean : SystemLanguage.English;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        // The host program's own name and version, never the game's.
-        public static string identifier => Assembly.GetEntryAssembly()?.GetName().Name ?? "host";
-        public static string version => Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "1.0";
         public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);
         public static void Quit() { Console.Out.WriteLine("Quit"); QuitRequested = true; }
     }
@@ -32,7 +25,6 @@ namespace UnityEngine
     {
         public static float time => (float)Engine.time;
         public static float deltaTime => Engine.deltaTime;
-        public static int frameCount => Engine.frameCount;
     }
 
     public static class Debug
@@ -44,13 +36,13 @@ namespace UnityEngine
         public static void LogException(Exception e) => Engine.LogException(e);
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
         public static int width => 720;
         public static int height => 1280;
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout = -2;
     }
 
     public static class SystemInfo

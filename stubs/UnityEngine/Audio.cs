@@ -15,14 +15,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
+        public float volume = 1f;
         public bool mute, loop, playOnAwake = true;
         public readonly List<string> played = new List<string>();
         float? started;
         public bool isPlaying => started != null && (loop || Time.time < started + (clip == null ? 0 : clip.length));
         public void Play() { started = Time.time; played.Add(clip?.name); }
         public void Stop() => started = null;
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) => played.Add(c?.name);
     }
 
     public class ParticleSystem : Component
@@ -35,28 +34,25 @@ namespace UnityEngine
         public bool isPlaying => started != null && (loop || Time.time < started + duration);
         public void Play() { started = Time.time; playCount++; }
         public void Stop() => started = null;
-        public void Clear() { }
     }
 
     public class ParticleSystemRenderer : Component
     {
         public string sortingLayerName = "Default";
-        public int sortingOrder;
     }
 
     public class Animation : Behaviour
     {
         public readonly List<string> played = new List<string>();
-        public bool Play() { played.Add(""); return true; }
-        public bool Play(string animation) { played.Add(animation); return true; }
-        public bool isPlaying => false;
-        public void Stop() { }
+        public float length;  // how long a Play lasts (there are no clips here); 0 = over at once
+        float? started;
+        public bool isPlaying => started != null && Time.time < started + length;
+        public void Play() { started = Time.time; played.Add(name); }
     }
 
     public class Animator : Behaviour
     {
         public readonly List<string> triggers = new List<string>();
         public void SetTrigger(string name) => triggers.Add(name);
-        public void Play(string stateName) => triggers.Add(stateName);
     }
 }

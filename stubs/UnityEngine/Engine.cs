@@ -11,41 +11,39 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal class Timer { public MonoBehaviour owner; public string method; public double at; public float rate; }
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<GameObject> pending = new List<GameObject>();
         internal static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<Timer> invokes = new List<Timer>();
+        internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static double time;
         internal static float deltaTime = 1f / 30f;
         internal static int frameCount, building;
         const double Eps = 1e-6;
-        // While a scene builder runs, Awake/OnEnable wait until it is done, so fields set after AddComponent are
-        // seen by Awake as in a loaded scene; elsewhere they run at once, as Unity's AddComponent/SetActive do.
-        static bool Defer => building > 0;
+        // Awake/OnEnable wait while a scene builder runs (until it is done) and for objects made with new GameObject
+        // outside a frame (until the next frame starts; a prefab registered before then never wakes), so fields set
+        // after AddComponent are seen by Awake as in a loaded scene. Elsewhere they run at once, as in Unity.
+        static bool inFrame;
+        internal static bool Defer(GameObject go) => building > 0 || go.fresh;
 
         public static void Run(int frames) { for (int i = 0; i < frames; i++) Frame(); }
 
         public static void Frame()
         {
+            inFrame = true;
             Flush();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.startDone && mb.awoken && mb.isActiveAndEnabled) { mb.startDone = true; Message(mb, "Start"); }
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.startDone && mb.isActiveAndEnabled) Message(mb, "Update");
+                if (mb.startDone && (Hooks(mb) & 1) != 0 && mb.isActiveAndEnabled) Message(mb, "Update");
             foreach (Coroutine co in coroutines.ToArray())
                 if (!co.done && co.frame < frameCount && Ready(co)) Step(co);
-            foreach (Timer t in invokes.ToArray())
-            {
-                if (!invokes.Contains(t) || t.owner.destroyed || time + Eps < t.at) continue;
-                if (t.rate < 0) invokes.Remove(t); else t.at += Math.Max(t.rate, deltaTime);
-                Message(t.owner, t.method);
-            }
+            foreach (var t in invokes.ToArray())
+                if (time + Eps >= t.at && invokes.Remove(t) && !t.owner.destroyed) Message(t.owner, t.method);
             LeanTween.Tick(deltaTime);
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.startDone && mb.isActiveAndEnabled) Message(mb, "LateUpdate");
+                if (mb.startDone && (Hooks(mb) & 2) != 0 && mb.isActiveAndEnabled) Message(mb, "LateUpdate");
             foreach (Coroutine co in coroutines.ToArray())
                 if (!co.done && co.wait is WaitForEndOfFrame) Step(co);
             ProcessDestroys();
@@ -53,6 +51,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             objects.RemoveAll(g => g.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
+            inFrame = false;
             Input.Clear();
             time += deltaTime;
             frameCount++;
@@ -66,7 +65,7 @@ namespace UnityEngine
             SceneManager.Clear();
             LeanTween.Clear();
             Input.Clear();
-            time = 0; frameCount = 0; building = 0;
+            time = 0; frameCount = 0; building = 0; inFrame = false;
             PlayerPrefs.Load();
             Application.QuitRequested = false;
             if (int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out int seed)) Random.InitState(seed);
@@ -80,8 +79,9 @@ namespace UnityEngine
                 if (mb.isActiveAndEnabled) Message(mb, "OnApplicationPause", paused);
         }
 
-        internal static void Adopt(GameObject go)
+        internal static void Adopt(GameObject go, bool made)
         {
+            if (made && !inFrame) { go.fresh = true; pending.Add(go); }
             foreach (GameObject g in go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject))
             {
                 objects.Add(g);
@@ -96,13 +96,14 @@ namespace UnityEngine
             {
                 GameObject[] list = pending.ToArray();
                 pending.Clear();
+                foreach (GameObject go in list) go.fresh = false;
                 foreach (GameObject go in list) if (go.activeInHierarchy) Activate(go);
             }
         }
 
         internal static void Activate(GameObject go)
         {
-            if (Defer) { pending.Add(go); return; }
+            if (Defer(go)) { if (!pending.Contains(go)) pending.Add(go); return; }
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
             {
                 if (!go.activeInHierarchy) return;
@@ -266,6 +267,10 @@ namespace UnityEngine
             return methodCache[(type, name)] = list.ToArray();
         }
 
+        // Bit 1: has Update, bit 2: has LateUpdate (looked up once per behaviour).
+        static int Hooks(MonoBehaviour mb) => mb.hooks >= 0 ? mb.hooks
+            : mb.hooks = (Methods(mb.GetType(), "Update").Length > 0 ? 1 : 0) | (Methods(mb.GetType(), "LateUpdate").Length > 0 ? 2 : 0);
+
         // Calls the method; a value is given to a one-parameter method that takes it, else a parameterless one is called.
         internal static object Call(MonoBehaviour mb, string name, object value, out bool found)
         {
@@ -299,7 +304,7 @@ namespace UnityEngine
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             Console.Out.WriteLine("[Exception] " + e.GetType().Name + ": " + e.Message);
-            foreach (string line in (e.StackTrace ?? "").Split('\n').Where(l => l.Trim().Length > 0 && !l.Contains(" System.Reflection.")).Take(3)) Console.Out.WriteLine(line.TrimEnd());
+            foreach (string line in (e.StackTrace ?? "").Split('\n').Where(l => l.Trim().Length > 0 && !l.Contains(" System.Reflection.") && !l.Contains("InvokeStub_")).Take(3)) Console.Out.WriteLine(line.TrimEnd());
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject (Unity is not on this machine): components, tag, active flags, Find/FindWithTag
-// (active objects only), SendMessage/BroadcastMessage reaching private methods.
+// (active objects only), SendMessage reaching private methods.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,19 +9,17 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true, keep, asset;
+        internal bool active = true, keep, asset, fresh;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true) { foreach (Type t in components) AddComponent(t); }
         internal GameObject(string name, bool register)
         {
             this.name = name;
             transform = (Transform)Attach(new Transform());
-            if (register) Engine.Adopt(this);
+            if (register) Engine.Adopt(this, true);
         }
 
         internal Component Attach(Component c) { c.gameObject = this; components.Add(c); return c; }
@@ -37,7 +35,6 @@ namespace UnityEngine
             if (!was && activeInHierarchy) Engine.Activate(this);
             else if (was && !activeInHierarchy) Engine.Deactivate(this);
         }
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
@@ -52,7 +49,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -67,17 +63,7 @@ namespace UnityEngine
             list.AddRange(go.GetComponents<T>());
             foreach (Transform c in go.transform.children.ToArray()) Collect(c.gameObject, inactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parentT)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -87,30 +73,8 @@ namespace UnityEngine
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform c in transform.children.ToArray())
-                if (c.gameObject.activeInHierarchy) c.gameObject.BroadcastMessage(methodName, value, options);
-        }
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                string[] parts = name.TrimStart('/').Split('/', 2);
-                foreach (GameObject root in Engine.objects.ToArray())
-                    if (root.transform.parentT == null && root.name == parts[0] && root.activeInHierarchy)
-                    {
-                        Transform t = root.transform.Find(parts[1]);
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
-            }
-            return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
+        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 }

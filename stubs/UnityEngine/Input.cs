@@ -4,12 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+    public enum TouchPhase { Began }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -22,7 +21,7 @@ namespace UnityEngine
 
         public static void SimulateTouch(Vector2 screenPos)
         {
-            touches.Add(new Touch { fingerId = touches.Count, position = screenPos, phase = TouchPhase.Began });
+            touches.Add(new Touch { position = screenPos, phase = TouchPhase.Began });
             mousePosition = screenPos;
         }
         public static void SimulateKey(KeyCode key) => keys.Add(key);
@@ -33,9 +32,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && touches.Count > 0;
         public static bool GetMouseButton(int button) => GetMouseButtonDown(button);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKeyDown(string name) => keys.Contains(name.ToLowerInvariant() switch
-        {
-            "escape" => KeyCode.Escape, "space" => KeyCode.Space, "return" => KeyCode.Return, "backspace" => KeyCode.Backspace, _ => KeyCode.None
-        });
+        public static bool GetKeyDown(string name) => name == "escape" && keys.Contains(KeyCode.Escape);
     }
 }

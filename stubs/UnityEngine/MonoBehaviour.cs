@@ -23,6 +23,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, startDone, onEnabled;
+        internal int hooks = -1;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -32,19 +33,7 @@ namespace UnityEngine
             return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
-
-        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Timer { owner = this, method = methodName, at = Time.time + time, rate = -1 });
-        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            Engine.invokes.Add(new Engine.Timer { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
-        public void CancelInvoke() => Engine.invokes.RemoveAll(t => t.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(t => t.owner == this && t.method == methodName);
-        public bool IsInvoking() => Engine.invokes.Exists(t => t.owner == this);
-        public bool IsInvoking(string methodName) => Engine.invokes.Exists(t => t.owner == this && t.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
+        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.time + time));
     }
 
     public class YieldInstruction { }

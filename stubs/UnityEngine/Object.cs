@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -15,7 +16,6 @@ namespace UnityEngine
         internal bool destroyed;
         string _name = "";
         public virtual string name { get => _name; set => _name = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -30,7 +30,6 @@ namespace UnityEngine
         {
             if (!Dead(obj)) Engine.destroyQueue.Add((obj, Time.time + t));
         }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -39,15 +38,6 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original);
-        public static Object Instantiate(Object original) => Clone(original);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Clone(original);
-            GameObject go = o as GameObject ?? ((Component)o).gameObject;
-            go.transform.position = position;
-            go.transform.rotation = rotation;
-            return o;
-        }
 
         // Clones the tree of the original's GameObject; fields Unity would serialize are copied, references into the tree remapped.
         static Object Clone(Object original)
@@ -61,16 +51,16 @@ namespace UnityEngine
             foreach (var pair in map.ToList())
                 if (pair.Key is Component c && c is not Transform) CopyFields(c, (Component)pair.Value, map);
             copy.transform.localPosition = src.transform.position;
-            Engine.Adopt(copy);
+            Engine.Adopt(copy, false);
             return map[original];
         }
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name, false) { tag = src.tag, layer = src.layer, active = src.active };
+            var go = new GameObject(src.name, false) { tag = src.tag, active = src.active };
             map[src] = go;
             Transform t = go.transform, s = src.transform;
-            t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
+            t.localPosition = s.localPosition; t.localEulerAngles = s.localEulerAngles; t.localScale = s.localScale;
             if (parent != null) { t.parentT = parent; parent.children.Add(t); }
             map[s] = t;
             foreach (Component c in src.components)
@@ -100,19 +90,30 @@ namespace UnityEngine
             return fieldCache[type] = list.ToArray();
         }
 
-        static object Remap(object v, Dictionary<Object, Object> map)
+        // Arrays, lists and plain data classes ([Serializable] or the stand-ins') are copied, as Unity serializes them by value.
+        static object Remap(object v, Dictionary<Object, Object> map, int depth = 0)
         {
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
+            Type type = v?.GetType();
             if (v is Array a)
             {
                 var c = (Array)a.Clone();
-                for (int i = 0; i < c.Length; i++) c.SetValue(Remap(c.GetValue(i), map), i);
+                for (int i = 0; i < c.Length; i++) c.SetValue(Remap(c.GetValue(i), map, depth + 1), i);
                 return c;
             }
-            if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            if (v is IList l && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                var c = (IList)Activator.CreateInstance(v.GetType());
-                foreach (object e in l) c.Add(Remap(e, map));
+                var c = (IList)Activator.CreateInstance(type);
+                foreach (object e in l) c.Add(Remap(e, map, depth + 1));
+                return c;
+            }
+            if (depth < 10 && type != null && type.IsClass && v is not string && v is not Delegate
+                && (type.Assembly == stubs || type.IsDefined(typeof(SerializableAttribute), false) && !type.FullName.StartsWith("System.")))
+            {
+                object c = RuntimeHelpers.GetUninitializedObject(type);
+                for (Type t = type; t != null; t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(c, Remap(f.GetValue(v), map, depth + 1));
                 return c;
             }
             return v;
@@ -136,19 +137,9 @@ namespace UnityEngine
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None, HideAndDontSave = 61 }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float h = 8) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute { public Type type; public RequireComponent(Type t) { type = t; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string m) { } }
 }

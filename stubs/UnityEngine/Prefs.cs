@@ -24,7 +24,7 @@ namespace UnityEngine
                 if (p.Length == 3) prefs[Unescape(p[1])] = (p[0][0], Unescape(p[2]));
             }
         }
-        public static void Save()
+        static void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
             File.WriteAllLines(FilePath, Prefs.Select(p => p.Value.type + "\t" + Escape(p.Key) + "\t" + Escape(p.Value.value)));

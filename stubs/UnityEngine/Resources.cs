@@ -27,35 +27,26 @@ namespace UnityEngine
             foreach (string ext in textExtensions)
             {
                 string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-                if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+                if (File.Exists(file)) return new TextAsset { text = File.ReadAllText(file), name = Path.GetFileName(path) };
             }
-            return assets[path] = new Texture2D(1, 1) { name = Path.GetFileName(path) };
+            return assets[path] = new Texture2D(1, 1, TextureFormat.RGB24, false) { name = Path.GetFileName(path) };
         }
         public static void UnloadUnusedAssets() { }
     }
 
     public class TextAsset : Object
     {
-        public byte[] bytes { get; }
-        public TextAsset(byte[] bytes) { this.bytes = bytes; }
-        public string text => new StreamReader(new MemoryStream(bytes), true).ReadToEnd();
+        public string text { get; internal set; }
     }
 
-    public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
+    public enum TextureFormat { RGB24 = 3 }
+    public class Texture : Object { }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
-
-    // A blank texture: size only, no pixels are kept.
+    // A blank texture: no pixels are kept.
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
-        public byte[] EncodeToPNG() => Array.Empty<byte>();
     }
 }

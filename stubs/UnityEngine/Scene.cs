@@ -8,13 +8,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
-        static Scene active = new Scene { buildIndex = -1, name = "" };
+        static Scene active = new Scene { buildIndex = -1 };
         static int? pendingLoad;
 
         public static void Register(int index, string name, Action build) => scenes[index] = (name, build);
@@ -36,10 +35,10 @@ namespace UnityEngine.SceneManagement
             if (pendingLoad == null) return;
             int index = pendingLoad.Value;
             pendingLoad = null;
-            active = new Scene { buildIndex = index, name = scenes[index].name };
+            active = new Scene { buildIndex = index };
             Engine.LoadScene(scenes[index].build);
         }
-        internal static void Clear() { pendingLoad = null; active = new Scene { buildIndex = -1, name = "" }; }
+        internal static void Clear() { pendingLoad = null; active = new Scene { buildIndex = -1 }; }
     }
 }
 
@@ -52,7 +51,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 }

@@ -7,16 +7,14 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<string> task;
         readonly int frame;
-        public string url { get; }
 
         public WWW(string url)
         {
-            this.url = url;
             frame = Engine.frameCount;
             task = Get(url);
         }
@@ -49,7 +47,5 @@ namespace UnityEngine
         }
         public string error => isDone && task.IsFaulted ? task.Exception.GetBaseException().Message : null;
         public string text => isDone && task.IsCompletedSuccessfully ? task.Result : "";
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
-        public void Dispose() { }
     }
 }
