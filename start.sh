@@ -5,8 +5,9 @@
 set -e
 cd "$(dirname "$0")"
 PORT="${GAME_SERVER_PORT:-8731}"
-dotnet build host/Host.csproj -v q -nologo >/dev/null
-dotnet build stubs/GameServer/GameServer.csproj -v q -nologo >/dev/null
+for project in host/Host.csproj stubs/GameServer/GameServer.csproj; do
+  out="$(dotnet build "$project" -v q -nologo 2>&1)" || { echo "$out"; exit 1; }
+done
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$PORT" >/dev/null &
 SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT

@@ -15,7 +15,7 @@ public static class Scenes
     static readonly List<GameObject> roots = new List<GameObject>();
 
     // Prefabs used by the pools (Unity would reference them from the scene file).
-    static GameObject enemy, boss, dragon, chest, particle, effect, bossProjectile, sprite, coin, hud, sample;
+    static GameObject enemy, boss, dragon, particle, effect, bossProjectile, sprite, coin, hud, sample;
     static GameObject[] maps, items, templates;
 
     public static void Register()
@@ -192,7 +192,7 @@ public static class Scenes
 
         // The game controller with the components it fetches, and the managers (one object each).
         GameObject gc = Go("GameController", null, typeof(csGameController), typeof(csMove), typeof(csSpawn), typeof(csGaugeManager),
-            typeof(csSoundManager), typeof(csItemManager), typeof(csScoreManager), typeof(csBossManager));
+            typeof(csSoundManager), typeof(csItemManager), typeof(csScoreManager), typeof(csBossManager), typeof(csSkillManager));
         csGameController control = gc.GetComponent<csGameController>();
         control.quitBox = quitBox;
         control.quitBtns = quitBtns;
@@ -231,7 +231,7 @@ public static class Scenes
         Go("EventManager", null, typeof(csEventManager));
         Go("HUDManager", null, typeof(csHUDManager));
         Go("NPCManager", null, typeof(csNPCManager));
-        Set(Go("SkillManager", null, typeof(csSkillManager)).GetComponent<csSkillManager>(), "skillPool",
+        Set(gc.GetComponent<csSkillManager>(), "skillPool",
             Array.ConvertAll(new[] { effect, effect, effect }, e => new csSkillManager.Pool { pooledObject = e }));
         Go("WeaponManager", null, typeof(csWeaponManager));
         csLookManager look = Go("LookManager", null, typeof(csLookManager)).GetComponent<csLookManager>();
@@ -268,6 +268,7 @@ public static class Scenes
         Go("Hammer", null, typeof(csHammerNAnvil));
 
         foreach (GameObject root in roots.ToArray()) Fill(root);
+        roots.Clear();
         foreach (UISprite btn in achievement.questBtns) btn.gameObject.AddComponent<UIButton>();
     }
 

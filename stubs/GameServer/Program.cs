@@ -1,8 +1,8 @@
 // Stand-in for the game's web server (the real one is not reachable from here): answers on 127.0.0.1 only.
 // - csTimer's time request (path ending "time-on-server.php"): this machine's local time as "d/M/yyyy - H:m:s",
 //   the layout csTimer.TripTime splits (date, a separator word, time).
-// - csInfo.ReadSale's sale list (any other path): an XML document with one child per line of sale.txt, each the
-//   sale percent of one store product (0 = no sale).
+// - csInfo.ReadSale's sale list (any other path): an XML document with one child per number line of sale.txt, each
+//   the sale percent of one store product (0 = no sale).
 // Port: first argument, else GAME_SERVER_PORT, else 8731. The game reaches it through GAME_HOSTS (see start.sh).
 using System;
 using System.IO;
@@ -50,7 +50,7 @@ public static class Program
     {
         var xml = new StringBuilder("<SALE>");
         foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "sale.txt")))
-            if (line.Trim().Length > 0) xml.Append("<PERCENT>" + line.Trim() + "</PERCENT>");
+            if (line.Trim().Length > 0 && !line.StartsWith("#")) xml.Append("<PERCENT>" + line.Trim() + "</PERCENT>");
         return xml.Append("</SALE>").ToString();
     }
 }
