@@ -45,7 +45,7 @@ public static class Program
         for (int i = 0; i < frames && !Application.QuitRequested; i++) Engine.Frame();
     }
 
-    static void Command(string[] w)
+    public static void Command(params string[] w)
     {
         switch (w[0])
         {
