@@ -121,7 +121,7 @@ public class csDragon : MonoBehaviour
             if (csHeroManager.Inst.playerSc.uState == csUnit.UNIT_STATE.DEATH)
                 break;
 
-            // Damage is skipped, not queued, while the game is out of the ASCENT state.
+            // Damage is skipped, not queued, while a UI box is open (the UI is not idle).
             if (csGameController.Inst.uState == csGameController.UI_STATE.IDLE)
                 csHeroManager.Inst.playerSc.InevitableDamage(damage);
 

@@ -73,7 +73,7 @@ public class csGaugeManager : MonoBehaviour
            
             if ( csGameController.Inst.uState == csGameController.UI_STATE.IDLE )
             {
-                // Drains 0.36 per second only while the unit state is NORMAL, so a gauge at 1.0
+                // Drains 0.36 per second only while the UI is idle, so a gauge at 1.0
                 // empties in about 2.8 seconds; the setter floors the value at 0.
                 SkillTime = SkillTime - Time.deltaTime * skillReducer;
                 skillGauge.fillAmount = skillTime;

@@ -407,7 +407,7 @@ public class csGoldenChest : MonoBehaviour
                 explain = explain + "\r\n[FE2E64]" + csInfo.Inst.GetWeaponName( randWeaponType, randWeaponLook ) + "[-]";
                 explain = explain + "\r\n" + csInfo.Inst.GetWeaponTraitString( randWeaponTrait );
 
-                csWeaponManager.Inst.forgeExplainLbl.text = ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? string.Empty : "무기를 제작 중입니다";
+                csWeaponManager.Inst.forgeExplainLbl.text = ( LanguageUID.ENGLISH == Linguist.Inst.currentLanguage ) ? Linguist.Inst.GetString( StringUID.FORGING ) : "무기를 제작 중입니다";
                 StartCoroutine( csWeaponManager.Inst.ForgeEnd( isAlreadyForged, weaponSprName, csData.Inst.GetWeaponStar( randWeaponLook ), randWeaponPlus, explain ) );
 
                 if ( false == isAlreadyForged )

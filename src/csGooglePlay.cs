@@ -427,7 +427,7 @@ public class csGooglePlay : MonoBehaviour
         }
         else if (gem < 0)
         {
-            csTapjoy.Inst.AwardCurrency(gem);
+            csTapjoy.Inst.AwardCurrency(-gem);
         }
         isRestoring = false;
         if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 2)

@@ -656,12 +656,11 @@ public class csLookManager : MonoBehaviour
         if (heroLook == - 1)
             return;
 
-        int weaponID = (int)weaponType;
         bool unlock = csData.Inst.GetBool(csWords.HERO_LOOK_UNLOCK + 0 + heroLook);
 
         if (unlock)
         {
-            csData.Inst.Set(csWords.HERO_LOOK + weaponID, heroLook);
+            csData.Inst.Set(csWords.HERO_LOOK + 0, heroLook);
             SetLook();
             SetLookEffect();
             csHeroManager.Inst.SetAlltheUnitStat();

@@ -415,9 +415,9 @@ public class csMove : MonoBehaviour
         // Waits one frame so the fever state is in place before enemies are cleared.
         yield return waitFrame;
 
-        for (int i = 0; i < spawnSc.enemyList.size; ++i)
+        for (int i = spawnSc.enemyList.size - 1; i >= 0; --i)
         {
-            spawnSc.enemyList[0].uState = csUnit.UNIT_STATE.DEATH;
+            spawnSc.enemyList[i].uState = csUnit.UNIT_STATE.DEATH;
             spawnSc.enemyList[i].DeathCheck();
         }
     }
@@ -691,7 +691,6 @@ public class csMove : MonoBehaviour
         // dragons.
         MoveX++;
         locX++;
-        if (playerSc.uState == csUnit.UNIT_STATE.IDLE) playerSc.uState = csUnit.UNIT_STATE.RUN;
         LeanTween.cancel(playerSc.chGo);
         LeanTween.moveX(playerSc.chGo, locX, runTime).setEase(LeanTweenType.easeOutCubic);
         

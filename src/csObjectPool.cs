@@ -37,7 +37,8 @@ public class csObjectPool : MonoBehaviour
 	public Transform GetParticle(int id) { return Get(particleList[id]); }
 	public Transform GetProjectile(int id) { return Get(projectileList[id]); }
 	public Transform GetBossProjectile(int id) { return Get(bossProjectileList[id]); }
-	public Transform GetTemplate(int id) { return Get(templateList[id]); }
+	// Templates come out active: the inventories take one per slot in a row and hide them all after.
+	public Transform GetTemplate(int id) { Transform tf = Get(templateList[id]); tf.gameObject.SetActive(true); return tf; }
 	public Transform GetSprite() { return Get(spritePool); }
 	public Transform GetCoin() { return Get(coinPool); }
 
