@@ -6,6 +6,8 @@
 //   click OBJECT METHOD [ARG]  what an NGUI button does: calls METHOD on the components of the active GameObject
 //                              named OBJECT; each ARG is a number, true/false, or the name of a GameObject (given to
 //                              a GameObject or Component parameter); then one frame
+//   type OBJECT TEXT           types TEXT into the UIInput of the active GameObject OBJECT
+//   pause true|false           the app goes to the background (true) or comes back, then one frame
 //   show                       prints every active UILabel: name and text
 // Usage: dotnet run --project host -- [--scene N] [--frames N]
 using System;
@@ -66,6 +68,15 @@ public static class Program
             case "click":
                 Click(w[1], w[2], w.Skip(3).ToArray());
                 Engine.Frame();
+                break;
+            case "type":
+                GameObject.Find(w[1]).GetComponent<UIInput>().value = string.Join(" ", w.Skip(2));
+                Console.WriteLine("type " + w[1]);
+                break;
+            case "pause":
+                Engine.ApplicationPause(bool.Parse(w[1]));
+                Engine.Frame();
+                Console.WriteLine("pause " + w[1]);
                 break;
             case "show":
                 foreach (UILabel lbl in UnityEngine.Object.FindObjectsOfType<UILabel>())

@@ -62,6 +62,9 @@ public class RewardTests
         return new[] { 9 * c - 1, 10 * c, 100 * c - 1, 110 * c };
     }
 
+    // The daily chest: a gold chest, 10-24 iron, 1-3 meat, or 5 gems (iron again when offline).
+    static long[][] DailyRanges(bool online) => new[] { GoldChest(), new long[] { 10, 24 }, new long[] { 1, 3 }, online ? new long[] { 5, 5 } : null, null };
+
     static string Stamp(DateTime x) => x.Year + ":" + x.Month + ":" + x.Day + ":" + x.Hour + ":" + x.Minute + ":" + x.Second;
 
     static int[] Rooms() => Enumerable.Range(0, 100).Where(i => Data.GetBool(csWords.WEAPON_ROOM + i)).ToArray();
@@ -127,7 +130,7 @@ public class RewardTests
         Engine.Run(45);
         Assert.False(csDailyReward.Inst.chest.activeSelf);
         Assert.False(Data.GetBool(csWords.DAILY));
-        Assert.NotEqual(-1, Paid(before, new[] { GoldChest(), new long[] { 10, 24 }, new long[] { 1, 3 }, new long[] { 5, 5 }, null }));
+        Assert.NotEqual(-1, Paid(before, DailyRanges(true)));
     }
 
     [Fact]
@@ -147,7 +150,7 @@ public class RewardTests
         long[] before = Stock();
         Play.Do("click Achievement QuestBtn 13");
         Engine.Run(45);
-        Assert.NotEqual(-1, Paid(before, new[] { GoldChest(), new long[] { 10, 24 }, new long[] { 1, 3 }, new long[] { 5, 5 }, null }));
+        Assert.NotEqual(-1, Paid(before, DailyRanges(true)));
         Assert.Equal("1/2", q.limitLbl[13].text);
         Assert.Equal(0.5f, q.frontBars[13].fillAmount);
         Assert.False(q.exclamation.activeSelf);
@@ -215,6 +218,32 @@ public class RewardTests
     // --- the rules ---
 
     [Fact]
+    public void EveryOtherGemProductTakesItsPriceAndGrantsItsGoods()
+    {
+        Play.NewDevice(true);
+        File.WriteAllText(Path.Combine(Play.Dir, "prefs.txt"), "i\tawakening0\t1\n");
+        Restart();
+        long c = Data.GetPlayerLevelupCost();
+        var products = new (int id, int price, Func<long[], bool> granted)[]
+        {
+            (1, 100, d => d[0] == 110 * c),
+            (6, 15, d => d[0] >= 9 * c - 1 && d[0] <= 10 * c || d[0] >= 100 * c - 1 && d[0] <= 110 * c),
+            (8, 15, d => d[1] == 100), (9, 150, d => d[1] == 1100),
+            (4, 20, d => csGoldenChest.Inst.feverTrun.spriteName == "greendot"),
+            (5, 400, d => Data.GetInt(csWords.AWAKENING + 0) == 2),
+            (12, 50, d => Data.IntoDungeon),
+        };
+        foreach (var p in products)
+        {
+            Gems(p.price);
+            long[] before = Stock();
+            Buy(p.id);
+            long[] d = Stock().Zip(before, (a, b) => a - b).ToArray();
+            Assert.True(d[3] == -p.price && p.granted(d), "product " + p.id + ": " + string.Join(",", d));
+        }
+    }
+
+    [Fact]
     public void GemCheckRefusesOfflineLetsOneTapThroughWhileCheckingAndSellsEachSpeedStepOnce()
     {
         Town(online: false);
@@ -272,7 +301,7 @@ public class RewardTests
                 long[] before = Stock();
                 Play.Do("click DailyReward OpenDailyRewardChest");
                 Engine.Run(42);
-                int k = Paid(before, new[] { GoldChest(), new long[] { 10, 24 }, new long[] { 1, 3 }, online ? new long[] { 5, 5 } : null, null });
+                int k = Paid(before, DailyRanges(online));
                 Assert.NotEqual(-1, k);
                 seen.Add(k);
             }
