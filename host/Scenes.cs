@@ -269,7 +269,11 @@ public static class Scenes
 
         foreach (GameObject root in roots.ToArray()) Fill(root);
         roots.Clear();
-        foreach (UISprite btn in achievement.questBtns) btn.gameObject.AddComponent<UIButton>();
+        for (int i = 0; i < achievement.questBtns.Length; i++)
+        {
+            achievement.questBtns[i].gameObject.name = i.ToString(); // QuestBtn reads the quest's index from its button's name
+            achievement.questBtns[i].gameObject.AddComponent<UIButton>();
+        }
     }
 
     // Bestiary pages, named as their scripts parse them: bosses "0".."50"; weapons "<look>-<plus>" under their type
