@@ -40,9 +40,9 @@ public class csBossManager : MonoBehaviour
 		// MoveX is tested against exact multiples, so a boss is preset only on a step where MoveX
 		// lands exactly on one of the values below; skipping past one skips that boss.
 		int mod = csMove.Inst.MoveX % 103000; 
-		// div counts whole 100000 blocks of distance and shifts the boss index by csData.totalBoss
-		// per block, e.g. MoveX 250000 gives div 2.
-		int div = Mathf.FloorToInt(csMove.Inst.MoveX / 100000f);
+		// div counts whole 103000 cycles of distance and shifts the boss index by csData.totalBoss
+		// per cycle, e.g. MoveX 250000 gives div 2.
+		int div = Mathf.FloorToInt(csMove.Inst.MoveX / 103000f);
 		
 		// The second argument becomes repeat, the number of extra fall-back rounds (or summons)
 		// that boss gets after its first action.
