@@ -17,13 +17,13 @@ public class BattleTests : IDisposable
     public void Dispose() => Environment.SetEnvironmentVariable("GAME_SEED", null);
 
     // A seeded device in town with the help closed; the hero's level and the gold are written to the prefs and read
-    // back by a restart, the gems are the Tapjoy stand-in's balance.
+    // back by a restart; gems come the way the game gives them (ReceiveBossReward awards 10 through Tapjoy).
     static void Town(int level = 1, long gold = 0, bool online = false, int gems = 0)
     {
         Environment.SetEnvironmentVariable("GAME_SEED", "7");
         Play.NewDevice(online);
-        if (gems > 0) File.WriteAllText(Path.Combine(Play.Dir, "tapjoy_balance.txt"), gems.ToString());
         Play.Start(2);
+        for (int i = 0; i < gems; i += 10) Play.Do("click GameController ReceiveBossReward");
         if (level > 1 || gold > 0)
         {
             csData.Inst.Set(csWords.HERO_LEVEL + 0, level);
