@@ -78,7 +78,7 @@ public class csProjectile : MonoBehaviour
         for (int i = 0; i < enemyList.size; ++i)
         {
             csEnemy enemy = enemyList[i];
-            if (enemy.uState == csUnit.UNIT_STATE.DEATH || enemy.chTf.position.x > endX + 0.5f)
+            if (enemy.uState == csUnit.UNIT_STATE.DEATH || enemy.chTf.position.x > endX)
             {
                 continue;
             }

@@ -70,7 +70,7 @@ public class csTutorial : MonoBehaviour {
 		}else {
 		
 			if(csGameController.Inst.gState == csGameController.GAME_STATE.TOWN) {
-				// Battle UI visibility flips only while the game is idle, so the tap is ignored
+				// Battle UI visibility flips only in town, so the tap is ignored
 				// mid-battle for alpha.
 				if(widget.alpha > 0) {widget.alpha = 0f;}
 				else { widget.alpha = 1f;}

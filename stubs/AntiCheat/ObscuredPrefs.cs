@@ -18,7 +18,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static string GetString(string key) => PlayerPrefs.GetString(key, "");
         public static void SetBool(string key, bool value) => PlayerPrefs.SetInt(key, value ? 1 : 0);
         public static bool GetBool(string key) => PlayerPrefs.GetInt(key, 0) == 1;
-        public static bool HasKey(string key) => PlayerPrefs.HasKey(key);
         public static void DeleteKey(string key) => PlayerPrefs.DeleteKey(key);
         public static void DeleteAll() => PlayerPrefs.DeleteAll();
     }

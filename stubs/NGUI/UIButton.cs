@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIButton, UIToggle and UIInput (the NGUI plug-in is not on this machine): an "OnClick" message
-// runs the button's onClick delegates (when enabled) or flips the toggle (a grouped toggle is switched on, the rest of its group off).
+// runs the button's onClick delegates (when enabled) or flips the toggle.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,7 +14,6 @@ public class UIButton : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
-    public int group;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     bool mValue;
 
@@ -25,14 +24,11 @@ public class UIToggle : MonoBehaviour
         {
             if (mValue == value) return;
             mValue = value;
-            if (value && group != 0)
-                foreach (UIToggle t in FindObjectsOfType<UIToggle>())
-                    if (t != this && t.group == group) t.value = false;
             EventDelegate.Execute(onChange);
         }
     }
 
-    void OnClick() { if (enabled) value = group != 0 || !value; }
+    void OnClick() { if (enabled) value = !value; }
 }
 
 public class UIInput : MonoBehaviour

@@ -29,10 +29,9 @@ namespace UnityEngine
         public bool loop;
         public float duration = 1f;
         public Color startColor = Color.white;
-        public int playCount;
         float? started;
         public bool isPlaying => started != null && (loop || Time.time < started + duration);
-        public void Play() { started = Time.time; playCount++; }
+        public void Play() { started = Time.time; }
         public void Stop() => started = null;
     }
 
