@@ -48,6 +48,14 @@ public static class Play
         Engine.Run(frames);
     }
 
+    // A new device in the game's town with the first run's help closed, as the jobs start.
+    public static void Town(bool online = false, int frames = 30)
+    {
+        NewDevice(online);
+        Start(2, frames);
+        Do("click Tutorial ShowBattleUI BattleUI");
+    }
+
     // One host command, e.g. Do("click GameController StartToBattle"); returns what it printed.
     public static string Do(string line)
     {

@@ -12,13 +12,6 @@ public class ServicesTests
     static string Text(StringUID id) => Linguist.Inst.GetString(id);
     static bool Active(string name) => GameObject.Find(name) != null;
 
-    static void Town(bool online)
-    {
-        Play.NewDevice(online);
-        Play.Start(2, 60);
-        Play.Do("click Tutorial ShowBattleUI BattleUI");
-    }
-
     // What the game prints while it runs the given frames.
     static string Frames(int n) => Play.Do("frames " + n);
 
@@ -34,7 +27,7 @@ public class ServicesTests
     // device (fresh prefs, the same services folder) and answers the restore prompt with LoadBtn.
     static void SaveAndRestore(Action before, Action between = null)
     {
-        Town(true);
+        Play.Town(true, 60);
         Play.Do("click GameController ReceiveBossReward"); // 10 gems through Tapjoy
         before();
         Play.Do("click GameData SaveGameData");
@@ -78,23 +71,23 @@ public class ServicesTests
     [Fact]
     public void LeaderboardAchievementsAndSavedGamesGoThroughPlayGames()
     {
-        Town(true);
+        Play.Town(true, 60);
         Assert.Contains("leaderboard YOUR_LEADERBOARD_ID: YOUR_LEADERBOARD_ID 0", Play.Do("click GameController LeaderboardBtn"));
         Assert.Contains("Play Games achievements unlocked", Play.Do("click GameController AchievementBtn"));
         Assert.Contains("saved games list", Play.Do("click GameController ShowSave"));
-        Town(false);
+        Play.Town(false, 60);
         Assert.Contains("connection failed: offline", Play.Do("click GameController LeaderboardBtn"));
     }
 
     [Fact]
     public void StoreShowsPricesAndAPurchaseAnswersUnpaid()
     {
-        Town(true);
+        Play.Town(true, 60);
         Assert.Equal("$2.99", Play.Label("payLbls1"));
         Assert.Contains("payment declined", Play.Do("click GameController BuyGem 0"));
         Frames(2);
         Assert.Equal(0, csData.Inst.Gem);
-        Town(false);
+        Play.Town(false, 60);
         Play.Do("click GameController BuyGem 0");
         Assert.Equal(Text(StringUID.STORE_ERROR), Play.Label("infoLbl"));
     }
@@ -102,7 +95,7 @@ public class ServicesTests
     [Fact]
     public void AdsAreNeverReadySoTheAngelPaysAGemAndTheGuardianComesWithoutAnAd()
     {
-        Town(true);
+        Play.Town(true, 60);
         Play.Do("click Angel ShowAd");
         Assert.Equal(Text(StringUID.READY_TO_AD), Play.Label("infoLbl"));
         Assert.Contains("InsufficientCurrency shown", Play.Do("click GameController ShowOfferWall"));
@@ -120,7 +113,7 @@ public class ServicesTests
     [Fact]
     public void SharesFailThroughTheStandInsLinksOpenAndRateIsSaved()
     {
-        Town(false);
+        Play.Town(false, 60);
         Assert.Contains("Share not delivered", Play.Do("click Social ShareScoreWithNative"));
         Assert.Contains("Twitter sign-in failed", Play.Do("click Social ShareScoreWithTwitter"));
         Play.Do("click Social ShareScoreWithInsta");
@@ -141,7 +134,7 @@ public class ServicesTests
     [Fact]
     public void CouponReadsTheTypedCode()
     {
-        Town(false);
+        Play.Town(false, 60);
         csCoupon.Inst.mInput.value = "[b]42[/b]"; // what the player typed
         Assert.Contains("[Log] 42", Play.Do("click Coupon Enter"));
         Assert.Equal(42, csCoupon.Inst.boss);
@@ -255,7 +248,7 @@ public class ServicesTests
     [Fact]
     public void NoCloudSaveWhileTheRestorePromptStandsUntilPassBtn()
     {
-        Town(true);
+        Play.Town(true, 60);
         Play.Do("click GameData SaveGameData");
         NewPrefs();
         Play.Start(2, 60); // a new device finds the save and asks
@@ -268,7 +261,7 @@ public class ServicesTests
     [Fact]
     public void SalePricesShowTheUndiscountedPriceAndTheLastPackIsNeverOnSale()
     {
-        Town(true);
+        Play.Town(true, 60);
         // sale.txt: 20, 0, 10, 0, 30 percent; products.txt: 0.99, 2.99, 4.99, 9.99, 24.99, 39.99.
         string[] pay = { "1.24", "$2.99", "5.54", "$9.99", "35.70", "$39.99" };
         string[] sale = { "20% sale", "", "10% sale", "", "30% sale" };
@@ -282,7 +275,7 @@ public class ServicesTests
     [Fact]
     public void APaidPackGivesTheGemsItsSkuNamesAndCanBeBoughtAgain()
     {
-        Town(true);
+        Play.Town(true, 60);
         Frames(2);
         int before = csData.Inst.Gem;
         for (int i = 0; i < 2; i++)

@@ -27,13 +27,6 @@ public class StartUpTests
         return new DateTime(x[0], x[1], x[2], x[3], x[4], x[5]);
     }
 
-    static void Town(bool online = false)
-    {
-        Play.NewDevice(online);
-        Play.Start(2);
-        Play.Do("click Tutorial ShowBattleUI BattleUI");
-    }
-
     // --- the jobs ---
 
     [Fact]
@@ -149,7 +142,7 @@ public class StartUpTests
     [Fact]
     public void EscapeInTownOpensTheQuitBoxNoClosesItYesSavesAndQuits()
     {
-        Town();
+        Play.Town();
         Play.Do("key escape");
         Engine.Run(20);
         Assert.Equal(csGameController.UI_STATE.QUIT, Gc.uState);
@@ -170,7 +163,7 @@ public class StartUpTests
     [Fact]
     public void EscapeInBattleOpensTheStopBoxAndYesRestartsTheRoad()
     {
-        Town();
+        Play.Town();
         Play.Do("click GameController StartToBattle");
         Play.Do("key escape");
         Assert.Equal(csGameController.UI_STATE.UPDOWN, Gc.uState);
@@ -193,7 +186,7 @@ public class StartUpTests
     [InlineData(true)]
     public void SaveAndQuitNeedsTheInternetThenSavesToTheCloudAndQuits(bool online)
     {
-        Town(online);
+        Play.Town(online);
         Engine.Run(10);
         Play.Do("key escape");
         string said = Play.Do("click GameController SaveAndQuit");
@@ -228,7 +221,7 @@ public class StartUpTests
     [Fact]
     public void ResetClearsTheSaveButTheKeptPrefsAndLoadsThePrologue()
     {
-        Town(true);
+        Play.Town(true);
         Play.Do("click GameController MusicSpeaker");
         Play.Do("click GameController AutoMode AutoModeLabel");
         csData.Inst.Set(csWords.STARTING_POINT, 3);
@@ -316,7 +309,7 @@ public class StartUpTests
     [Fact]
     public void QuitBoxStates()
     {
-        Town(true);
+        Play.Town(true);
         // Play Games connected: the middle (save and quit) button shows
         Play.Do("key escape");
         Assert.True(Gc.quitBtns[1].gameObject.activeSelf);
