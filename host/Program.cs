@@ -26,6 +26,7 @@ public static class Program
             if (args[i] == "--scene") scene = int.Parse(args[++i]);
             else if (args[i] == "--frames") frames = int.Parse(args[++i]);
         }
+        Engine.Reset();
         Scenes.Register();
         Scenes.Start(scene);
         Run(frames);

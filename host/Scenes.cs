@@ -122,7 +122,11 @@ public static class Scenes
         foreach (string name in new[] { "RoadToDragonBtn", "StartingPointBackSprite", "KeySprite" }) Go(name, town);
         GameObject fever = Go("GoldenKnightFeverSprites", town);
         var parts = new UISprite[5];
-        for (int i = 0; i < 5; i++) parts[i] = Go("golden_" + i, fever, typeof(UISprite)).GetComponent<UISprite>();
+        for (int i = 0; i < 5; i++)
+        {
+            parts[i] = Go("golden_" + i, fever, typeof(UISprite)).GetComponent<UISprite>();
+            parts[i].color = Color.black;
+        }
 
         GameObject setting = Go("SettingBox", ui);
         foreach (string name in new[] { "AutoModeLabel", "ShakeModeLabel", "BatteryModeLabel" }) Label(name, setting, "");

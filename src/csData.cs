@@ -302,6 +302,7 @@ public class csData : MonoBehaviour
 
         Set(csWords.INITIALIZE, init);
 		Set(csWords.GOOGLE_PLAY, googlePlay);
+        Set(csWords.FULL_SPEED, fullSpeed);
         Set(csWords.SFX, isSFXMute);
         Set(csWords.SFX_VOL, sfxVol);
         Set(csWords.MUSIC, isMscMute);

@@ -152,6 +152,7 @@ public class BattleTests : IDisposable
     public void FiveGoldenKnightPartsStartAFeverThatClearsTheRoadAndEndsAfter200Metres()
     {
         Battle();
+        Assert.All(Move.goldenKnightParts, p => Assert.Equal(Color.black, p.color));
         for (int i = 0; i < 4; i++)
         {
             LayPart(i);

@@ -225,6 +225,7 @@ public class StartUpTests
         Play.Do("click GameController MusicSpeaker");
         Play.Do("click GameController AutoMode AutoModeLabel");
         csData.Inst.Set(csWords.STARTING_POINT, 3);
+        csData.Inst.Set(csWords.FULL_SPEED, 2);
         Play.Do("click GameController Reset");
         Engine.Run(1);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<csPrologue>());
@@ -236,6 +237,7 @@ public class StartUpTests
         Assert.True(csData.Inst.GetBool(csWords.MUSIC));
         Assert.True(csData.Inst.GetBool(csWords.GOOGLE_PLAY));
         Assert.Equal(4, csData.Inst.GetInt(csWords.INITIALIZE));
+        Assert.Equal(2, csData.Inst.GetInt(csWords.FULL_SPEED));
         Assert.Equal(1, csData.Inst.GetInt(csWords.HERO_LEVEL + 0));
     }
 
