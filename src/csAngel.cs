@@ -402,6 +402,8 @@ public class csAngel : MonoBehaviour
             return;
         }
         csAchievement.Inst.AddHaloTap();
+        // The untapped-glow timer from Glow is cancelled, so it cannot end a later glow.
+        CancelInvoke(glowEndStr);
         GlowEnd();
         float num = UnityEngine.Random.Range(0f, 1f);
         // 35% of taps give 1 currency outright.

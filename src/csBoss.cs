@@ -1135,7 +1135,7 @@ public class csBoss : MonoBehaviour
 						order ++;
 					}
 
-					else if (enemySc.statSc.CHP < enemySc.statSc.MHP * .6f && order == 2) {
+					else if (enemySc.statSc.CHP < enemySc.statSc.MHP * .4f && order == 2) {
 						FallBack(6, .3f);
 						
 						order ++;

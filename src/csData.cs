@@ -402,8 +402,8 @@ public class csData : MonoBehaviour
     int EnemyAtk(int id)
     {
         // Atk runs in blocks of five, going up by 16 per block, with steps 2,5,8,12,16 in each
-        // block; id 0 gives -14 because floor is 0.
-        int floor = Mathf.CeilToInt(id * 0.2f);
+        // block; id 0 gives 2 and id 5 gives 18.
+        int floor = id / 5 + 1;
         int step = id % 5;
 
         int atk = 0;

@@ -694,7 +694,9 @@ public class csGameController : MonoBehaviour
 			return;                                                       
 
         uState = UI_STATE.LEFTRIGHT;
-		casheUstate = uState;
+		// Keeps UPDOWN remembered when a side window opens over a box, so HideRightWindow can
+		// return to it.
+		casheUstate = casheUstate == UI_STATE.UPDOWN ? casheUstate : uState;
 
 		Transform tf = go.transform;
 		// Side windows slide 470 units left to open and 470 back to close, so the open and close

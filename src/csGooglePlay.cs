@@ -131,6 +131,10 @@ public class csGooglePlay : MonoBehaviour
                 isRestoring = false;
             }
         }
+        else
+        {
+            isRestoring = false;
+        }
     }
 
     public void PassBtn()

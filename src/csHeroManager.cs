@@ -179,8 +179,10 @@ public class csHeroManager : MonoBehaviour
 
 		spr.SetSprite(str);
 		csObjectPool.Inst.projectileList[wpntype].pooledObject = projectObj;
-		// Clearing before adding leaves the fresh projectile as the pool's only entry, so no
-		// old-look projectile is reused.
+		// The old projectiles are destroyed and cleared before adding, which leaves the fresh
+		// projectile as the pool's only entry, so no old-look projectile is reused or left behind.
+		for(int i=0; i<csObjectPool.Inst.projectileList[wpntype].pooledObjects.size; i++)
+			Destroy(csObjectPool.Inst.projectileList[wpntype].pooledObjects[i].gameObject);
 		csObjectPool.Inst.projectileList[wpntype].pooledObjects.Clear();
 		csObjectPool.Inst.projectileList[wpntype].pooledObjects.Add(tf);
 	}

@@ -254,6 +254,8 @@ public class csInfo : MonoBehaviour
         {
             WWW www = new WWW(saleUrl);
             yield return www;
+            // A failed download leaves the sale values at 0, as without a connection.
+            if (!string.IsNullOrEmpty(www.error)) yield break;
             XmlDocument XmlDoc = new XmlDocument();
             // A null resolver stops external DTDs and entities in the downloaded XML from being
             // fetched.

@@ -8,6 +8,12 @@ public class csInstagram : MonoBehaviour
 		AndroidInstagramManager.OnPostingCompleteAction += OnPostingCompleteAction;
 	}
 
+	// The static event outlives this scene's object, so the handler leaves with it.
+	void OnDestroy ()
+	{
+		AndroidInstagramManager.OnPostingCompleteAction -= OnPostingCompleteAction;
+	}
+
 	/// <summary>
 	/// A successful post counts toward quest 8 and saves that quest at once. A failure only shows a
 	/// toast.

@@ -587,7 +587,6 @@ public class csLookManager : MonoBehaviour
 
     public void SetType(GameObject go)
     {
-        Select(go);
         int n = int.Parse(go.name);
         weaponType = (WEAPON_TYPE)n;
 
@@ -596,6 +595,8 @@ public class csLookManager : MonoBehaviour
             miscQuantLbls[i].text = miscItemQuant[i].ToString();
             miscQuantLbls[i].color = Color.white;
         }
+        // Select last, so a locked look keeps its owned/required counts in green and red.
+        Select(go);
     }
 
     public void Init()
@@ -741,7 +742,7 @@ public class csLookManager : MonoBehaviour
             miscTf.localScale = Vector3.one;
             miscTf.localPosition = new Vector2(xPos, yPos);
 
-            if (i % 2 == 0)
+            if (i % 2 == 1)
             {
                 xPos= 61f;
                 yPos -= 60f;

@@ -196,7 +196,7 @@ public class csMove : MonoBehaviour
                                                 if (Input.GetTouch(i).phase == TouchPhase.Began)
                                                 {
                                                     // We transform the touch position into word space from screen space and store it.
-                                                    Vector2 touchPosWorld = (Vector2)UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+                                                    Vector2 touchPosWorld = (Vector2)UICamera.mainCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
 
                                                     // We now raycast with this information. If we have hit something we can process it.
                                                     Collider2D hitCollider = Physics2D.OverlapPoint(touchPosWorld);
@@ -237,7 +237,7 @@ public class csMove : MonoBehaviour
                                                 if (Input.GetTouch(i).phase == TouchPhase.Began)
                                                 {
                                                     // We transform the touch position into word space from screen space and store it.
-                                                    Vector2 touchPosWorld = (Vector2)UICamera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+                                                    Vector2 touchPosWorld = (Vector2)UICamera.mainCamera.ScreenToWorldPoint(Input.GetTouch(i).position);
 
                                                     // We now raycast with this information. If we have hit something we can process it.
                                                     Collider2D hitCollider = Physics2D.OverlapPoint(touchPosWorld);

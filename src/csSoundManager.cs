@@ -87,11 +87,9 @@ public class csSoundManager : MonoBehaviour
     {
         foreach (AudioSource k in _channels)
         {
-            // Only sources that are still playing are unmuted here.
-            if (k.isPlaying)
-            {
-                k.mute = false;
-            }
+            // Every source is unmuted, also one whose clip ended while muted, since PlaySound
+            // reuses idle channels as they are.
+            k.mute = false;
         }
     }
 }

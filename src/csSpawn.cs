@@ -325,13 +325,13 @@ public class csSpawn : MonoBehaviour
 
     /// <summary>
     /// Beyond the table, attack follows a repeating step of 16 per five ids. For id 12: SP1 =
-    /// ceil(2.4) = 3 and SP3 = 2, so attack = 8 + 16 * 2 = 40.
+    /// 12 / 5 + 1 = 3 and SP3 = 2, so attack = 8 + 16 * 2 = 40.
     /// </summary>
     public int GetMonsterAtk(int id)
     {
         if (id > csData.Inst.ATKAttributes.Length - 1)
         {
-            int SP1 = Mathf.CeilToInt(id * 0.2f);
+            int SP1 = id / 5 + 1;
             int SP3 = id % 5;
             int conv = 0;
 

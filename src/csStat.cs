@@ -278,23 +278,23 @@ public class csStat : MonoBehaviour {
 		
 		switch (wpnTrait) {
 		case (int)csWeapon.Trait.Glow:
-			mhp = (ObscuredLong)Mathf.RoundToInt((long)mhp * 1.02f);
+			mhp = (ObscuredLong)(long)Mathf.Round((long)mhp * 1.02f);
 			break;
 			
 		case (int)csWeapon.Trait.Strong:
-			mhp = (ObscuredLong)Mathf.RoundToInt((long)mhp * 1.03f);
+			mhp = (ObscuredLong)(long)Mathf.Round((long)mhp * 1.03f);
 			break;
 			
 		case (int)csWeapon.Trait.Protect:
-			mhp = (ObscuredLong)Mathf.RoundToInt((long)mhp * 1.05f);
+			mhp = (ObscuredLong)(long)Mathf.Round((long)mhp * 1.05f);
 			break;
 			
 		case (int)csWeapon.Trait.Genious:
-			mhp = (ObscuredLong)Mathf.RoundToInt((long)mhp * 1.07f);
+			mhp = (ObscuredLong)(long)Mathf.Round((long)mhp * 1.07f);
 			break;
 			
 		case (int)csWeapon.Trait.Legend:
-			mhp = (ObscuredLong)Mathf.RoundToInt((long)mhp * 1.11f);
+			mhp = (ObscuredLong)(long)Mathf.Round((long)mhp * 1.11f);
 			break;
 			
 		case (int)csWeapon.Trait.GlowL:

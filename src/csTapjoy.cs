@@ -184,7 +184,7 @@ public class csTapjoy : MonoBehaviour {
 	{
 		
 		int aw = balance - csData.Inst.Gem ;
-		if(csGameController.Inst && aw >1)
+		if(csGameController.Inst && aw > 0)
 		{
 			csGameController.Inst.DisplayAward (1, aw);
 		}

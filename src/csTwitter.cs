@@ -8,6 +8,12 @@ public class csTwitter : MonoBehaviour {
         SA.Common.Pattern.Singleton<AndroidTwitterManager>.Instance.OnPostingCompleteAction += OnPostingCompleteAction;
         SA.Common.Pattern.Singleton<AndroidTwitterManager>.Instance.Init();
 	}
+
+	// The manager outlives this scene's object, so the handler leaves with it.
+	void OnDestroy () {
+        if (SA.Common.Pattern.Singleton<AndroidTwitterManager>.IsDestroyed == false)
+            SA.Common.Pattern.Singleton<AndroidTwitterManager>.Instance.OnPostingCompleteAction -= OnPostingCompleteAction;
+	}
 	
     /// <summary>
     /// Success counts toward quest 6 and is saved at once, the same way Instagram posts count

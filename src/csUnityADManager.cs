@@ -59,7 +59,7 @@ public class csUnityADManager : MonoBehaviour {
 		case 3:
 			// About 51% more attack; OneMinute resets it back to 1.
 			csGameController.Inst.adATKIncreaseFactor = 1.51f;
-			StartCoroutine("OneMinute");
+			StartCoroutine("OneMinute", code);
 			break;
 		case 4:
 			csItemManager.Inst.TurnOnGuardian();
@@ -67,7 +67,7 @@ public class csUnityADManager : MonoBehaviour {
 			break;
 		case 5:
 			csGameController.Inst.maxSpeed = true;
-			StartCoroutine("OneMinute");
+			StartCoroutine("OneMinute", code);
 			break;
 		case 6:
 			csGoldenChest.Inst.FeverDouble();
@@ -79,23 +79,26 @@ public class csUnityADManager : MonoBehaviour {
 
 	}
 	
+	// The latest timer of each boost (by reward code); an earlier one leaves that boost on.
+	int[] boostTimers = new int[6];
+
 	/// <summary>
 	/// Counts 0.5 s per tick only while the UI is IDLE, so time in menus does not use up the boost;
 	/// 120 idle ticks end it.
 	/// </summary>
-	IEnumerator OneMinute() {
+	IEnumerator OneMinute(int code) {
 		float fTime = 0;
+		int timer = ++boostTimers[code];
 		while(true) {
 			if(csGameController.Inst.uState == csGameController.UI_STATE.IDLE) {
 				fTime += 0.5f;
 				if(fTime >= 60) {
 
-					// Clears both boosts at once, so a second boost started earlier ends with the
-					// first timer.
-					if(csGameController.Inst.maxSpeed){
+					// Ends only its own boost, and only if no later ad restarted that boost.
+					if(code == 5 && timer == boostTimers[code] && csGameController.Inst.maxSpeed){
 						csGameController.Inst.maxSpeed = false;
 					}
-					if(csGameController.Inst.adATKIncreaseFactor > 1) {
+					if(code == 3 && timer == boostTimers[code] && csGameController.Inst.adATKIncreaseFactor > 1) {
 						csGameController.Inst.adATKIncreaseFactor = 1f;
 					}
 					break;

@@ -22,9 +22,13 @@ public class csVungleManager : MonoBehaviour {
 	private static csVungleManager inst;
 	
 	void Awake () {
-		// Subscribed in Awake and never removed, so the handler lives as long as the static Vungle
-		// event.
+		// Subscribed in Awake and removed in OnDestroy, so a reloaded scene leaves no stale handler
+		// on the static Vungle event.
 		Vungle.onAdFinishedEvent += onAdFinishedEvent;
+	}
+
+	void OnDestroy () {
+		Vungle.onAdFinishedEvent -= onAdFinishedEvent;
 	}
 	
 	
@@ -55,8 +59,9 @@ public class csVungleManager : MonoBehaviour {
 	}
 	
 	void onAdFinishedEvent (AdFinishedEventArgs arg) {
-		// Granted on any finish event without checking completion, unlike the Unity Ads path.
-		csUnityADManager.Inst.OnADEnd(code);
+		// Granted only for a completed view, like the Unity Ads path.
+		if (arg.IsCompletedView)
+			csUnityADManager.Inst.OnADEnd(code);
 	}
 	
 	/// <summary>

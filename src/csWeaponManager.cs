@@ -496,9 +496,9 @@ public class csWeaponManager : MonoBehaviour
 			// same threshold marks a type as uncertified in EquipBtn.
 			if(p<1000)
 			{
-				// The header offset depends on whether the last row was full: xMax is 6 right
-				// after a wrap, when y has already moved down 70.
-				x = 0; y -= (xMax==6) ? -25 : 45;
+				// The header offset depends on whether the last row was full: xMax is a multiple
+				// of 6 right after a wrap, when y has already moved down 70.
+				x = 0; y -= (xMax>0 && xMax%6==0) ? -25 : 45;
 				SetCategory(i,ref x,ref y);
 				x = -176; y -= 45; xMax = 0;
 			}

@@ -52,7 +52,11 @@ public class csXmasReward : MonoBehaviour
 		else if (csVungleManager.Inst.GetReadyToVungle())
 			csVungleManager.Inst.ShowVungleAD(7);
 		else
+		{
+			// No ad to watch: the button comes back so the player can try again.
+			tf.gameObject.SetActive(true);
 			csGameController.Inst.ShowInfoMessege(StringUID.READY_TO_AD);
+		}
 	}
 	
 	public void GemRoulette()

@@ -24,7 +24,7 @@ namespace UnityEngine.Advertisements
     }
 }
 
-public class AdFinishedEventArgs { }
+public class AdFinishedEventArgs { public bool IsCompletedView; }
 
 public static class Vungle
 {

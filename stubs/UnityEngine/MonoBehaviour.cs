@@ -34,6 +34,7 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Engine.time + time));
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(t => t.owner == this && t.method == methodName);
     }
 
     public class YieldInstruction { }

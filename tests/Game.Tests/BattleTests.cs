@@ -287,6 +287,14 @@ public class BattleTests : IDisposable
     }
 
     [Fact]
+    public void EnemyAttackRisesBy16EveryFiveIdsInTheTableAndPastIt()
+    {
+        Town();
+        Assert.Equal(new[] { 2, 5, 8, 12, 16, 18, 21 }, csData.Inst.ATKAttributes.Take(7));
+        Assert.Equal(new[] { 6402, 6405, 6416, 6418 }, new[] { 2000, 2001, 2004, 2005 }.Select(Spawn.GetMonsterAtk));
+    }
+
+    [Fact]
     public void TheSpawnerKeepsEightCellsAheadLaysOneBossOrOneDragonThenOnlyEmptyCellsAndNoMonstersInTheDungeon()
     {
         Battle();

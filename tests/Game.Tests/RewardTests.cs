@@ -169,6 +169,7 @@ public class RewardTests
         Play.Do("click XmasReward OpenXmasRewardChest");
         Play.Do("click XmasReward ADRoulette");
         Assert.Equal(Linguist.Inst.GetString(StringUID.READY_TO_AD), Info);
+        Assert.True(csXmasReward.Inst.greatChestSpr.transform.Find("Btn").gameObject.activeSelf);
 
         Play.Do("click XmasReward Init");
         Gems(20);

@@ -97,6 +97,11 @@ public class StartUpTests
             Play.Do("click GameController " + mode + " " + mode + "Label");
             Assert.Equal("on", Setting(mode + "Label").text);
         }
+        // Sound stopped and resumed leaves no channel muted, the idle ones included.
+        csSoundManager sfx = GameObject.Find("GameController").GetComponent<csSoundManager>();
+        sfx.StopSound();
+        sfx.ResumeSound();
+        Assert.DoesNotContain(sfx.GetComponents<AudioSource>(), c => c.mute);
         Play.Do("click GameController SFXSpeaker");
         Play.Do("click GameController MusicSpeaker");
         Play.Do("click Music VolumeDown");

@@ -152,6 +152,8 @@ public class UpgradeTests
         Device(Enumerable.Range(0, 28).Select(i => (csWords.MISC_QUANT + i, (object)3)).ToArray());
         Play.Do("click GameController WindowEnabler LookPanel2");
         Play.Do("click LookManager SetType 8");
+        Assert.Equal("3/8", csLookManager.Inst.miscQuantLbls[0].text);
+        Assert.Equal(Color.red, csLookManager.Inst.miscQuantLbls[0].color);
         Play.Do("click LookManager Combine");
         Assert.Equal(Said(StringUID.NOT_ENOUGH_MAT), Play.Label("infoLbl"));
         Assert.False(csData.Inst.GetBool(csWords.HERO_LOOK_UNLOCK + 0 + 8));
