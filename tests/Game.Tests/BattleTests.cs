@@ -1,4 +1,4 @@
-// Jobs 7-9, 16, 22: a battle run, bosses, the golden knight's fever, items, the dragon dungeon; then the rules they
+// A battle run, bosses, the golden knight's fever, items, the dragon dungeon; then the rules they
 // rest on: damage, critical hits and dodges, the cells the spawner lays ahead, the boss and dragon triggers, the fever's length.
 using System;
 using System.IO;
@@ -70,7 +70,7 @@ public class BattleTests : IDisposable
     static int Casts => ((int[])typeof(csAchievement).GetField("questProgresses", System.Reflection.BindingFlags.Instance
         | System.Reflection.BindingFlags.NonPublic).GetValue(csAchievement.Inst))[5];
 
-    // --- the jobs ---
+    // --- the game's features ---
 
     [Fact]
     public void ABattleRunWalksFightsPaysGoldAndEndsInBattleOverThatCountsDownToARestart()

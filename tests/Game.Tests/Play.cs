@@ -48,7 +48,7 @@ public static class Play
         Engine.Run(frames);
     }
 
-    // A new device in the game's town with the first run's help closed, as the jobs start.
+    // A new device in the game's town with the first run's help closed, where most tests start.
     public static void Town(bool online = false, int frames = 30)
     {
         NewDevice(online);

@@ -1,4 +1,4 @@
-// Jobs 17-21, 23: the gem shop, time rewards, daily reward, quests, Christmas roulette, bestiary; then the rules they
+// The gem shop, time rewards, daily reward, quests, Christmas roulette, bestiary; then the rules they
 // rest on: the gem-check states, the gold-while-away formula, the reward rolls' branches, the quest goals.
 // Gems come only the way the game gives them: csGameController.ReceiveBossReward awards 10 through Tapjoy.
 using System;
@@ -71,7 +71,7 @@ public class RewardTests
 
     static UILabel Page(string path) => GameObject.Find("BestiaryBox").transform.Find(path + "/Text").GetComponent<UILabel>();
 
-    // --- the jobs ---
+    // --- the game's features ---
 
     [Fact]
     public void GemShopGrantsTheProductAndTakesItsPriceOrRefusesWhenShort()

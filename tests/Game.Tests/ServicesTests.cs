@@ -1,4 +1,4 @@
-// Jobs 24-27, 30, 31, 33: cloud save, store, ads, sharing and links, coupon, tutorial, test scripts;
+// Cloud save, store, ads, sharing and links, coupon, tutorial, test scripts;
 // then the rules they rest on: the save row written and read back, the gem balance on restore, the sale prices.
 using System;
 using System.IO;
@@ -40,7 +40,7 @@ public class ServicesTests
         Frames(5);
     }
 
-    // --- the jobs ---
+    // --- the game's features ---
 
     [Fact]
     public void CloudSaveRestoresProgressOnANewDevice()
@@ -185,7 +185,7 @@ public class ServicesTests
         Assert.DoesNotContain("[Exception]", log.ToString());
     }
 
-    // --- the rules they rest on ---
+    // --- the rules ---
 
     [Fact]
     public void EverySectionOfTheSaveRowReadsBack()

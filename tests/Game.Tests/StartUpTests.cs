@@ -1,4 +1,4 @@
-// Jobs 1-6, 28, 29, 32: splash, prologue, save data, labels, settings, starting point, quit and pause, reset, server time;
+// Splash, prologue, save data, labels, settings, starting point, quit and pause, reset, server time;
 // then the rules they rest on: the INITIALIZE steps, the starting-point bounds, the quit states.
 using System;
 using System.Linq;
@@ -27,7 +27,7 @@ public class StartUpTests
         return new DateTime(x[0], x[1], x[2], x[3], x[4], x[5]);
     }
 
-    // --- the jobs ---
+    // --- the game's features ---
 
     [Fact]
     public void SplashShowsTheGenuineNoticeOpensTheHomepageAndEscapeQuits()

@@ -1,4 +1,4 @@
-// Jobs 10-15 of JOBS.md (mercenaries, spell, weapons, looks and companions, ability book, rebirth and fallback)
+// Mercenaries, spell, weapons, looks and companions, ability book, rebirth and fallback,
 // through the host's clicks, then the cost formulas and gates they rest on.
 using System.Linq;
 using UnityEngine;
@@ -36,7 +36,7 @@ public class UpgradeTests
 
     static csItemTemplate WeaponCell(int slot) => Object.FindObjectsOfType<csItemTemplate>().First(t => t.EssentialID == slot);
 
-    // --- job 10 ---
+    // --- mercenaries ---
     [Fact]
     public void HiringAndLevellingAMercenarySpendsGoldAndSavesTheLevel()
     {
@@ -73,7 +73,7 @@ public class UpgradeTests
         Assert.Equal(0, Int(csWords.HERO_LEVEL + 1));
     }
 
-    // --- job 11 ---
+    // --- spell ---
     [Fact]
     public void SpellLevelUpSpendsGoldRaisesTheLevelAndThePower()
     {
@@ -86,7 +86,7 @@ public class UpgradeTests
         Assert.Equal(Said(StringUID.NOT_ENOUGH_GOLD), Play.Label("infoLbl"));
     }
 
-    // --- job 12 ---
+    // --- weapons ---
     [Fact]
     public void ForgingWithIronFillsASlotAndLightsItsBestiaryPage()
     {
@@ -145,7 +145,7 @@ public class UpgradeTests
         Assert.Equal(3000039 - 47 - 2120 - 2221200, Gold);
     }
 
-    // --- job 13 ---
+    // --- looks and companions ---
     [Fact]
     public void CombiningALookSpendsMaterialsAndEquipsItOnTheHero()
     {
@@ -213,7 +213,7 @@ public class UpgradeTests
         Assert.Equal("2", csLookManager.Inst.eggLbl.text);
     }
 
-    // --- job 14 ---
+    // --- ability book ---
     [Fact]
     public void TheBookTeachesInOrderForIronAndOpensTheAwakening()
     {
@@ -264,7 +264,7 @@ public class UpgradeTests
         Assert.Equal(900, Int(csWords.IRON));
     }
 
-    // --- job 15 ---
+    // --- rebirth and fallback ---
     static readonly string[] rebirthButtons = { "WeaponMasterBtn", "MercMasterBtn", "SlashMasterBtn", "SkillMasterBtn", "LuckyStrikeBtn",
         "GoldCollectionBtn", "MonsterHPBtn", "BossHPBtn", "HeroCostBtn", "MercCostBtn", "SkillCostBtn", "PotionMasterBtn" };
 
@@ -312,7 +312,7 @@ public class UpgradeTests
         Assert.StartsWith("[ffff00]lv.3[-]", csFallback.Inst.fallbackLbl.text);
     }
 
-    // --- the rules the jobs rest on ---
+    // --- the rules ---
     [Fact]
     public void LevelCostsFollowTheirFormulasAndTheRebirthDiscounts()
     {
