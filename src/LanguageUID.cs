@@ -1,6 +1,5 @@
 /// <summary>
 /// Languages of the string table; the names are the language elements of Text/StringDictionary.
-/// Code tests (int)currentLanguage == 0 for English.
 /// </summary>
 public enum LanguageUID
 {

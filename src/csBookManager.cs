@@ -159,8 +159,8 @@ public class csBookManager : MonoBehaviour
 
 		if( level >= awakeningMaxLevel )
 		{
-			awakeningBeforeLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]lv."+level+"[-] [FF4B4B] " : "[FFFF00]레벨."+level+"[-] [FF4B4B]";
-			awakeningAfterLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]lv.max[-] [FF4B4B]" : "[FFFF00]레벨.max[-] [FF4B4B]";
+			awakeningBeforeLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]lv."+level+"[-] [FF4B4B] " : "[FFFF00]레벨."+level+"[-] [FF4B4B]";
+			awakeningAfterLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]lv.max[-] [FF4B4B]" : "[FFFF00]레벨.max[-] [FF4B4B]";
 			switch( classType )
 			{
 			case 0:
@@ -228,8 +228,8 @@ public class csBookManager : MonoBehaviour
 		}
 		else
 		{
-			awakeningBeforeLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]lv."+level+"[-] [FF4B4B]" : "[FFFF00]레벨."+level+"[-] [FF4B4B]";
-			awakeningAfterLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]lv."+(level+1)+"[-] [FF4B4B]" : "[FFFF00]레벨."+(level+1)+"[-] [FF4B4B]";
+			awakeningBeforeLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]lv."+level+"[-] [FF4B4B]" : "[FFFF00]레벨."+level+"[-] [FF4B4B]";
+			awakeningAfterLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]lv."+(level+1)+"[-] [FF4B4B]" : "[FFFF00]레벨."+(level+1)+"[-] [FF4B4B]";
 			switch( classType )
 			{
 			case 0:
@@ -319,7 +319,7 @@ public class csBookManager : MonoBehaviour
 
 		awakeningBtn.SetActive(!(level >= awakeningMaxLevel));
 
-		awakeningTitleLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]lv."+level+"[-] [FF4B4B]" : "[FFFF00]레벨."+level+"[-] [FF4B4B]";
+		awakeningTitleLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]lv."+level+"[-] [FF4B4B]" : "[FFFF00]레벨."+level+"[-] [FF4B4B]";
 		// The price lookup is skipped at the max level, so it is never asked for a level at or
 		// past 25.
 		awakeningPriceLbl.text = level >= awakeningMaxLevel ? "max" : csData.Inst.GetAwakeningPrice(level, classType).ToString();
@@ -381,7 +381,7 @@ public class csBookManager : MonoBehaviour
 
 		if( !IsLearnable(id) ) 
 		{
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 
@@ -390,7 +390,7 @@ public class csBookManager : MonoBehaviour
 		// Abilities must be learned in order, so only the next unlearned slot is accepted.
 		if( id != level ) 
 		{
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 
@@ -400,7 +400,7 @@ public class csBookManager : MonoBehaviour
 		if( needIron > myIron ) 
 		{
 			csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_IRON);
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 

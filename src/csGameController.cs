@@ -238,7 +238,7 @@ public class csGameController : MonoBehaviour
 		if (speedUpState == 1) {
 			GameObject go = GameObject.Find ("FullSpeedText");
 			UILabel lbl = go.GetComponent<UILabel> ();
-			lbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "unlock [0080FF]x 3 speed[-]" : "돌격 [0080FF]속도 3배[-]";
+			lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "unlock [0080FF]x 3 speed[-]" : "돌격 [0080FF]속도 3배[-]";
 
 			go = GameObject.Find ("FullSpeedStarLabel");
 			lbl = go.GetComponent<UILabel> ();
@@ -387,8 +387,8 @@ public class csGameController : MonoBehaviour
 
 		if (csData.Inst.IntoDungeon)
         {
-			curLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "distance : " + bufferInt.ToString() : "현재 기록 : " + bufferInt.ToString();
-			bestLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "best : " + currnetDist.ToString() : "최고 기록 : " + currnetDist.ToString();
+			curLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "distance : " + bufferInt.ToString() : "현재 기록 : " + bufferInt.ToString();
+			bestLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "best : " + currnetDist.ToString() : "최고 기록 : " + currnetDist.ToString();
 
 			csData.Inst.Set (csWords.LAIR_DISTANCE, currnetDist);
 			// Clearing the dungeon flag here means the next scene load starts on the normal road.
@@ -396,8 +396,8 @@ public class csGameController : MonoBehaviour
         }
         else
         {
-			curLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "distance : " + bufferInt.ToString() : "현재 기록 : " + bufferInt.ToString();
-			bestLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "best : " + currnetDist.ToString() : "최고 기록 : " + currnetDist.ToString();
+			curLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "distance : " + bufferInt.ToString() : "현재 기록 : " + bufferInt.ToString();
+			bestLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "best : " + currnetDist.ToString() : "최고 기록 : " + currnetDist.ToString();
 
 			csData.Inst.Set (csWords.DISTANCE, currnetDist);
 			csGooglePlay.Inst.SummitScore (currnetDist);
@@ -494,19 +494,19 @@ public class csGameController : MonoBehaviour
 		// tempX may not exceed the stored STARTING_POINT; a refused step plays sound 7 instead of
 		// 6.
 		if (tempX > maxStart - 1)
-		{	PlaySound(7); return;	}
+		{	PlaySound((int)SOUND.DENY); return;	}
         tempX = tempX + 1;
 		startingMoveXLbl.text = tempX == 0 ? "0 m" : (1000*(2*tempX - 1)).ToString() + " m";
-		PlaySound(6);
+		PlaySound((int)SOUND.CLICK);
     }
 
     public void StartingPointMinus()
     {
 		if (tempX <= 0)
-		{	PlaySound(7); return;	}
+		{	PlaySound((int)SOUND.DENY); return;	}
 		tempX = tempX - 1;
 		startingMoveXLbl.text = tempX == 0 ? "0 m" : (1000*(2*tempX - 1)).ToString() + " m";
-		PlaySound(6);
+		PlaySound((int)SOUND.CLICK);
     }
 
 	public void StartingPointMax()
@@ -514,7 +514,7 @@ public class csGameController : MonoBehaviour
 		int maxStart = csData.Inst.GetInt (csWords.STARTING_POINT);
 		tempX = maxStart;
 		startingMoveXLbl.text = tempX == 0 ? "0 m" : (1000 * (2 * tempX - 1)).ToString() + " m";
-		PlaySound(6);
+		PlaySound((int)SOUND.CLICK);
 	}
 
 	public void ShowInfoMessege(StringUID id)
@@ -644,7 +644,7 @@ public class csGameController : MonoBehaviour
 
 	public void CreditBtn()
 	{
-		PlaySound (6);
+		PlaySound ((int)SOUND.CLICK);
 		creditBox.SetActive (true);
 		Transform btn = creditBox.transform;
 		Transform lblTf = btn.FindChild ("Label");
@@ -681,13 +681,13 @@ public class csGameController : MonoBehaviour
         else
         {
             go.SetActive(true);
-            PlaySound(6);
+            PlaySound((int)SOUND.CLICK);
         }
     }
 
 	public void ShowRightWindow(GameObject go)
 	{
-		PlaySound (6);
+		PlaySound ((int)SOUND.CLICK);
 
 		// A second call while a side window is open is ignored, so the window is never slid twice.
 		if (uState == UI_STATE.LEFTRIGHT) 
@@ -841,7 +841,7 @@ public class csGameController : MonoBehaviour
 		LeanTween.moveLocalY (go, 0f, easeTime).setEase(uiEase);
 
 		StartCoroutine ("ShowingBox", go);
-		PlaySound (6);
+		PlaySound ((int)SOUND.CLICK);
 		System.GC.Collect ();
 	}
 
@@ -931,7 +931,7 @@ public class csGameController : MonoBehaviour
 		
 		GameObject go = GameObject.Find ("QuitBoxLabel");
 		UILabel lbl = go.GetComponent<UILabel> ();
-		lbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "saving" : "저장 중";
+		lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "saving" : "저장 중";
 
 		while (true) 
 		{
@@ -948,7 +948,7 @@ public class csGameController : MonoBehaviour
 
 		uState = UI_STATE.IDLE;
 		csAdmobManager.Inst.isCloseReady = false;
-		PlaySound (6);
+		PlaySound ((int)SOUND.CLICK);
 
         switch (gState)
         {
@@ -978,7 +978,7 @@ public class csGameController : MonoBehaviour
     public void OnNeverShowAgain(bool boolean)
     {
         csData.Inst.Set(csWords.NEVER_SHOW_AGAIN, boolean);
-        PlaySound(6);
+        PlaySound((int)SOUND.CLICK);
     }
 
     /// <summary> 기존 유저 중에 탭조이 혜택을 아직 못 받은 경우 선물 보내주는 함수 </summary>

@@ -262,7 +262,7 @@ public class csGoldenChest : MonoBehaviour
     {
         if ( false == csInternet.isConnected )
         {
-            csGameController.Inst.PlaySound( 7 );
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             csGameController.Inst.ShowInfoMessege( StringUID.INTERNET_REACHABLITY );
             return;
         }
@@ -330,7 +330,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -347,7 +347,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -364,7 +364,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -429,7 +429,7 @@ public class csGoldenChest : MonoBehaviour
                     if ( csData.Inst.Gem < gemPrice )
                     {
                         csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                        csGameController.Inst.PlaySound( 7 );
+                        csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                         return;
                     }
 
@@ -442,7 +442,7 @@ public class csGoldenChest : MonoBehaviour
                     if ( csData.Inst.Gem < gemPrice )
                     {
                         csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                        csGameController.Inst.PlaySound( 7 );
+                        csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                         return;
                     }
 
@@ -456,7 +456,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -472,7 +472,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -488,7 +488,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -500,7 +500,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -517,7 +517,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -537,7 +537,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -555,7 +555,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -573,7 +573,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -628,7 +628,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 
@@ -641,7 +641,7 @@ public class csGoldenChest : MonoBehaviour
                 if ( csData.Inst.Gem < gemPrice )
                 {
                     csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GEM );
-                    csGameController.Inst.PlaySound( 7 );
+                    csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                     return;
                 }
 

@@ -116,7 +116,7 @@ public class csItemManager : MonoBehaviour
 
         if (numOfHPPotion <= 0)
         {
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 

@@ -295,7 +295,7 @@ public class csLookManager : MonoBehaviour
         if (eggRequired > egg)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_EGG);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -351,7 +351,7 @@ public class csLookManager : MonoBehaviour
             if (nedIron > iron)
             {
                 csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_IRON);
-                csGameController.Inst.PlaySound(7);
+                csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                 return;
             }
 
@@ -491,7 +491,7 @@ public class csLookManager : MonoBehaviour
     public void OpenBbokiBox(GameObject go0, GameObject go1, UISprite ironSpr, UILabel priceLbl)
     {
         go1.SetActive(true);
-        csGameController.Inst.PlaySound(6);
+        csGameController.Inst.PlaySound((int)csGameController.SOUND.CLICK);
         int id = int.Parse(go0.name);
 
         LeanTween.cancel(go1);
@@ -709,7 +709,7 @@ public class csLookManager : MonoBehaviour
         if (noMaterial)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 

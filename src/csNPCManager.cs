@@ -51,7 +51,7 @@ public class csNPCManager : MonoBehaviour
         {
             // 닌자
             case 1:
-                ninjaLbls[0].text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]" + num1Str + lv + "[-] ninja" : "[FFFF00]" + num2Str + lv + "[-] 닌자";
+                ninjaLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] ninja" : "[FFFF00]" + num2Str + lv + "[-] 닌자";
                 ninjaLbls[1].text = atk;
                 ninjaLbls[2].text = tpaStr;
                 ninjaLbls[3].text = cost.ToString();
@@ -59,7 +59,7 @@ public class csNPCManager : MonoBehaviour
                 break;
             // 사냥꾼
             case 2:
-                rangerLbls[0].text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]" + num1Str + lv + "[-] ranger" : "[FFFF00]" + num2Str + lv + "[-] 사냥꾼";
+                rangerLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] ranger" : "[FFFF00]" + num2Str + lv + "[-] 사냥꾼";
                 rangerLbls[1].text = atk;
                 rangerLbls[2].text = tpaStr;
                 rangerLbls[3].text = cost.ToString();
@@ -67,7 +67,7 @@ public class csNPCManager : MonoBehaviour
                 break;
             // 군인
             case 3:
-                soldierLbls[0].text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]" + num1Str + lv + "[-] soldier" : "[FFFF00]" + num2Str + lv + "[-] 군사";
+                soldierLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] soldier" : "[FFFF00]" + num2Str + lv + "[-] 군사";
                 soldierLbls[1].text = atk;
                 soldierLbls[2].text = tpaStr;
                 soldierLbls[3].text = cost.ToString();
@@ -75,7 +75,7 @@ public class csNPCManager : MonoBehaviour
                 break;
             // 기사
             case 4:
-                dknightLbls[0].text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]" + num1Str + lv + "[-] knight" : "[FFFF00]" + num2Str + lv + "[-] 기사";
+                dknightLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] knight" : "[FFFF00]" + num2Str + lv + "[-] 기사";
                 dknightLbls[1].text = atk;
                 dknightLbls[2].text = tpaStr;
                 dknightLbls[3].text = cost.ToString();
@@ -83,7 +83,7 @@ public class csNPCManager : MonoBehaviour
                 break;
             // 전사
             case 5:
-                warriorLbls[0].text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]" + num1Str + lv + "[-] warrior" : "[FFFF00]" + num2Str + lv + "[-] 전사";
+                warriorLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] warrior" : "[FFFF00]" + num2Str + lv + "[-] 전사";
                 warriorLbls[1].text = atk;
                 warriorLbls[2].text = tpaStr;
                 warriorLbls[3].text = cost.ToString();
@@ -91,7 +91,7 @@ public class csNPCManager : MonoBehaviour
                 break;
             // 무사
             case 6:
-                samuraiLbls[0].text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]" + num1Str + lv + "[-] samurai" : "[FFFF00]" + num2Str + lv + "[-] 무사";
+                samuraiLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] samurai" : "[FFFF00]" + num2Str + lv + "[-] 무사";
                 samuraiLbls[1].text = atk;
                 samuraiLbls[2].text = tpaStr;
                 samuraiLbls[3].text = cost.ToString();
@@ -99,7 +99,7 @@ public class csNPCManager : MonoBehaviour
                 break;
             // 마법사
             case 7:
-                magicianLbls[0].text = (int)Linguist.Inst.currentLanguage == 0 ? "[FFFF00]" + num1Str + lv + "[-] magician" : "[FFFF00]" + num2Str + lv + "[-] 법사";
+                magicianLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] magician" : "[FFFF00]" + num2Str + lv + "[-] 법사";
                 magicianLbls[1].text = atk;
                 magicianLbls[2].text = tpaStr;
                 magicianLbls[3].text = cost.ToString();
@@ -123,7 +123,7 @@ public class csNPCManager : MonoBehaviour
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_GOLD);
             
             // 사운드 출력
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 
             return;
         }
@@ -139,7 +139,7 @@ public class csNPCManager : MonoBehaviour
                 csGameController.Inst.ShowInfoMessege(StringUID.NO_MORE_WEAPON);
                 
                 // 사운드 출력
-                csGameController.Inst.PlaySound(7);
+                csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                 return;
             }
 

@@ -128,7 +128,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -174,7 +174,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -218,7 +218,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -257,7 +257,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -296,7 +296,7 @@ public class csRebirthManager : MonoBehaviour {
 		
 		// Cap at level 17: buying stops here and the label shows +17 luck.
 		if (lvl >= 17) {
-			csGameController.Inst.PlaySound(7);	//lck 50 제한. 17
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);	//lck 50 제한. 17
 			return;
 		}
 		
@@ -308,7 +308,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -347,7 +347,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -384,7 +384,7 @@ public class csRebirthManager : MonoBehaviour {
 
 		// Levels run 0 to 33, so at most 33 purchases.
 		if (lvl >= 33) {	//hp 67%로 제한
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -396,7 +396,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -430,7 +430,7 @@ public class csRebirthManager : MonoBehaviour {
         int lvl = csData.Inst.GetInt(csWords.MEAT_BOSS_HP);
 
 		if (lvl >= 33) {		//hp 67%로 제한
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -442,7 +442,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -477,7 +477,7 @@ public class csRebirthManager : MonoBehaviour {
         int lvl = csData.Inst.GetInt(csWords.MEAT_HERO_COST);
 
 		if (lvl >= 10) {
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -489,7 +489,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -527,7 +527,7 @@ public class csRebirthManager : MonoBehaviour {
 
         if (lvl >= 10)
         {
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -539,7 +539,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -581,7 +581,7 @@ public class csRebirthManager : MonoBehaviour {
         int lvl = csData.Inst.GetInt(csWords.MEAT_MAGIC_COST);
 
 		if (lvl >= 25) {
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -593,7 +593,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > meat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
         meat -= cost;
@@ -628,7 +628,7 @@ public class csRebirthManager : MonoBehaviour {
         int lvl = csData.Inst.GetInt(csWords.MEAT_POTION_Q);
 
 		if (lvl >= 25) {
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
@@ -641,7 +641,7 @@ public class csRebirthManager : MonoBehaviour {
         if (cost > myMeat)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_MEAT);
-            csGameController.Inst.PlaySound(7);
+            csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 

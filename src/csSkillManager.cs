@@ -106,7 +106,7 @@ public class csSkillManager : MonoBehaviour
         if (cost > csData.Inst.Gold)
         {
             csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_GOLD);
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 

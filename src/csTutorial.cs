@@ -65,7 +65,7 @@ public class csTutorial : MonoBehaviour {
 			}else {
 				ActivateMerk();
 				go1.SetActive(true);
-				csGameController.Inst.PlaySound(6);
+				csGameController.Inst.PlaySound((int)csGameController.SOUND.CLICK);
 			}
 		}else {
 		
@@ -80,7 +80,7 @@ public class csTutorial : MonoBehaviour {
 				csGameController.Inst.PlaySound(8);
 							
 			} else { 
-				csGameController.Inst.PlaySound(6);
+				csGameController.Inst.PlaySound((int)csGameController.SOUND.CLICK);
 				go0.SetActive(true);
 				csGameController.Inst.uState = csGameController.UI_STATE.WAIT;
 			}

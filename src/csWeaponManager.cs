@@ -160,7 +160,7 @@ public class csWeaponManager : MonoBehaviour
 		if(first==-1)
 		{
 			csGameController.Inst.ShowInfoMessege( StringUID.NO_MORE_WEAPON );
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 		int type = int.Parse(go.name);
@@ -189,7 +189,7 @@ public class csWeaponManager : MonoBehaviour
 				if(c>iron)
 				{
 					csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_IRON );
-					csGameController.Inst.PlaySound(7);
+					csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 					return;
 				}
 				iron -= c;
@@ -203,7 +203,7 @@ public class csWeaponManager : MonoBehaviour
 				if(c>iron)
 				{
 					csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_IRON );
-					csGameController.Inst.PlaySound(7);
+					csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 					return;
 				}
 				iron -= c;
@@ -347,7 +347,7 @@ public class csWeaponManager : MonoBehaviour
 	public void OpenWeaponBox(GameObject go0,GameObject go1,UISprite hammerSpr, UISprite ironSpr,UILabel priceLbl)
 	{
 		go1.SetActive(true);
-		csGameController.Inst.PlaySound(6);
+		csGameController.Inst.PlaySound((int)csGameController.SOUND.CLICK);
 		int type = int.Parse(go0.name);
 		// Cancelling first stops a running slide-out tween from disabling the box after it
 		// reappears.
@@ -596,7 +596,7 @@ public class csWeaponManager : MonoBehaviour
 		if(cost>csData.Inst.Gold)
 		{
 			csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GOLD );
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 		csData.Inst.Gold -= cost;
@@ -634,7 +634,7 @@ public class csWeaponManager : MonoBehaviour
 		if(cost>csData.Inst.Gold)
 		{
 			csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GOLD );
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 		csData.Inst.Gold -= cost;
@@ -663,7 +663,7 @@ public class csWeaponManager : MonoBehaviour
 		if(cost>csData.Inst.Gold)
 		{
 			csGameController.Inst.ShowInfoMessege( StringUID.NOT_ENOUGH_GOLD );
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 		csData.Inst.Gold -= cost;
@@ -704,7 +704,7 @@ public class csWeaponManager : MonoBehaviour
 		// The equipped weapon can never be sold; only a sound plays.
 		if(equiped==itmTmplt.EssentialID)
 		{
-			csGameController.Inst.PlaySound(7);
+			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
 		DisposeActivator(true);
