@@ -5,7 +5,7 @@ using UnityEngine;
 public class csAutoDestructShuriken : MonoBehaviour
 {
     private ParticleSystem ps;
-    private const string csco = "CheckIfAlive"; 
+    private const string checkIfAliveStr = "CheckIfAlive"; 
     private const string sortingLayer = "Foreground";
     private readonly WaitForSeconds wait = new WaitForSeconds(0.5f);
 
@@ -28,7 +28,7 @@ public class csAutoDestructShuriken : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        StartCoroutine(csco);
+        StartCoroutine(checkIfAliveStr);
     }
 
 

@@ -447,7 +447,7 @@ public class csBoss : MonoBehaviour
 					break;
 					
 					case 39: {
-						SetStructVector(enemySc.chTf.position.x - (-.486f), enemySc.chTf.position.y + .83f, 0f);
+						SetStructVector(enemySc.chTf.position.x + .486f, enemySc.chTf.position.y + .83f, 0f);
 						
 						// Same pairing as pattern 31 with a period of 9: launch at count 0, 9, 18
 						// and so on, with the hit matched at % 9 == 1.

@@ -132,33 +132,32 @@ public class csBossManager : MonoBehaviour
 		if (spawnSc.enemyLocationList[1] != -100) return;
 
 		// stat calcaulration
-		int moth = 0, day = 0, hp = 0;
+		int pattern = 0, cycle = 0, hp = 0;
 		float perfect = 0f;
 
-		// moth picks the boss pattern in the switch; bosses beyond totalBoss reuse the same
+		// pattern picks the boss pattern in the switch; bosses beyond totalBoss reuse the same
 		// patterns with stronger stats.
-		moth = bossNum % csData.totalBoss;
+		pattern = bossNum % csData.totalBoss;
 
 		if (!isBossAct)
 		{
-			// day is how many full boss cycles have passed, e.g. bossNum 55 with totalBoss 51
-			// gives day 1 and moth 4.
-			day = Mathf.FloorToInt(bossNum / (float)csData.totalBoss);
+			// cycle is how many full boss cycles have passed, e.g. bossNum 55 with totalBoss 51
+			// gives cycle 1 and pattern 4.
+			cycle = Mathf.FloorToInt(bossNum / (float)csData.totalBoss);
 			// The level grows by 20 per pattern index, by 1 per five bosses, and by totalBoss*20
 			// per cycle before it is turned into HP.
-			hp = GetTargetHP(20 + moth*20 + Mathf.FloorToInt(bossNum/5f) + day*csData.totalBoss*20);
+			hp = GetTargetHP(20 + pattern*20 + Mathf.FloorToInt(bossNum/5f) + cycle*csData.totalBoss*20);
 
-			float inc = 0.01f;
 			// perfect is the share of that HP dealt per second as damage over time; in the first
 			// cycle it is 0.02 plus 0.01 per two pattern steps, later it also adds the rebirth
 			// potion factor.
-			perfect = day == 0 ? 0.02f + Mathf.FloorToInt(moth/2f)*inc : (day+1)*0.02f + 0.3f + csRebirthManager.Inst.PotionHealIncFactor;
+			perfect = cycle == 0 ? 0.02f + Mathf.FloorToInt(pattern/2f)*0.01f : (cycle+1)*0.02f + 0.3f + csRebirthManager.Inst.PotionHealIncFactor;
 		}
 
 
 		// hp and perfect are only computed while isBossAct is false, which is the only time the
 		// cases read them.
-		switch (moth)
+		switch (pattern)
 		{
 			case  0: if (!isBossAct)
 						 {
@@ -402,9 +401,8 @@ public class csBossManager : MonoBehaviour
 	int GetPerfectDamage(float sec, int hp, float percent)
 	{
 		float total = hp*percent;
-		float per = total*sec;
 
-		return Mathf.RoundToInt(per);
+		return Mathf.RoundToInt(total*sec);
 	}
 	#endregion
 }

@@ -43,8 +43,7 @@ public class csEnemy : csUnit
     public override void UpdateHP()
     {
         // Float cast keeps the fraction; the bar is clipped to the remaining width, from 0 to 1.
-        float ratio = (float)statSc.CHP / statSc.MHP;
-        hpRect.width = ratio;
+        hpRect.width = (float)statSc.CHP / statSc.MHP;
         hpFore.ClipRect = hpRect;
     }
 

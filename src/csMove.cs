@@ -390,17 +390,17 @@ public class csMove : MonoBehaviour
             return;
         }
 
-        int summ = 0;
+        int collectedCount = 0;
         for (int i = 0; i < isCollectGoldenKnightParts.Length; ++i)
         {
             if (isCollectGoldenKnightParts[i])
             {
-                ++summ;
+                ++collectedCount;
             }
         }
 
         // 피버 타임 시작
-        if (summ == 5)
+        if (collectedCount == 5)
         {
             playerSc.uState = csUnit.UNIT_STATE.FEVER;
             playerSc.aura.SetActive(true);
@@ -472,16 +472,16 @@ public class csMove : MonoBehaviour
     {
 		// Ground spawns every 3 steps outside dungeons and every 9 inside; for example, moveX 12
 		// spawns ground outside, moveX 18 spawns it in both.
-		var duo = csData.Inst.IntoDungeon ? 9 : 3; 
+		var interval = csData.Inst.IntoDungeon ? 9 : 3; 
         // 땅을 생성해줄지 검사
-        if (moveX % duo == 0)
+        if (moveX % interval == 0)
         {
             spawnSc.SpawnGround();
         }
 
         // 빛을 생성해줄지 검사
-		duo = csData.Inst.IntoDungeon ? 9 : 20;
-        if (moveX % duo == 0)
+		interval = csData.Inst.IntoDungeon ? 9 : 20;
+        if (moveX % interval == 0)
         {
             spawnSc.SpawnLight();
         }

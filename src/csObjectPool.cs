@@ -68,7 +68,7 @@ public class csObjectPool : MonoBehaviour
 			}
 		}
 		
-		GameObject obj = Instantiate(pool.pooledObject) as GameObject;
+		GameObject obj = Instantiate(pool.pooledObject);
 		obj.SetActive(false);
 		pool.pooledObjects.Add(obj.transform);
 		return obj.transform;

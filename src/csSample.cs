@@ -13,7 +13,7 @@ public class csSample : MonoBehaviour {
         // Sprite names 1000 to 1279.
         for (int i = 0; i < 280; ++i)
         {
-            GameObject obj = (GameObject)Instantiate(prefab);
+            GameObject obj = Instantiate(prefab);
             Transform tf = obj.transform;
             tf.position = Vector3.right * x;
 
@@ -26,7 +26,7 @@ public class csSample : MonoBehaviour {
         // Then 2000 to 2010, placed after the first row.
         for (int i = 2000; i < 2011; ++i)
         {
-            GameObject obj = (GameObject)Instantiate(prefab);
+            GameObject obj = Instantiate(prefab);
             Transform tf = obj.transform;
             tf.position = Vector3.right * x;
 

@@ -130,24 +130,24 @@ public class csSkillManager : MonoBehaviour
     public void SkillAttack(csEnemy enemySc)
     {
 		// The effect pool is chosen by look index, so skillPool needs an entry for each look.
-		var i = GetSkill(csAngel.Inst.AngelLook);
+		var effectTf = GetSkill(csAngel.Inst.AngelLook);
 		
 		if (csAngel.Inst.AngelLook == 0) {
-			i.position = enemySc.chTf.position;
+			effectTf.position = enemySc.chTf.position;
 		} else if (csAngel.Inst.AngelLook == 1) {
-			i.position = enemySc.chTf.position + (Vector3.up * 0.3f);
+			effectTf.position = enemySc.chTf.position + (Vector3.up * 0.3f);
 		}
-        i.gameObject.SetActive(true);
+        effectTf.gameObject.SetActive(true);
         // Damage always uses skillPool[0].power, whatever pool the effect came from.
         enemySc.InevitableDamage(skillPool[0].power);
         angelAni.Play();
     }
 	
 	public void SkillSpawn(Transform origin) {
-        var i = GetSkill(csAngel.Inst.AngelLook);
-		i.parent = origin;
-		i.localPosition = Vector3.zero;
-        i.gameObject.SetActive(true);
+        var effectTf = GetSkill(csAngel.Inst.AngelLook);
+		effectTf.parent = origin;
+		effectTf.localPosition = Vector3.zero;
+        effectTf.gameObject.SetActive(true);
         angelAni.Play();
 	}
 	
@@ -169,7 +169,7 @@ public class csSkillManager : MonoBehaviour
             }
         }
 
-        GameObject obj = (GameObject)Instantiate(skillPool[id].pooledObject);
+        GameObject obj = Instantiate(skillPool[id].pooledObject);
         Transform tf = obj.transform;
         skillPool[id].pooledObjects.Add(tf);
         return obj.transform;

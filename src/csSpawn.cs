@@ -171,11 +171,11 @@ public class csSpawn : MonoBehaviour
         // x. Range(2, 4) excludes 4.
         if (!csData.Inst.isBatterySave && !csData.Inst.IntoDungeon)
         {
-            float even = Random.Range(0f, 1f);
-            if (even < 0.5f)
+            float roll = Random.Range(0f, 1f);
+            if (roll < 0.5f)
             {
-                even = Random.Range(2, 4);
-                map = GetMap((int)even);
+                roll = Random.Range(2, 4);
+                map = GetMap((int)roll);
                 map.position = Vector3.right * mapX;
                 map.gameObject.SetActive(true);
             }
@@ -197,13 +197,13 @@ public class csSpawn : MonoBehaviour
 
 	void SpawnManager()
 	{
-        float even = Random.Range(0f, 1f);
+        float roll = Random.Range(0f, 1f);
 
         // In a dungeon, 20% of rows get a chest and every other row is empty. No enemies are
         // placed here.
         if (csData.Inst.IntoDungeon)
         {
-            if (even < 0.2f)
+            if (roll < 0.2f)
             {
                 CreateChest();
                 AddLocation(-1);
@@ -220,19 +220,19 @@ public class csSpawn : MonoBehaviour
 
         // The bands are cumulative: enemy below enemyFrequency, then chest, then bonus knight, and
         // otherwise an empty row.
-        if (even < enemyFrequency)
+        if (roll < enemyFrequency)
         {
             CreateEnemy();
             AddLocation(row);
             PlusRow();
         }
-        else if (even < enemyFrequency + chestChance)
+        else if (roll < enemyFrequency + chestChance)
         {
             CreateChest();
             AddLocation(-1);
             PlusRow();
         }
-        else if (even < enemyFrequency + chestChance + feverChance)
+        else if (roll < enemyFrequency + chestChance + feverChance)
 		{
 			int rnd = Random.Range(1, 6);
 			CreateGoldenKnight(rnd);
@@ -275,18 +275,18 @@ public class csSpawn : MonoBehaviour
         Transform tr = GetEnemy();
 		tr.position = Vector2.right * row;
 		csEnemy cse = tr.GetComponent<csEnemy>();
-        float presentage = 0.005f;
+        float wyrmringChance = 0.005f;
 
         // Only a stronger enemy can roll the rare 0.5% variant, which takes sprite ids 1000 to
         // 1010 and ten times the HP. Otherwise every three ids share one look, wrapping after
         // maxEnemy looks.
-        int num = (t < presentage && stronger) ? Random.Range(1000, 1011) : Mathf.FloorToInt(rndID / 3.0f) % maxEnemy;
+        int lookNum = (t < wyrmringChance && stronger) ? Random.Range(1000, 1011) : Mathf.FloorToInt(rndID / 3.0f) % maxEnemy;
         int hp = Mathf.CeilToInt(GetMonsterHP(rndID) * csRebirthManager.Inst.MonsterHPDecFactor * csLookManager.Inst.MonHPDecreaseFactor);
-        hp = (t < presentage && stronger) ? Mathf.RoundToInt(hp *10.0f) : hp;
+        hp = (t < wyrmringChance && stronger) ? Mathf.RoundToInt(hp *10.0f) : hp;
         long gold = (csItemManager.Inst.GuardianEnabled) ? (long)(GetMonsterGold(rndID) * csRebirthManager.Inst.GoldIncFactor * csBookManager.Inst.ADGold) : (long)(GetMonsterGold(rndID) * csRebirthManager.Inst.GoldIncFactor);
 
-        cse.isWyrmring = (t < presentage && stronger) ? true : false;
-        cse.chSpr.SetSprite((num + 1000).ToString());
+        cse.isWyrmring = (t < wyrmringChance && stronger) ? true : false;
+        cse.chSpr.SetSprite((lookNum + 1000).ToString());
         cse.chSpr.color = white;
 
 		cse.SetOrder(row);
@@ -427,9 +427,9 @@ public class csSpawn : MonoBehaviour
 	/// Location codes are 0 for empty, the row number for an enemy, -1 for a chest, -2 to -6 for a
 	/// bonus knight, -100 for a boss and -200 for a dragon.
 	/// </summary>
-	void AddLocation(int rnd)
+	void AddLocation(int code)
 	{
-		enemyLocationList.Add(rnd);
+		enemyLocationList.Add(code);
 	}
 
     public void PlusRow()
@@ -514,26 +514,26 @@ public class csSpawn : MonoBehaviour
 	{
 		Transform tf = GetBoss();
 		csEnemy cse = tf.GetComponent<csEnemy>();
-        // bossID picks the look, and hp counts how many full cycles through totalBoss have passed.
+        // bossID picks the look, and cycle counts how many full cycles through totalBoss have passed.
         // Each cycle adds 10 per MoveX unit in GetBossHP.
         int bossID = bossSc.bossNum % csData.totalBoss;
-        int hp = Mathf.FloorToInt(bossSc.bossNum / (float)csData.totalBoss);
-        int end = playerSc.statSc.LEVEL + (5 + bossSc.bossNum);
-        int conv = 0;
-        long gold = (long)(GetMonsterGold(end) * csRebirthManager.Inst.GoldIncFactor * 3f);
-        int hpp = Mathf.CeilToInt(GetBossHP(hp) * csRebirthManager.Inst.BossHPDecFactor);
+        int cycle = Mathf.FloorToInt(bossSc.bossNum / (float)csData.totalBoss);
+        int statId = playerSc.statSc.LEVEL + (5 + bossSc.bossNum);
+        int spriteNum = 0;
+        long gold = (long)(GetMonsterGold(statId) * csRebirthManager.Inst.GoldIncFactor * 3f);
+        int hp = Mathf.CeilToInt(GetBossHP(cycle) * csRebirthManager.Inst.BossHPDecFactor);
         // Sprite number, for example: bossID 0 gives 9 and bossID 28 gives 18.
         if (bossID <= 27)
         {
-            conv = (bossID + 1) * 10 - 1;
+            spriteNum = (bossID + 1) * 10 - 1;
         }
         else
         {
-            conv = (bossID - 26) * 10 - 2;
+            spriteNum = (bossID - 26) * 10 - 2;
         }
 
-        cse.statSc.SetStat(hpp, GetMonsterAtk(end), 10.0f, gold);
-		cse.chSpr.SetSprite((conv + 1000).ToString());
+        cse.statSc.SetStat(hp, GetMonsterAtk(statId), 10.0f, gold);
+		cse.chSpr.SetSprite((spriteNum + 1000).ToString());
 		cse.chSpr.color = white;
 		tf.position = Vector2.right * row;
 		enemyList.Add(cse);
@@ -541,15 +541,14 @@ public class csSpawn : MonoBehaviour
 		cse.chGo.SetActive(true);
         cse.rootTf.localPosition = Vector3.right * 0.25f;
         cse.bossSpecialAttackMotion = false;
-        csBoss boss = tf.GetComponent<csBoss>();
-        bossSc.thisBossSc = boss;
+        bossSc.thisBossSc = tf.GetComponent<csBoss>();
 	}
 
-    long GetBossHP(int factor)
+    long GetBossHP(int cycle)
     {
-        int end = bossSc.bossNum % csData.totalBoss;
+        int pattern = bossSc.bossNum % csData.totalBoss;
 
-        return csMove.Inst.MoveX * (30 + end + Mathf.FloorToInt(end / 5f) + factor * 10) + playerSc.statSc.LEVEL * 10;
+        return csMove.Inst.MoveX * (30 + pattern + Mathf.FloorToInt(pattern / 5f) + cycle * 10) + playerSc.statSc.LEVEL * 10;
     }
 	
 	public void RemoveEnemy(csEnemy cse)
@@ -578,7 +577,7 @@ public class csSpawn : MonoBehaviour
 			}
 		}
 		
-		GameObject obj = Instantiate(enemyPool.pooledObject) as GameObject;
+		GameObject obj = Instantiate(enemyPool.pooledObject);
 		enemyPool.pooledObjects.Add(obj.transform);
 		return obj.transform;
 	}
@@ -593,7 +592,7 @@ public class csSpawn : MonoBehaviour
 			}
 		}
 		
-		GameObject obj = Instantiate(mapPools[id].pooledObject) as GameObject;
+		GameObject obj = Instantiate(mapPools[id].pooledObject);
 		mapPools[id].pooledObjects.Add(obj.transform);
 		return obj.transform;
 	}
@@ -608,7 +607,7 @@ public class csSpawn : MonoBehaviour
 			}
 		}
 		
-		GameObject obj = Instantiate(itemPools[id].pooledObject) as GameObject;
+		GameObject obj = Instantiate(itemPools[id].pooledObject);
 		itemPools[id].pooledObjects.Add(obj.transform);
 		return obj.transform;
 	}
@@ -623,7 +622,7 @@ public class csSpawn : MonoBehaviour
 			}
 		}
 		
-		GameObject obj = Instantiate(bossPool.pooledObject) as GameObject;
+		GameObject obj = Instantiate(bossPool.pooledObject);
 		bossPool.pooledObjects.Add(obj.transform);
 		return obj.transform;
 	}
@@ -638,7 +637,7 @@ public class csSpawn : MonoBehaviour
             }
         }
 
-        GameObject obj = Instantiate(dragonPool.pooledObject) as GameObject;
+        GameObject obj = Instantiate(dragonPool.pooledObject);
         dragonPool.pooledObjects.Add(obj.transform);
         return obj.transform;
     }

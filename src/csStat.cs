@@ -122,7 +122,7 @@ public class csStat : MonoBehaviour {
 	public void SetWeaponStat(int id)
 	{
 		int key = csData.Inst.GetInt(csWords.HERO_EQUIP_WEAPON + id);
-		int level2 = csData.Inst.GetInt (csWords.WEAPON_LEVEL + key);
+		int weaponLevel = csData.Inst.GetInt (csWords.WEAPON_LEVEL + key);
 		int look = csData.Inst.GetInt (csWords.WEAPON_LOOK + key);
 		int plus = csData.Inst.GetInt (csWords.WEAPON_PLUS + key);
 		int trait = csData.Inst.GetInt (csWords.WEAPON_TRAIT + key);
@@ -130,57 +130,57 @@ public class csStat : MonoBehaviour {
 		int star = csData.Inst.GetWeaponStar (look);
 
 		int atk = csData.Inst.GetWeaponAtkPerLvl (star);
-		wpnatk = (ObscuredInt)( Mathf.RoundToInt ((atk * level2)*csRebirthManager.Inst.WpnATKIncFactor * csLookManager.Inst.WpnATKIncFactor) + plus*level2);
-		int look2 = csData.Inst.GetInt (csWords.HERO_LOOK + id);
+		wpnatk = (ObscuredInt)( Mathf.RoundToInt ((atk * weaponLevel)*csRebirthManager.Inst.WpnATKIncFactor * csLookManager.Inst.WpnATKIncFactor) + plus*weaponLevel);
+		int heroLook = csData.Inst.GetInt (csWords.HERO_LOOK + id);
 		
-		SetTrait (id, look2, trait);
-		SetAbillity (id, look2);
+		SetTrait (id, heroLook, trait);
+		SetAbillity (id, heroLook);
 	}
 	void SetAbillity(int id, int look)
 	{
 		//ATK, GOLD, LCK
-		int abillity = csData.Inst.GetInt(csWords.ABILITY + (int)id);
+		int abilityLevel = csData.Inst.GetInt(csWords.ABILITY + id);
 
 		
 		if (id == 0) {
 			csBookManager.Inst.ADATK = 1;
 			csBookManager.Inst.ADGold = 1;
-			if (abillity >= 1) {
+			if (abilityLevel >= 1) {
 				csBookManager.Inst.ADGold += 0.05f;
 			}
-			if (abillity >= 2) {
+			if (abilityLevel >= 2) {
 				csBookManager.Inst.ADATK += 0.1f;
 			}
-			if (abillity >= 3) {
+			if (abilityLevel >= 3) {
 				csBookManager.Inst.ADGold += 0.45f;
 			}
-			if (abillity >= 4) {
+			if (abilityLevel >= 4) {
 				csBookManager.Inst.ADATK += 0.3f;
 			}
-			if (abillity >= 5) {
+			if (abilityLevel >= 5) {
 				csBookManager.Inst.ADGold += 1.0f;
 			}
 			
 		} else {
-			if (abillity >= 1) {
+			if (abilityLevel >= 1) {
 				lck++;
 			}
 			
-			if (abillity >= 2) {
+			if (abilityLevel >= 2) {
 				lck++;
 			}
 			
-			if (abillity >= 3) {
+			if (abilityLevel >= 3) {
 				atk  += level;
 				
 			}
 			
-			if (abillity >= 4) {
+			if (abilityLevel >= 4) {
 				atk  += level;
 				
 			}
 			
-			if (abillity >= 5) {
+			if (abilityLevel >= 5) {
 				atk  += level;
 				
 			}
@@ -189,15 +189,15 @@ public class csStat : MonoBehaviour {
 		//scrolls
 		
 		
-		int scrf = csData.Inst.GetInt(csWords.COSTUME_UP + id.ToString() + look.ToString());
+		int costumeUp = csData.Inst.GetInt(csWords.COSTUME_UP + id.ToString() + look.ToString());
 		
 		
 		
-		float scrd = (float)scrf;
+		float costumeUpRate = (float)costumeUp;
 		
-		scrd *= 0.01f;
+		costumeUpRate *= 0.01f;
 		
-		atk = (ObscuredInt)Mathf.RoundToInt((int)atk * (1+scrd));
+		atk = (ObscuredInt)Mathf.RoundToInt((int)atk * (1+costumeUpRate));
 		
 		
 		int awakening = csData.Inst.GetInt(csWords.AWAKENING + id.ToString());
@@ -361,7 +361,7 @@ public class csStat : MonoBehaviour {
 	public void SetStat(float h, float a,float l, float g)
 	{
 		mhp = (ObscuredLong)(long)h;
-		chp =(ObscuredLong) mhp;
+		chp = mhp;
 		atk =(ObscuredInt) (int)a;
 		lck =(ObscuredInt) (int)l;
 		gold = (ObscuredLong)(long)g;

@@ -11,8 +11,7 @@ public class csTestParticle : MonoBehaviour {
 			for( int i =0; i < gos.Length; i ++)
 				
 			{
-				GameObject go;
-				go = (GameObject)Instantiate (gos[i]);
+				Instantiate (gos[i]);
 			}
 		yield return new WaitForSeconds (0.5f);
 		}
