@@ -142,14 +142,14 @@ public class csAchievement : MonoBehaviour
     public void QuestBtn(GameObject go)
     {
         // The button's GameObject name must be the quest index; int.Parse throws otherwise.
-        int num = int.Parse(go.name);
-        if (questPresseds[num] >= limit)
+        int questIndex = int.Parse(go.name);
+        if (questPresseds[questIndex] >= limit)
         {
             csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
         }
 
-        if (questProgresses[num] < GetQuestGoal(num))
+        if (questProgresses[questIndex] < GetQuestGoal(questIndex))
         {
             csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
             return;
@@ -157,8 +157,8 @@ public class csAchievement : MonoBehaviour
 
         // Progress is not reset on a claim, so the next, larger goal is checked against the same
         // running total.
-        questPresseds[num]++;
-        csData.Inst.Set(csWords.QUEST_BTN_PRESSED + num, questPresseds[num]);
+        questPresseds[questIndex]++;
+        csData.Inst.Set(csWords.QUEST_BTN_PRESSED + questIndex, questPresseds[questIndex]);
         csDailyReward.Inst.ReceiveReward();
         exclamation.SetActive(false);
         QuestUpdate();

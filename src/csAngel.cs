@@ -28,7 +28,7 @@ public class csAngel : MonoBehaviour
     /// <summary>
     /// Walk-cycle sprite names, rebuilt from angelLook in Start and SelectGuardian.
     /// </summary>
-    private string[] angelNum = { "0", "1", "2" };
+    private string[] walkSpriteNames = { "0", "1", "2" };
 
     private int angelLook;
     private int adFactor;
@@ -109,11 +109,11 @@ public class csAngel : MonoBehaviour
         tm = csData.Inst.GetFloat(csWords.RUN_SPEED);
         SpeedUpdate();
 
-        for (int i = 0; i < angelNum.Length; i++)
+        for (int i = 0; i < walkSpriteNames.Length; i++)
         {
-            angelNum[i] = "guardian" + angelLook + "_" + i;
+            walkSpriteNames[i] = "guardian" + angelLook + "_" + i;
         }
-        angelSpr.spriteName = angelNum[0];
+        angelSpr.spriteName = walkSpriteNames[0];
         angelBtn0Spr.spriteName = angelBtn1Spr.spriteName = "npc"+angelLook;
         csEventManager.Inst.StartListening(csGameController.forwardEvent, OnFoward);
     }
@@ -122,8 +122,7 @@ public class csAngel : MonoBehaviour
     {
         // GameObject.Find returns only active objects, so the dropdown must still be active when a
         // choice arrives.
-        var panel = GameObject.Find("Dropdown");
-        panel.SetActive(false);
+        GameObject.Find("Dropdown").SetActive(false);
 
         int nthCostume = int.Parse(go.name);
         // Look 0 is always available; any other look needs its unlock flag.
@@ -142,12 +141,12 @@ public class csAngel : MonoBehaviour
 
         angelLook = nthCostume;
         csData.Inst.Set(csWords.GUARDIAN_LOOK,nthCostume);
-        for (int i = 0; i < angelNum.Length; i++)
+        for (int i = 0; i < walkSpriteNames.Length; i++)
         {
-            angelNum[i] = "guardian" + angelLook + "_" + i;
+            walkSpriteNames[i] = "guardian" + angelLook + "_" + i;
         }
 
-        angelSpr.spriteName = angelNum[0];
+        angelSpr.spriteName = walkSpriteNames[0];
         angelBtn0Spr.spriteName = angelBtn1Spr.spriteName = "npc" + angelLook;
         csSkillManager.Inst.SetAndDisplayStat();
     }
@@ -164,7 +163,7 @@ public class csAngel : MonoBehaviour
         {
             return;
         }
-        angelSpr.spriteName = angelNum[walkNum % 3];
+        angelSpr.spriteName = walkSpriteNames[walkNum % walkSpriteNames.Length];
         walkNum++;
     }
 
@@ -173,8 +172,7 @@ public class csAngel : MonoBehaviour
     /// </summary>
     public void SetAngelMove()
     {
-        var tween = GetComponent<TweenPosition>();
-        Destroy(tween);
+        Destroy(GetComponent<TweenPosition>());
 
         if (csData.Inst.isBatterySave)
         {
@@ -232,10 +230,10 @@ public class csAngel : MonoBehaviour
     {
         csGameController.Inst.PlaySound((int)csGameController.SOUND.CLICK);
 
-        int val = csData.Inst.GetInt(csWords.FULL_SPEED);
+        int fullSpeed = csData.Inst.GetInt(csWords.FULL_SPEED);
 
 
-        if(val == 2)
+        if(fullSpeed == 2)
         {
             if (tm == 0.18f)
             {
@@ -254,7 +252,7 @@ public class csAngel : MonoBehaviour
                 tm = 0.18f;
             }
         }
-        else if(val == 1)
+        else if(fullSpeed == 1)
         {
             if (tm == 0.18f)
             {
@@ -405,9 +403,9 @@ public class csAngel : MonoBehaviour
         // The untapped-glow timer from Glow is cancelled, so it cannot end a later glow.
         CancelInvoke(glowEndStr);
         GlowEnd();
-        float num = UnityEngine.Random.Range(0f, 1f);
+        float roll = UnityEngine.Random.Range(0f, 1f);
         // 35% of taps give 1 currency outright.
-        if(num < 0.35f)
+        if(roll < 0.35f)
         {
             csTapjoy.Inst.AwardCurrency(1);
             csHUDManager.Inst.RewardETCUpdate(angelTf.position, 1);
@@ -427,12 +425,12 @@ public class csAngel : MonoBehaviour
             // guardian item, else 3. Below 0.9 gives 0-2 once FULL_SPEED is 2, else 4. The rest
             // gives 5.
             int factor = -1;
-            num = UnityEngine.Random.Range(0f, 1f);
-            if(num < 0.4f)
+            roll = UnityEngine.Random.Range(0f, 1f);
+            if(roll < 0.4f)
             {
                 factor = UnityEngine.Random.Range(0, 3);
             }
-            else if(num < 0.7f)
+            else if(roll < 0.7f)
             {
                 if (csItemManager.Inst.GuardianEnabled)
                 {
@@ -443,10 +441,10 @@ public class csAngel : MonoBehaviour
                     factor = 3;
                 }
             }
-            else if(num < 0.9f)
+            else if(roll < 0.9f)
             {
-                int val = csData.Inst.GetInt(csWords.FULL_SPEED);
-                if (val == 2)
+                int fullSpeed = csData.Inst.GetInt(csWords.FULL_SPEED);
+                if (fullSpeed == 2)
                 {
                     factor = UnityEngine.Random.Range(0, 3);
                 }
@@ -499,14 +497,14 @@ public class csAngel : MonoBehaviour
     /// </summary>
     public long GetAngelGold()
     {
-        long value = csGoldenChest.Inst.Get1TierGold();
-        float val = Mathf.FloorToInt(csHeroManager.Inst.playerSc.statSc.LEVEL * 0.01f) * 0.1f + 1f;
-        if(val > 2f)
+        long baseGold = csGoldenChest.Inst.Get1TierGold();
+        float levelFactor = Mathf.FloorToInt(csHeroManager.Inst.playerSc.statSc.LEVEL * 0.01f) * 0.1f + 1f;
+        if(levelFactor > 2f)
         {
-            val = 2f;
+            levelFactor = 2f;
         }
 
-        return (long)(value * val);
+        return (long)(baseGold * levelFactor);
     }
 
 

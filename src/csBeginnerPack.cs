@@ -8,7 +8,7 @@ public class csBeginnerPack : MonoBehaviour
     private UILabel timeLbl;
     private DateTime firstTime;
     private TimeSpan span;
-    private readonly TimeSpan during = new TimeSpan(24, 0, 0);
+    private readonly TimeSpan packDuration = new TimeSpan(24, 0, 0);
 
     private WaitForSeconds wait = new WaitForSeconds(1f);
 
@@ -18,20 +18,19 @@ public class csBeginnerPack : MonoBehaviour
         // FIRST_PLAY_TIME must be "year:month:day:hour:minute:second". Fewer than six parts, or
         // parts that are not numbers, throw here.
         var timeStr = csData.Inst.GetString(csWords.FIRST_PLAY_TIME);
-        var stringArray = timeStr.Split(new char[] { ':' });
+        var parts = timeStr.Split(new char[] { ':' });
         timeLbl = GetComponent<UILabel>();
-        firstTime = new DateTime(int.Parse(stringArray[0]),
-            int.Parse(stringArray[1]), int.Parse(stringArray[2]),
-            int.Parse(stringArray[3]), int.Parse(stringArray[4]),
-            int.Parse(stringArray[5]));
+        firstTime = new DateTime(int.Parse(parts[0]),
+            int.Parse(parts[1]), int.Parse(parts[2]),
+            int.Parse(parts[3]), int.Parse(parts[4]),
+            int.Parse(parts[5]));
 
-        StartCoroutine(UpdatingGuardianship());
+        StartCoroutine(UpdatingCountdown());
     }
 
-    private IEnumerator UpdatingGuardianship()
+    private IEnumerator UpdatingCountdown()
     {
-        TimeSpan casheSpan = new TimeSpan();
-        string timeText = string.Empty;
+        TimeSpan restSpan = new TimeSpan();
         while (true)
         {
             // The countdown advances only in the LEFTRIGHT UI state; otherwise the loop just
@@ -42,18 +41,17 @@ public class csBeginnerPack : MonoBehaviour
 
                 // 24 hours after first play the pack's slot is hidden, the remaining slots are
                 // rearranged, and the loop ends.
-                if (span.TotalSeconds >= during.TotalSeconds)
+                if (span.TotalSeconds >= packDuration.TotalSeconds)
                 {
                     csGameController.Inst.casheTfs[(int)csGameController.CASHE.BEGINNER].gameObject.SetActive(false);
 					csGameController.Inst.CashArrange();
                     break;
                 }
-                casheSpan = during - span;
+                restSpan = packDuration - span;
                 // The span is always under 24 h here, so Hours fits the format. For example, 3.5 h
                 // left shows "03:30:00".
-                timeText = string.Format("{0:D2}:{1:D2}:{2:D2}",
-                    casheSpan.Hours, casheSpan.Minutes, casheSpan.Seconds);
-                timeLbl.text = timeText;
+                timeLbl.text = string.Format("{0:D2}:{1:D2}:{2:D2}",
+                    restSpan.Hours, restSpan.Minutes, restSpan.Seconds);
             }
             yield return wait;
         }

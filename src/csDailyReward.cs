@@ -64,32 +64,32 @@ public class csDailyReward : MonoBehaviour
         else if (rnd < 0.75f)
         {
             ///2. Iron X ( 10 ~ 24 )
-            int j = Random.Range(10, 25);
+            int amount = Random.Range(10, 25);
 
-            csGameController.Inst.DisplayAward(3, j);
-            StartCoroutine(GenerateETC(j, greatChestSpr.transform, 3));
+            csGameController.Inst.DisplayAward(3, amount);
+            StartCoroutine(GenerateETC(amount, greatChestSpr.transform, 3));
 
-            // Shown and animated amounts use the rolled value; j is then reused as the new saved
-            // total, so the display calls must come first.
-            j += csData.Inst.GetInt(csWords.IRON);
+            // Shown and animated amounts use the rolled value; amount is then reused as the new
+            // saved total, so the display calls must come first.
+            amount += csData.Inst.GetInt(csWords.IRON);
 
-            csData.Inst.Set(csWords.IRON, j);
+            csData.Inst.Set(csWords.IRON, amount);
 
-            csWeaponManager.Inst.IronLabelUpdate(j);
+            csWeaponManager.Inst.IronLabelUpdate(amount);
         }
         else if (rnd < 0.9f)
         {
             ///3. Meat X ( 1 ~ 3 ) #max 3
-            int j = Random.Range(1, 4);
+            int amount = Random.Range(1, 4);
 
-            csGameController.Inst.DisplayAward(2, j);
-            StartCoroutine(GenerateETC(j, greatChestSpr.transform, 2));
+            csGameController.Inst.DisplayAward(2, amount);
+            StartCoroutine(GenerateETC(amount, greatChestSpr.transform, 2));
 
-            j += csData.Inst.GetInt(csWords.MEAT);
+            amount += csData.Inst.GetInt(csWords.MEAT);
 
-            csData.Inst.Set(csWords.MEAT, j);
+            csData.Inst.Set(csWords.MEAT, amount);
 
-            csRebirthManager.Inst.MeatLabelUpdate(j);
+            csRebirthManager.Inst.MeatLabelUpdate(amount);
         }
         else
         {
@@ -106,16 +106,16 @@ public class csDailyReward : MonoBehaviour
             {
                 ///5. no internet
                 /// Iron X ( 10 ~ 24 )
-                int j = Random.Range(10, 25);
+                int amount = Random.Range(10, 25);
 
-                csGameController.Inst.DisplayAward(3, j);
-                StartCoroutine(GenerateETC(j, greatChestSpr.transform, 3));
+                csGameController.Inst.DisplayAward(3, amount);
+                StartCoroutine(GenerateETC(amount, greatChestSpr.transform, 3));
 
-                j += csData.Inst.GetInt(csWords.IRON);
+                amount += csData.Inst.GetInt(csWords.IRON);
 
-                csData.Inst.Set(csWords.IRON, j);
+                csData.Inst.Set(csWords.IRON, amount);
 
-                csWeaponManager.Inst.IronLabelUpdate(j);
+                csWeaponManager.Inst.IronLabelUpdate(amount);
             }
         }
     }

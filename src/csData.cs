@@ -267,7 +267,7 @@ public class csData : MonoBehaviour
 
 	void Start()
 	{
-        gold = (long)GetLong(csWords.GOLD);
+        gold = GetLong(csWords.GOLD);
 
 		isSFXMute = GetBool(csWords.SFX);
 		sfxVol = GetFloat(csWords.SFX_VOL);
@@ -336,7 +336,7 @@ public class csData : MonoBehaviour
 		Set(csWords.HERO_LOOK_UNLOCK + 0 + 0, true);
 
 		// NPC slots 1..7 start with weapon ids 1001..1007.
-		for(int i=1; i<8; i++)
+		for(int i=1; i<(int)csGameController.HERO.MAX; i++)
 		{
 			Set(csWords.HERO_EQUIP_WEAPON + i, (1000+i));
 		}		
@@ -361,9 +361,7 @@ public class csData : MonoBehaviour
 
     void Default4()
     {
-        int n = GetInt(csWords.NUMBER_OF_BOSS);
-
-        Set(csWords.STARTING_POINT, n);
+        Set(csWords.STARTING_POINT, GetInt(csWords.NUMBER_OF_BOSS));
     }
 
 	/// <summary>
@@ -394,9 +392,7 @@ public class csData : MonoBehaviour
 			temp2 = (i + 3);
 		}
 		
-		int hp = temp * 10 - (10 - step) * temp2;
-
-		return hp;
+		return temp * 10 - (10 - step) * temp2;
 	}
 
     int EnemyAtk(int id)
@@ -563,11 +559,11 @@ public class csData : MonoBehaviour
 	public int GetWeaponPlus(int look)
 	{
 		int star = GetWeaponStar(look);
-		float rnd2 = Random.Range(0f, 1f);
+		float rnd = Random.Range(0f, 1f);
 		
 		if(star == 1)
 		{
-			if(rnd2 < 0.6f)
+			if(rnd < 0.6f)
 			{
 				return 0;
 			}
@@ -578,11 +574,11 @@ public class csData : MonoBehaviour
 		}
 		else if(star == 2)
 		{
-			if(rnd2 < 0.6f)
+			if(rnd < 0.6f)
 			{
 				return 0;
 			}		
-			else if(rnd2 < 0.87f)
+			else if(rnd < 0.87f)
 			{
 				return 1;
 			}
@@ -593,15 +589,15 @@ public class csData : MonoBehaviour
 		}
 		else if(star == 3)
 		{
-			if(rnd2 < 0.6f)
+			if(rnd < 0.6f)
 			{
 				return 0;
 			}
-			else if(rnd2 < 0.82f)
+			else if(rnd < 0.82f)
 			{
 				return 1;
 			}
-			else if(rnd2 < 0.95f)
+			else if(rnd < 0.95f)
 			{
 				return 2;
 			}
@@ -612,19 +608,19 @@ public class csData : MonoBehaviour
 		}
 		else if(star == 4)
 		{
-			if(rnd2 < 0.6f)
+			if(rnd < 0.6f)
 			{
 				return 0;
 			}
-			else if(rnd2 < 0.79f)
+			else if(rnd < 0.79f)
 			{
 				return 1;
 			}
-			else if(rnd2 < 0.92f)
+			else if(rnd < 0.92f)
 			{
 				return 2;
 			}
-			else if(rnd2 < 0.97f)
+			else if(rnd < 0.97f)
 			{
 				return 3;
 			}
@@ -635,23 +631,23 @@ public class csData : MonoBehaviour
 		}
 		else
 		{
-			if(rnd2 < 0.6f)
+			if(rnd < 0.6f)
 			{
 				return 0;
 			}
-			else if(rnd2 < 0.78f)
+			else if(rnd < 0.78f)
 			{
 				return 1;
 			}
-			else if(rnd2 < 0.91f)
+			else if(rnd < 0.91f)
 			{
 				return 2;
 			}
-			else if(rnd2 < 0.96f)
+			else if(rnd < 0.96f)
 			{
 				return 3;
 			}
-			else if(rnd2 < 0.99f)
+			else if(rnd < 0.99f)
 			{
 				return 4;
 			}
@@ -665,7 +661,7 @@ public class csData : MonoBehaviour
 	public int GetWeaponTrait(int type, int look)
 	{
 		int star = GetWeaponStar(look);
-		float rnd2 = Random.Range(0f, 1f);
+		float rnd = Random.Range(0f, 1f);
         
 		// The tier thresholds match GetWeaponPlus; non-zero types roll values x2..x4 and type 0
 		// rolls x1..x3 within tier x.
@@ -673,7 +669,7 @@ public class csData : MonoBehaviour
 		{
 			if(star == 1)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
@@ -684,11 +680,11 @@ public class csData : MonoBehaviour
 			}
 			else if(star == 2)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}		
-				else if(rnd2 < 0.87f)
+				else if(rnd < 0.87f)
 				{
 					return Random.Range(2, 5);
 				}
@@ -699,15 +695,15 @@ public class csData : MonoBehaviour
 			}
 			else if(star == 3)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
-				else if(rnd2 < 0.82f)
+				else if(rnd < 0.82f)
 				{
 					return Random.Range(2, 5);
 				}
-				else if(rnd2 < 0.95f)
+				else if(rnd < 0.95f)
 				{
 					return Random.Range(12, 15);
 				}
@@ -718,19 +714,19 @@ public class csData : MonoBehaviour
 			}
 			else if(star == 4)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
-				else if(rnd2 < 0.79f)
+				else if(rnd < 0.79f)
 				{
 					return Random.Range(2, 5);
 				}
-				else if(rnd2 < 0.92f)
+				else if(rnd < 0.92f)
 				{
 					return Random.Range(12, 15);
 				}
-				else if(rnd2 < 0.97f)
+				else if(rnd < 0.97f)
 				{
 					return Random.Range(22, 25);
 				}
@@ -741,23 +737,23 @@ public class csData : MonoBehaviour
 			}
 			else
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
-				else if(rnd2 < 0.78f)
+				else if(rnd < 0.78f)
 				{
 					return Random.Range(2, 5);
 				}
-				else if(rnd2 < 0.91f)
+				else if(rnd < 0.91f)
 				{
 					return Random.Range(12, 15);
 				}
-				else if(rnd2 < 0.96f)
+				else if(rnd < 0.96f)
 				{
 					return Random.Range(22, 25);
 				}
-				else if(rnd2 < 0.99f)
+				else if(rnd < 0.99f)
 				{
 					return Random.Range(32, 35);
 				}
@@ -772,7 +768,7 @@ public class csData : MonoBehaviour
 
 			if(star == 1)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
@@ -783,11 +779,11 @@ public class csData : MonoBehaviour
 			}
 			else if(star == 2)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}		
-				else if(rnd2 < 0.87f)
+				else if(rnd < 0.87f)
 				{
 					return Random.Range(1, 4);
 				}
@@ -798,15 +794,15 @@ public class csData : MonoBehaviour
 			}
 			else if(star == 3)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
-				else if(rnd2 < 0.82f)
+				else if(rnd < 0.82f)
 				{
 					return Random.Range(1, 4);
 				}
-				else if(rnd2 < 0.95f)
+				else if(rnd < 0.95f)
 				{
 					return Random.Range(11, 14);
 				}
@@ -817,19 +813,19 @@ public class csData : MonoBehaviour
 			}
 			else if(star == 4)
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
-				else if(rnd2 < 0.79f)
+				else if(rnd < 0.79f)
 				{
 					return Random.Range(1, 4);
 				}
-				else if(rnd2 < 0.92f)
+				else if(rnd < 0.92f)
 				{
 					return Random.Range(11, 14);
 				}
-				else if(rnd2 < 0.97f)
+				else if(rnd < 0.97f)
 				{
 					return Random.Range(21, 24);
 				}
@@ -840,23 +836,23 @@ public class csData : MonoBehaviour
 			}
 			else
 			{
-				if(rnd2 < 0.6f)
+				if(rnd < 0.6f)
 				{
 					return 0;
 				}
-				else if(rnd2 < 0.78f)
+				else if(rnd < 0.78f)
 				{
 					return Random.Range(1, 4);
 				}
-				else if(rnd2 < 0.91f)
+				else if(rnd < 0.91f)
 				{
 					return Random.Range(11, 14);
 				}
-				else if(rnd2 < 0.96f)
+				else if(rnd < 0.96f)
 				{
 					return Random.Range(21, 24);
 				}
-				else if(rnd2 < 0.99f)
+				else if(rnd < 0.99f)
 				{
 					return Random.Range(31, 34);
 				}

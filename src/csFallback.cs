@@ -66,7 +66,7 @@ public class csFallback : MonoBehaviour
         // Skill Init
         csData.Inst.Set(csWords.SKILL_LEVEL + 0, 1);
 
-        for (int i = 0; i < 8; ++i)
+        for (int i = 0; i < (int)csGameController.HERO.MAX; ++i)
         {
             csData.Inst.Set(csWords.ABILITY + i, 0);
 
@@ -77,10 +77,8 @@ public class csFallback : MonoBehaviour
 
         for (int i = 0; i < csData.numerOfItem; i++)
         {
-            bool b = csData.Inst.GetBool(csWords.WEAPON_ROOM + i);
-
             // Resets only weapons whose WEAPON_ROOM flag is set.
-            if (b)
+            if (csData.Inst.GetBool(csWords.WEAPON_ROOM + i))
             {
                 csData.Inst.Set(csWords.WEAPON_LEVEL + i, 0);
             }
@@ -184,7 +182,7 @@ public class csFallback : MonoBehaviour
         int meat = 0;
         int level = csData.Inst.GetInt(csWords.SKILL_LEVEL + 0);
 
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (int)csGameController.HERO.MAX; i++)
         {
             int weapon = csData.Inst.GetInt(csWords.HERO_EQUIP_WEAPON + i);
             level += csData.Inst.GetInt(csWords.WEAPON_LEVEL + weapon);

@@ -63,7 +63,7 @@ public class csGameController : MonoBehaviour
 	public static readonly int forwardEvent = 1;
 
 	const float easeTime = 0.5f;
-	int tempX;
+	int startStep;
 	const string n0Str = "n0";
 	const string meatSpriteName = "raw_meat";
 	const string keySpriteName = "key";
@@ -215,7 +215,7 @@ public class csGameController : MonoBehaviour
 		// The entry at index 1 is only shown within the first 24 hours after first play and while
 		// online.
 		if (past.TotalSeconds <= oneDay.TotalSeconds && csInternet.isConnected)
-			casheTfs [1].gameObject.SetActive (true);
+			casheTfs [(int)CASHE.BEGINNER].gameObject.SetActive (true);
 
 		int speedUpState = csData.Inst.GetInt (csWords.FULL_SPEED);
 		// A FULL_SPEED state of 2 hides the entry at index 4; state 1 instead relabels it with the
@@ -380,27 +380,27 @@ public class csGameController : MonoBehaviour
 
 		// The dungeon and the normal road keep separate best distances; only the normal one is
 		// submitted to the leaderboard.
-		int currnetDist = csData.Inst.IntoDungeon ? csData.Inst.GetInt (csWords.LAIR_DISTANCE) : csData.Inst.GetInt(csWords.DISTANCE);
-		int bufferInt = csMove.Inst.MoveX;
-		if(bufferInt > currnetDist)
-			currnetDist = bufferInt;
+		int bestDist = csData.Inst.IntoDungeon ? csData.Inst.GetInt (csWords.LAIR_DISTANCE) : csData.Inst.GetInt(csWords.DISTANCE);
+		int runDist = csMove.Inst.MoveX;
+		if(runDist > bestDist)
+			bestDist = runDist;
 
 		if (csData.Inst.IntoDungeon)
         {
-			curLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "distance : " + bufferInt.ToString() : "현재 기록 : " + bufferInt.ToString();
-			bestLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "best : " + currnetDist.ToString() : "최고 기록 : " + currnetDist.ToString();
+			curLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "distance : " + runDist.ToString() : "현재 기록 : " + runDist.ToString();
+			bestLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "best : " + bestDist.ToString() : "최고 기록 : " + bestDist.ToString();
 
-			csData.Inst.Set (csWords.LAIR_DISTANCE, currnetDist);
+			csData.Inst.Set (csWords.LAIR_DISTANCE, bestDist);
 			// Clearing the dungeon flag here means the next scene load starts on the normal road.
 			csData.Inst.IntoDungeon = false;
         }
         else
         {
-			curLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "distance : " + bufferInt.ToString() : "현재 기록 : " + bufferInt.ToString();
-			bestLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "best : " + currnetDist.ToString() : "최고 기록 : " + currnetDist.ToString();
+			curLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "distance : " + runDist.ToString() : "현재 기록 : " + runDist.ToString();
+			bestLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "best : " + bestDist.ToString() : "최고 기록 : " + bestDist.ToString();
 
-			csData.Inst.Set (csWords.DISTANCE, currnetDist);
-			csGooglePlay.Inst.SummitScore (currnetDist);
+			csData.Inst.Set (csWords.DISTANCE, bestDist);
+			csGooglePlay.Inst.SummitScore (bestDist);
 		}
         
         // Progress is saved locally before the cloud save so the cloud copy includes this run.
@@ -458,7 +458,7 @@ public class csGameController : MonoBehaviour
         csMusic.Inst.ChangeBgm();
 		// Maps the chosen step to a start distance: step 0 starts at 1, step 1 at 1001, step 2 at
 		// 3001, step 3 at 5001, matching the "m" label shown by the starting point buttons.
-		moveSc.MoveX = tempX > 0 ? 1000*(2*tempX - 1) + 1 : 1;
+		moveSc.MoveX = startStep > 0 ? 1000*(2*startStep - 1) + 1 : 1;
         spawnSc.PreSpawn();
         gaugeSc.StartCoroutine("GaugeUpdate");
 
@@ -491,29 +491,29 @@ public class csGameController : MonoBehaviour
     public void StartingPointPlus()
     {
         int maxStart = csData.Inst.GetInt(csWords.STARTING_POINT);
-		// tempX may not exceed the stored STARTING_POINT; a refused step plays sound 7 instead of
-		// 6.
-		if (tempX > maxStart - 1)
+		// startStep may not exceed the stored STARTING_POINT; a refused step plays DENY instead of
+		// CLICK.
+		if (startStep > maxStart - 1)
 		{	PlaySound((int)SOUND.DENY); return;	}
-        tempX = tempX + 1;
-		startingMoveXLbl.text = tempX == 0 ? "0 m" : (1000*(2*tempX - 1)).ToString() + " m";
+        startStep = startStep + 1;
+		startingMoveXLbl.text = startStep == 0 ? "0 m" : (1000*(2*startStep - 1)).ToString() + " m";
 		PlaySound((int)SOUND.CLICK);
     }
 
     public void StartingPointMinus()
     {
-		if (tempX <= 0)
+		if (startStep <= 0)
 		{	PlaySound((int)SOUND.DENY); return;	}
-		tempX = tempX - 1;
-		startingMoveXLbl.text = tempX == 0 ? "0 m" : (1000*(2*tempX - 1)).ToString() + " m";
+		startStep = startStep - 1;
+		startingMoveXLbl.text = startStep == 0 ? "0 m" : (1000*(2*startStep - 1)).ToString() + " m";
 		PlaySound((int)SOUND.CLICK);
     }
 
 	public void StartingPointMax()
 	{
 		int maxStart = csData.Inst.GetInt (csWords.STARTING_POINT);
-		tempX = maxStart;
-		startingMoveXLbl.text = tempX == 0 ? "0 m" : (1000 * (2 * tempX - 1)).ToString() + " m";
+		startStep = maxStart;
+		startingMoveXLbl.text = startStep == 0 ? "0 m" : (1000 * (2 * startStep - 1)).ToString() + " m";
 		PlaySound((int)SOUND.CLICK);
 	}
 
@@ -646,8 +646,7 @@ public class csGameController : MonoBehaviour
 	{
 		PlaySound ((int)SOUND.CLICK);
 		creditBox.SetActive (true);
-		Transform btn = creditBox.transform;
-		Transform lblTf = btn.FindChild ("Label");
+		Transform lblTf = creditBox.transform.FindChild ("Label");
 		StartCoroutine ("CreditLabel", lblTf);
 	}
 
@@ -1068,10 +1067,10 @@ public class csGameController : MonoBehaviour
         // Waits to the end of the frame, presumably so the bestiary objects are active before
         // being set.
         yield return new WaitForEndOfFrame();
-        int num = csData.Inst.GetInt(csWords.NUMBER_OF_BOSS);
+        int bossCount = csData.Inst.GetInt(csWords.NUMBER_OF_BOSS);
         for(int i = 0; i < bestiaryBoss.Length; i ++)
         {
-            bestiaryBoss[i].Set(num);
+            bestiaryBoss[i].Set(bossCount);
         }
     }
 

@@ -73,23 +73,17 @@ public class csGoldenChest : MonoBehaviour
 
     public long Get1TierGold()
     {
-        long gold = csData.Inst.GetPlayerLevelupCost() * 10;
-
-        return gold;
+        return csData.Inst.GetPlayerLevelupCost() * 10;
     }
 
     public long Get2TierGold()
     {
-        long gold = csData.Inst.GetPlayerLevelupCost() * 110;
-
-        return gold;
+        return csData.Inst.GetPlayerLevelupCost() * 110;
     }
 
     long Get3TierGold()
     {
-        long gold = csData.Inst.GetPlayerLevelupCost() * 1200;
-
-        return gold;
+        return csData.Inst.GetPlayerLevelupCost() * 1200;
     }
 
     public void GoldAccumulatedWhenLeave()
@@ -102,10 +96,10 @@ public class csGoldenChest : MonoBehaviour
         string prevTimeLeft = csData.Inst.GetString( csWords.EXIT_TIME );
         // EXIT_TIME is read as six colon-separated integers in year, month, day, hour, minute,
         // second order; a missing part or non-number throws here.
-        string[] temp = prevTimeLeft.Split( ':' );
-        DateTime prevTimeCur = new DateTime( int.Parse( temp[0] ), int.Parse( temp[1] ), int.Parse( temp[2] ), int.Parse( temp[3] ), int.Parse( temp[4] ), int.Parse( temp[5] ) );
+        string[] exitTimeParts = prevTimeLeft.Split( ':' );
+        DateTime exitTime = new DateTime( int.Parse( exitTimeParts[0] ), int.Parse( exitTimeParts[1] ), int.Parse( exitTimeParts[2] ), int.Parse( exitTimeParts[3] ), int.Parse( exitTimeParts[4] ), int.Parse( exitTimeParts[5] ) );
 
-        TimeSpan span = csTimer.Inst.GetCurrentTime() - prevTimeCur;
+        TimeSpan span = csTimer.Inst.GetCurrentTime() - exitTime;
 
         int quotient = 0;
         double minutes = span.TotalMinutes;
@@ -139,16 +133,15 @@ public class csGoldenChest : MonoBehaviour
         gold = ( long )Mathf.RoundToInt( gold * ( 1 + goldBuff ) );
 
         // Multiplied as long so the payout count times the gold per kill stays in 64 bits.
-        long prevGold = ( long )quotient * gold;
-        csGameController.Inst.DisplayAward( 0, prevGold );
+        long awayGold = ( long )quotient * gold;
+        csGameController.Inst.DisplayAward( 0, awayGold );
 
-        csData.Inst.Gold += prevGold;
+        csData.Inst.Gold += awayGold;
         csData.Inst.Set( csWords.GOLD, csData.Inst.Gold );
 
         csGameController.Inst.GoldUpdate();
 
-        Transform tf = accChest.transform;
-        StartCoroutine( GenerateCoin( prevGold, tf ) );
+        StartCoroutine( GenerateCoin( awayGold, accChest.transform ) );
     }
     #endregion
 
@@ -374,7 +367,7 @@ public class csGoldenChest : MonoBehaviour
                 // The weapon type is drawn from 0 to 7. The look is drawn from 7 to 9 with 95%
                 // odds, otherwise from 10 to 13, because the int Random.Range upper bound is
                 // exclusive.
-                int randWeaponType = UnityEngine.Random.Range( 0, 8 );
+                int randWeaponType = UnityEngine.Random.Range( 0, (int)WEAPON_TYPE.END );
                 int randWeaponLook = 0;
 
                 if ( rank < 0.95f )
@@ -582,7 +575,7 @@ public class csGoldenChest : MonoBehaviour
                 // The mercenary type is drawn from 1 to 7. The look comes from the rare range 60%
                 // of the time, epic 37% and legend 3%, each running from the first to the last
                 // list entry inclusive.
-                int randMercType = UnityEngine.Random.Range( 1, 8 );
+                int randMercType = UnityEngine.Random.Range( 1, (int)CLASS_TYPE.END );
                 float rank = UnityEngine.Random.Range( 0f, 1f );
 
                 if ( rank < 0.60f )
@@ -598,7 +591,7 @@ public class csGoldenChest : MonoBehaviour
                     randMercLook = UnityEngine.Random.Range( csInfo.Inst.LegendList[ 0 ], csInfo.Inst.LegendList[ csInfo.Inst.LegendList.Count - 1 ] + 1 );
                 }
 
-                bool isAlreadyForged = csData.Inst.GetBool( csWords.HERO_LOOK_UNLOCK + randMercType + randMercLook );
+                bool isAlreadyUnlocked = csData.Inst.GetBool( csWords.HERO_LOOK_UNLOCK + randMercType + randMercLook );
 
                 Color mercColor = csInfo.Inst.GetMercGradeColor( randMercLook );
                 csLookManager.Inst.bbokiFlash.startColor = new Color( mercColor.r, mercColor.g, mercColor.b, 0.375f );
@@ -606,13 +599,12 @@ public class csGoldenChest : MonoBehaviour
                 csLookManager.Inst.bbobkiConfirmBtn.SetActive( false );
 
                 string mercSprName = ( ( CLASS_TYPE )randMercType ).ToString().ToLower() + randMercLook;
-                string explain = string.Empty;
-                explain = csInfo.Inst.GetWhosWeapon( randMercType );
+                string explain = csInfo.Inst.GetWhosWeapon( randMercType );
                 explain = explain + "\r\n" + csInfo.Inst.GetMercGradeLabelColor( randMercLook );
-                explain = explain + "\r\n" + csInfo.Inst.GetMercTraitString( randMercLook ); ;
-                StartCoroutine( csLookManager.Inst.VoteEnd( isAlreadyForged, csData.Inst.GetMercStar( randMercLook ), mercSprName, explain ) );
+                explain = explain + "\r\n" + csInfo.Inst.GetMercTraitString( randMercLook );
+                StartCoroutine( csLookManager.Inst.VoteEnd( isAlreadyUnlocked, csData.Inst.GetMercStar( randMercLook ), mercSprName, explain ) );
 
-                if ( false == isAlreadyForged )
+                if ( false == isAlreadyUnlocked )
                 {
                     csData.Inst.Set( csWords.HERO_LOOK_UNLOCK + randMercType + randMercLook, true );
                     // The mercenary ID packs the type and look with a zero plus digit: type 2 and

@@ -7,7 +7,7 @@ public class csGuardianshipOfGK : MonoBehaviour
     public UILabel guardianshipLbl;
     public UILabel effectLbl;
     
-    readonly TimeSpan during = new TimeSpan(3, 0, 0);
+    readonly TimeSpan guardianDuration = new TimeSpan(3, 0, 0);
 
     DateTime viewTime;
     TimeSpan span;
@@ -42,7 +42,7 @@ public class csGuardianshipOfGK : MonoBehaviour
         {
 
             span = csTimer.Inst.GetCurrentTime() - viewTime;
-            if (span.TotalSeconds >= during.TotalSeconds)
+            if (span.TotalSeconds >= guardianDuration.TotalSeconds)
             {
                 /// expired
                 InitLabel();
@@ -51,12 +51,11 @@ public class csGuardianshipOfGK : MonoBehaviour
             {
                 /// got more time
                 span = csTimer.Inst.GetCurrentTime() - viewTime;
-                TimeSpan restSpan = during - span;
+                TimeSpan restSpan = guardianDuration - span;
 
-                string restTime = string.Format("{0:D2}:{1:D2}:{2:D2}", restSpan.Hours,
+                guardianshipLbl.text = string.Format("{0:D2}:{1:D2}:{2:D2}", restSpan.Hours,
                                         restSpan.Minutes,
                                         restSpan.Seconds);
-                guardianshipLbl.text = restTime;                
                 StartCoroutine(UpdatingGuardianship());
 
                 csItemManager.Inst.TurnOnGuardian();
@@ -70,30 +69,28 @@ public class csGuardianshipOfGK : MonoBehaviour
 
     IEnumerator UpdatingGuardianship()
     {
-        TimeSpan casheSpan = new TimeSpan();
-        string timeText = string.Empty;
+        TimeSpan restSpan = new TimeSpan();
         while (true)
         {
             if (csGameController.Inst.uState == csGameController.UI_STATE.LEFTRIGHT)
             {
                 span = csTimer.Inst.GetCurrentTime() - viewTime;
-                if (span.TotalSeconds >= during.TotalSeconds)
+                if (span.TotalSeconds >= guardianDuration.TotalSeconds)
                 {
                     /// expired
                     csItemManager.Inst.TurnOffGuardian();
                     InitLabel();
                     break;
                 }
-                casheSpan = during - span;
-                timeText = string.Format("{0:D2}:{1:D2}:{2:D2}", casheSpan.Hours,
-                                                            casheSpan.Minutes,
-                                                            casheSpan.Seconds);
-                guardianshipLbl.text = timeText;
+                restSpan = guardianDuration - span;
+                guardianshipLbl.text = string.Format("{0:D2}:{1:D2}:{2:D2}", restSpan.Hours,
+                                                            restSpan.Minutes,
+                                                            restSpan.Seconds);
             }
 			else
 			{
 				span = csTimer.Inst.GetCurrentTime() - viewTime;
-				if (span.TotalSeconds >= during.TotalSeconds)
+				if (span.TotalSeconds >= guardianDuration.TotalSeconds)
 				{
 					/// expired
 					csItemManager.Inst.TurnOffGuardian();
@@ -150,7 +147,7 @@ public class csGuardianshipOfGK : MonoBehaviour
             return;
         }
         span = csTimer.Inst.GetCurrentTime() - viewTime;
-        if (span.TotalSeconds < during.TotalSeconds)
+        if (span.TotalSeconds < guardianDuration.TotalSeconds)
         {
             csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 

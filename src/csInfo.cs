@@ -169,10 +169,10 @@ public class csInfo : MonoBehaviour
 
         foreach (XmlNode elem in root.ChildNodes)
         {
-            Weapon newWeapon = new Weapon();
+            Weapon newBoss = new Weapon();
 
-            newWeapon.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
-            bossList.Add(newWeapon);
+            newBoss.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(elem, "NAME_EN") : GetStr(elem, "NAME_KR");
+            bossList.Add(newBoss);
         }
     }
 
@@ -190,12 +190,12 @@ public class csInfo : MonoBehaviour
 
             for (int j = 0; j < root.ChildNodes.Count; j++)
             {
-                Weapon newWeapon = new Weapon();
+                Weapon newLook = new Weapon();
 
                 // Names are added to a local list that is never stored; only the grade buckets
                 // below persist.
-                newWeapon.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(root.ChildNodes[j], "NAME_EN") : GetStr(root.ChildNodes[j], "NAME_KR");
-                list.Add(newWeapon);
+                newLook.name = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(root.ChildNodes[j], "NAME_EN") : GetStr(root.ChildNodes[j], "NAME_KR");
+                list.Add(newLook);
 
                 // Grades come only from the class with value 1. Look index j is assumed to mean
                 // the same look in every class.

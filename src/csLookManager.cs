@@ -65,7 +65,7 @@ public class csLookManager : MonoBehaviour
     /// Toggles between 1 and -1; the value is appended to sprite names, giving "_1" or "_-1".
     /// </summary>
     private int walkNum = 1;
-    private string[] walkNames = new string[8];
+    private string[] walkNames = new string[(int)CLASS_TYPE.END];
     private readonly Vector3 vec1 = new Vector2(-0.056f, 0.222f);
     private readonly Vector3 vec2 = new Vector3(-0.250f, 0.222f);
 
@@ -198,7 +198,7 @@ public class csLookManager : MonoBehaviour
 
         int num = 0;
         int x = 0, y = 0;
-        int heroLok = csData.Inst.GetInt(csWords.HERO_LOOK + cType);
+        int equippedLook = csData.Inst.GetInt(csWords.HERO_LOOK + cType);
 
         for (int i = 0; i < csData.numberOfMerc; ++i)
         {
@@ -213,7 +213,7 @@ public class csLookManager : MonoBehaviour
             itmTemplates[i].TmpltTf.localPosition = new Vector2(x, y);
             itmTemplates[i].gameObject.SetActive(true);
 
-            if (heroLok == i)
+            if (equippedLook == i)
             {
                 SetEquipper(itmTemplates[i].TmpltTf);
                 SelectLook(itmTemplates[i]);
@@ -346,65 +346,65 @@ public class csLookManager : MonoBehaviour
         else
         {
             int iron = csData.Inst.GetInt(csWords.IRON);
-            int nedIron = csData.Inst.IronForMercenary;
+            int neededIron = csData.Inst.IronForMercenary;
             
-            if (nedIron > iron)
+            if (neededIron > iron)
             {
                 csGameController.Inst.ShowInfoMessege(StringUID.NOT_ENOUGH_IRON);
                 csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
                 return;
             }
 
-            iron -= nedIron;
+            iron -= neededIron;
             csWeaponManager.Inst.IronQ(iron);
 
-            int classNum = 0;
-            // Random.Range with int arguments excludes the upper bound, so num is 1 to 7.
-            int num = Random.Range(1, 8);
+            int lookId = 0;
+            // Random.Range with int arguments excludes the upper bound, so classId is 1 to 7.
+            int classId = Random.Range(1, (int)CLASS_TYPE.END);
             // The grade split is 60% common, 35% uncommon and 5% rare. Each pick spans the first
             // to last id of its list, +1 because the int upper bound is exclusive.
             float percent = Random.Range(0f, 1f);
 
             if (percent < 0.6f)
-                classNum = Random.Range(csInfo.Inst.CommonList[0], csInfo.Inst.CommonList[csInfo.Inst.CommonList.Count - 1] + 1);
+                lookId = Random.Range(csInfo.Inst.CommonList[0], csInfo.Inst.CommonList[csInfo.Inst.CommonList.Count - 1] + 1);
 
             else if (percent < 0.950f)
-                classNum = Random.Range(csInfo.Inst.UncommonList[0], csInfo.Inst.UncommonList[csInfo.Inst.UncommonList.Count - 1] + 1);
+                lookId = Random.Range(csInfo.Inst.UncommonList[0], csInfo.Inst.UncommonList[csInfo.Inst.UncommonList.Count - 1] + 1);
 
             else
-                classNum = Random.Range(csInfo.Inst.RareList[0], csInfo.Inst.RareList[csInfo.Inst.RareList.Count - 1] + 1);
+                lookId = Random.Range(csInfo.Inst.RareList[0], csInfo.Inst.RareList[csInfo.Inst.RareList.Count - 1] + 1);
 
             // Unlock is read before it is set below, so VoteEnd learns whether this look was
             // already owned.
-            bool unlock = csData.Inst.GetBool(csWords.HERO_LOOK_UNLOCK + num + classNum);
-            Color col = csInfo.Inst.GetMercGradeColor(classNum);
+            bool unlock = csData.Inst.GetBool(csWords.HERO_LOOK_UNLOCK + classId + lookId);
+            Color col = csInfo.Inst.GetMercGradeColor(lookId);
             bbokiFlash.startColor = new Color(col.r, col.g, col.b, 0.375f);
             bbokiFlash.Play();
 
             bbobkiConfirmBtn.SetActive(false);
 
-            string look = ((CLASS_TYPE)num).ToString().ToLower() + classNum;
-            string spec = csInfo.Inst.GetWhosWeapon(num);
-            spec += "\r\n" + csInfo.Inst.GetMercGradeLabelColor(classNum);
-            spec += "\r\n" + csInfo.Inst.GetMercTraitString(classNum);
+            string look = ((CLASS_TYPE)classId).ToString().ToLower() + lookId;
+            string spec = csInfo.Inst.GetWhosWeapon(classId);
+            spec += "\r\n" + csInfo.Inst.GetMercGradeLabelColor(lookId);
+            spec += "\r\n" + csInfo.Inst.GetMercTraitString(lookId);
 
             // The coroutine starts before the unlock is saved, but its first part only updates the
             // achievement and waits 1 second. ArrangeItem runs after the flag is set.
-            StartCoroutine(VoteEnd(unlock, csData.Inst.GetMercStar(classNum), look, spec));
+            StartCoroutine(VoteEnd(unlock, csData.Inst.GetMercStar(lookId), look, spec));
 
             if (!unlock)
             {
-                csData.Inst.Set(csWords.HERO_LOOK_UNLOCK + num + classNum, true);
-                // Bestiary key example: num 3 and classNum 12 give 3120.
-                int race = num * 1000 + classNum * 10;
-                csGameController.Inst.SetWhitePageInMercBestiary(race);
+                csData.Inst.Set(csWords.HERO_LOOK_UNLOCK + classId + lookId, true);
+                // Bestiary key example: classId 3 and lookId 12 give 3120.
+                int bestiaryPage = classId * 1000 + lookId * 10;
+                csGameController.Inst.SetWhitePageInMercBestiary(bestiaryPage);
             }
 
             csGameController.Inst.PlaySound(5);
         }
     }
 
-    public System.Collections.IEnumerator VoteEnd(bool forged, int star, string look, string spec)
+    public System.Collections.IEnumerator VoteEnd(bool alreadyOwned, int star, string look, string spec)
     {
         csAchievement.Inst.AddCostume();
         yield return new WaitForSeconds(1f);
@@ -417,7 +417,7 @@ public class csLookManager : MonoBehaviour
 
         // An already-owned look, or having no connection, pays iron scaled by star: 5, 10, 20, 30
         // or 50, with 5 for any other star. A new look while online shows 1 red gem.
-        if (forged || !csInternet.isConnected)
+        if (alreadyOwned || !csInternet.isConnected)
         {
             switch (star)
             {
@@ -640,7 +640,7 @@ public class csLookManager : MonoBehaviour
                 int num = int.Parse(miscQuant[i]);
 
                 // Green when the owned count meets the requirement, red otherwise.
-                if ((int)miscItemQuant[i] >= num)
+                if (miscItemQuant[i] >= num)
                     miscQuantLbls[i].color = Color.green;
                 else
                     miscQuantLbls[i].color = Color.red;
@@ -672,20 +672,20 @@ public class csLookManager : MonoBehaviour
         }
 
         GameObject go = GameObject.Find("LookScrollViewPanel3");
-        Transform gotf = go.transform;
+        Transform panelTf = go.transform;
 
         bool noMaterial = false;
         string[] miscQuant = csInfo.Inst.MiscValue(heroLook);
-        int[] q = new int[miscQuant.Length];
+        int[] required = new int[miscQuant.Length];
 
         for (int i = 0; i < miscQuantLbls.Length; ++i)
         {
-            q[i] = int.Parse(miscQuant[i]);
+            required[i] = int.Parse(miscQuant[i]);
 
             // On the first short material, the list is scrolled so that row shows: two per row, 60
             // units tall, with the first nine entries needing no scroll. For example, i=11 gives
             // num 3, which scrolls 2 rows (120).
-            if (miscItemQuant[i] < q[i])
+            if (miscItemQuant[i] < required[i])
             {
                 int num = i - 8;
                 noMaterial = true;
@@ -694,13 +694,13 @@ public class csLookManager : MonoBehaviour
                 {
                     UIPanel uip = go.GetComponent<UIPanel>();
                     uip.clipOffset = Vector2.zero;
-                    gotf.localPosition = Vector2.zero;
+                    panelTf.localPosition = Vector2.zero;
                 }
                 else
                 {
                     UIPanel uip = go.GetComponent<UIPanel>();
                     uip.clipOffset = Vector2.up * Mathf.CeilToInt(num * 0.5f) * -60;
-                    gotf.localPosition = Vector2.up * Mathf.CeilToInt(num * 0.5f) * 60;
+                    panelTf.localPosition = Vector2.up * Mathf.CeilToInt(num * 0.5f) * 60;
                 }
                 break;
             }
@@ -715,7 +715,7 @@ public class csLookManager : MonoBehaviour
 
         // Only reached when every quantity is sufficient, so no count goes negative.
         for (int i = 0; i < miscQuantLbls.Length; ++i)
-            miscItemQuant[i] -= q[i];
+            miscItemQuant[i] -= required[i];
 
         SaveMisc();
         csData.Inst.Set(csWords.HERO_LOOK_UNLOCK + 0 + heroLook, true);
@@ -723,7 +723,7 @@ public class csLookManager : MonoBehaviour
         DisplayQuantity(true);
 
         GameObject backGo = GameObject.Find("Inner");
-        Transform goTf = backGo.transform.FindChild(heroLook.ToString());
+        Transform targetTf = backGo.transform.FindChild(heroLook.ToString());
         float xPos = 61f;
         float yPos = 304f;
 
@@ -733,12 +733,12 @@ public class csLookManager : MonoBehaviour
 
         // Icons are laid out two per row at x 61/271, then moved under LookBackground before
         // tweening. MiscEnd destroys each icon when it arrives.
-        for (int i = 0; i < 28; ++i)
+        for (int i = 0; i < miscItemQuant.Length; ++i)
         {
-            GameObject miscGo = GameObject.Instantiate(miscIcon) as GameObject;
+            GameObject miscGo = GameObject.Instantiate(miscIcon);
             UITexture miscUt = miscGo.GetComponent<UITexture>();
             Transform miscTf = miscGo.transform;
-            miscTf.parent = gotf;
+            miscTf.parent = panelTf;
             miscTf.localScale = Vector3.one;
             miscTf.localPosition = new Vector2(xPos, yPos);
 
@@ -754,7 +754,7 @@ public class csLookManager : MonoBehaviour
             miscUt.mainTexture = Resources.Load("Misc/misc" + i) as Texture2D;
             miscTf.parent = loTf;
 
-            LeanTween.move(miscGo, goTf.position, 0.5f).setOnComplete(MiscEnd).setOnCompleteParam(miscGo);
+            LeanTween.move(miscGo, targetTf.position, 0.5f).setOnComplete(MiscEnd).setOnCompleteParam(miscGo);
         }
         csGameController.Inst.PlaySound(18);
     }

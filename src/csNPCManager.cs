@@ -12,8 +12,8 @@ public class csNPCManager : MonoBehaviour
     public UILabel[] samuraiLbls;
     public UILabel[] magicianLbls;
 
-    const string num1Str = "lv.";
-    const string num2Str = "레벨.";
+    const string lvStrEn = "lv.";
+    const string lvStrKr = "레벨.";
     const string atkStr = "[FE2E2E](";
     const string atkStr2 = ")[-]";
     
@@ -50,56 +50,56 @@ public class csNPCManager : MonoBehaviour
         switch (id)
         {
             // 닌자
-            case 1:
-                ninjaLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] ninja" : "[FFFF00]" + num2Str + lv + "[-] 닌자";
+            case (int)CLASS_TYPE.NINJA:
+                ninjaLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + lvStrEn + lv + "[-] ninja" : "[FFFF00]" + lvStrKr + lv + "[-] 닌자";
                 ninjaLbls[1].text = atk;
                 ninjaLbls[2].text = tpaStr;
                 ninjaLbls[3].text = cost.ToString();
                 ninjaLbls[4].text = lck;
                 break;
             // 사냥꾼
-            case 2:
-                rangerLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] ranger" : "[FFFF00]" + num2Str + lv + "[-] 사냥꾼";
+            case (int)CLASS_TYPE.RANGER:
+                rangerLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + lvStrEn + lv + "[-] ranger" : "[FFFF00]" + lvStrKr + lv + "[-] 사냥꾼";
                 rangerLbls[1].text = atk;
                 rangerLbls[2].text = tpaStr;
                 rangerLbls[3].text = cost.ToString();
                 rangerLbls[4].text = lck;
                 break;
             // 군인
-            case 3:
-                soldierLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] soldier" : "[FFFF00]" + num2Str + lv + "[-] 군사";
+            case (int)CLASS_TYPE.SOLDIER:
+                soldierLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + lvStrEn + lv + "[-] soldier" : "[FFFF00]" + lvStrKr + lv + "[-] 군사";
                 soldierLbls[1].text = atk;
                 soldierLbls[2].text = tpaStr;
                 soldierLbls[3].text = cost.ToString();
                 soldierLbls[4].text = lck;
                 break;
             // 기사
-            case 4:
-                dknightLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] knight" : "[FFFF00]" + num2Str + lv + "[-] 기사";
+            case (int)CLASS_TYPE.KNIGHT:
+                dknightLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + lvStrEn + lv + "[-] knight" : "[FFFF00]" + lvStrKr + lv + "[-] 기사";
                 dknightLbls[1].text = atk;
                 dknightLbls[2].text = tpaStr;
                 dknightLbls[3].text = cost.ToString();
                 dknightLbls[4].text = lck;
                 break;
             // 전사
-            case 5:
-                warriorLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] warrior" : "[FFFF00]" + num2Str + lv + "[-] 전사";
+            case (int)CLASS_TYPE.WARRIOR:
+                warriorLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + lvStrEn + lv + "[-] warrior" : "[FFFF00]" + lvStrKr + lv + "[-] 전사";
                 warriorLbls[1].text = atk;
                 warriorLbls[2].text = tpaStr;
                 warriorLbls[3].text = cost.ToString();
                 warriorLbls[4].text = lck;
                 break;
             // 무사
-            case 6:
-                samuraiLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] samurai" : "[FFFF00]" + num2Str + lv + "[-] 무사";
+            case (int)CLASS_TYPE.SAMURAI:
+                samuraiLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + lvStrEn + lv + "[-] samurai" : "[FFFF00]" + lvStrKr + lv + "[-] 무사";
                 samuraiLbls[1].text = atk;
                 samuraiLbls[2].text = tpaStr;
                 samuraiLbls[3].text = cost.ToString();
                 samuraiLbls[4].text = lck;
                 break;
             // 마법사
-            case 7:
-                magicianLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + num1Str + lv + "[-] magician" : "[FFFF00]" + num2Str + lv + "[-] 법사";
+            case (int)CLASS_TYPE.MAGICIAN:
+                magicianLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[FFFF00]" + lvStrEn + lv + "[-] magician" : "[FFFF00]" + lvStrKr + lv + "[-] 법사";
                 magicianLbls[1].text = atk;
                 magicianLbls[2].text = tpaStr;
                 magicianLbls[3].text = cost.ToString();
@@ -263,19 +263,19 @@ public class csNPCManager : MonoBehaviour
         {
             default:
                 return 200;
-            case 1:
+            case (int)CLASS_TYPE.NINJA:
                 return 5 * 1000;
-            case 2:
+            case (int)CLASS_TYPE.RANGER:
                 return 10 * 1000;
-            case 3:
+            case (int)CLASS_TYPE.SOLDIER:
                 return 50 * 1000;
-            case 4:
+            case (int)CLASS_TYPE.KNIGHT:
                 return 100 * 1000;
-            case 5:
+            case (int)CLASS_TYPE.WARRIOR:
                 return 500 * 1000;
-            case 6:
+            case (int)CLASS_TYPE.SAMURAI:
                 return 1000 * 1000;
-            case 7:
+            case (int)CLASS_TYPE.MAGICIAN:
                 return 1000 * 5000;
         }
     }

@@ -365,16 +365,16 @@ public class csRebirthManager : MonoBehaviour {
     {
         int lvl = csData.Inst.GetInt(csWords.MEAT_MONTER_HP);
         // 3% less monster HP per level.
-        int monsterHpDecreaberse = lvl * 3;
+        int monsterHpDecrease = lvl * 3;
         // Anatomy costs 5 per level plus 2: level 0 costs 2, level 10 costs 52.
         int cost = (lvl * 5) + 2;
 
         monsterHpLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]Monster anatomy" : "[ffff00]레벨." + lvl.ToString() + " [-]해부학";
-        monsterHpLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease monster's hp (except bosses) by " + monsterHpDecreaberse + "%" : "몬스터 (보스 제외) 체력 " + monsterHpDecreaberse + "% 감소";
+        monsterHpLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease monster's hp (except bosses) by " + monsterHpDecrease + "%" : "몬스터 (보스 제외) 체력 " + monsterHpDecrease + "% 감소";
         monsterHpLbls[2].text = cost.ToString();
 
         // At the cap of 33 the factor is 1 - 0.99 = 0.01.
-        monsterHPDecreaseFactor = 1 - (0.01f * monsterHpDecreaberse);
+        monsterHPDecreaseFactor = 1 - (0.01f * monsterHpDecrease);
     }
 
     public void MonsterHPBtn()
@@ -413,15 +413,15 @@ public class csRebirthManager : MonoBehaviour {
     void BossHPUpdate()
     {
         int lvl = csData.Inst.GetInt(csWords.MEAT_BOSS_HP);
-        int monsterHpDecreaberse = lvl * 3;
+        int bossHpDecrease = lvl * 3;
         // The boss upgrade costs 11 per level plus 5: level 0 costs 5, level 32 costs 357.
         int cost = (lvl * 11) + 5;
 
         bossHpLbls[0].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[ffff00]Lv." + lvl + " [-]Hunter Master" : "[ffff00]레벨." + lvl.ToString() + " [-]상급 해부학";
-        bossHpLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease boss's hp by " + monsterHpDecreaberse + "%" : "보스 체력 " + monsterHpDecreaberse + "% 감소";
+        bossHpLbls[1].text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "decrease boss's hp by " + bossHpDecrease + "%" : "보스 체력 " + bossHpDecrease + "% 감소";
         bossHpLbls[2].text = cost.ToString();
 
-        bossHPDecreaseFactor = 1 - (0.01f * monsterHpDecreaberse);
+        bossHPDecreaseFactor = 1 - (0.01f * bossHpDecrease);
     }
 
     public void BossHPBtn()

@@ -60,7 +60,7 @@ public class csWeaponManager : MonoBehaviour
 
 	/** Weapon objects which has different type of weapons.
 	 * NOTE: length of weapons should be same with the number of weapon type WEAPON_TYPE */
-	public Weapon[] weapons = new Weapon[8];
+	public Weapon[] weapons = new Weapon[(int)WEAPON_TYPE.END];
 	/** Stores templates that are dynamically made for placing items in the Bag. */
 	BetterList<csItemTemplate> itmTemplates = new BetterList<csItemTemplate>();
 
@@ -156,26 +156,26 @@ public class csWeaponManager : MonoBehaviour
 	/** hammer on the anvil */
 	public void HammerAndAnvil(GameObject go)
 	{
-		int first = csNPCManager.Inst.GetWeaponEmptyRoomID();
-		if(first==-1)
+		int emptyRoom = csNPCManager.Inst.GetWeaponEmptyRoomID();
+		if(emptyRoom==-1)
 		{
 			csGameController.Inst.ShowInfoMessege( StringUID.NO_MORE_WEAPON );
 			csGameController.Inst.PlaySound((int)csGameController.SOUND.DENY);
 			return;
 		}
-		int type = int.Parse(go.name);
+		int chestTier = int.Parse(go.name);
 		
 		// The weapon type is rolled independently of the chest tier; the tier only decides which
-		// look range pe is drawn from.
-		int typ = Random.Range(0,8); // weapon type
+		// range the look is drawn from.
+		int wpnType = Random.Range(0,(int)WEAPON_TYPE.END); // weapon type
 		// bad weapon
-		int pe = 0; // pe as in peanut :)
-		// One roll of soso picks the rarity band; Random.Range with int bounds excludes the upper
+		int look = 0;
+		// One roll picks the rarity band; Random.Range with int bounds excludes the upper
 		// bound, so Range(0,2) gives 0 or 1.
-		float soso = Random.Range(0f,1f);
+		float roll = Random.Range(0f,1f);
 		// The gold chest only spends gems here; it takes no slot and writes no weapon data,
 		// because everything below sits inside the else branch.
-		if(type==2)
+		if(chestTier==2)
 		{
 			csGoldenChest.Inst.SpendGem(2);
 		}
@@ -183,7 +183,7 @@ public class csWeaponManager : MonoBehaviour
 		{
 		// enough money?//
 		int iron = csData.Inst.GetInt(csWords.IRON);
-		switch(type)
+		switch(chestTier)
 		{
 			case 0: int c = csData.Inst.IronForBronzeWeapon;
 				if(c>iron)
@@ -194,9 +194,9 @@ public class csWeaponManager : MonoBehaviour
 				}
 				iron -= c;
 				// Bronze chest: 60% looks 0-1, 35% looks 2-3, 5% looks 4-6.
-				if(soso<0.6f) pe = Random.Range(0,2);
-				else if(soso<0.95f) pe = Random.Range(2,4);
-				else pe = Random.Range(4,7);
+				if(roll<0.6f) look = Random.Range(0,2);
+				else if(roll<0.95f) look = Random.Range(2,4);
+				else look = Random.Range(4,7);
 
 				break;
 			case 1: c = csData.Inst.IronForSilverWeapon;
@@ -208,53 +208,53 @@ public class csWeaponManager : MonoBehaviour
 				}
 				iron -= c;
 				// Silver chest: 55% looks 2-3, 40% looks 4-6, 5% looks 7-9.
-				if(soso<0.55f) pe = Random.Range(2,4);
-				else if(soso<0.95f) pe = Random.Range(4,7);
-				else pe = Random.Range(7,10);
+				if(roll<0.55f) look = Random.Range(2,4);
+				else if(roll<0.95f) look = Random.Range(4,7);
+				else look = Random.Range(7,10);
 				break;
 		}
 		// Iron is saved before the weapon is written, so the cost is already committed when the
 		// slot keys are set.
 		IronQ(iron);
 		// new weapon!
-		int plus = csData.Inst.GetWeaponPlus(pe);
-		int trt = csData.Inst.GetWeaponTrait(typ,pe);
+		int plus = csData.Inst.GetWeaponPlus(look);
+		int trt = csData.Inst.GetWeaponTrait(wpnType,look);
 		// forged before?
-		bool b = csData.Inst.GetBool(csWords.WEAPON_FORGED+typ+pe+plus);
+		bool forgedBefore = csData.Inst.GetBool(csWords.WEAPON_FORGED+wpnType+look+plus);
 		// Slot data is written under the empty room index, so ArrangeItem later finds it through
-		// WEAPON_ROOM+first.
-		csData.Inst.Set(csWords.WEAPON_ROOM+first,true);
-		csData.Inst.Set(csWords.WEAPON_TYPE+first,typ);
-		csData.Inst.Set(csWords.WEAPON_LOOK+first,pe);
-		csData.Inst.Set(csWords.WEAPON_PLUS+first,plus);
-		csData.Inst.Set(csWords.WEAPON_TRAIT+first,trt);
+		// WEAPON_ROOM+emptyRoom.
+		csData.Inst.Set(csWords.WEAPON_ROOM+emptyRoom,true);
+		csData.Inst.Set(csWords.WEAPON_TYPE+emptyRoom,wpnType);
+		csData.Inst.Set(csWords.WEAPON_LOOK+emptyRoom,look);
+		csData.Inst.Set(csWords.WEAPON_PLUS+emptyRoom,plus);
+		csData.Inst.Set(csWords.WEAPON_TRAIT+emptyRoom,trt);
 		csGameController.Inst.PlaySound(5);
 		hammerAni.Play();
 		forgeBtn.SetActive(false);
 		// forge result
-		string weaponSpr = ((WEAPON_TYPE)typ).ToString().ToLower()+pe;
+		string sprName = ((WEAPON_TYPE)wpnType).ToString().ToLower()+look;
 
-		string str = csInfo.Inst.GetWhosWeapon(typ);
+		string str = csInfo.Inst.GetWhosWeapon(wpnType);
 		str += (LanguageUID.ENGLISH==Linguist.Inst.currentLanguage) ? "[0080FF] only[-]" : "[0080FF] 전용[-]";
-		str += "\r\n[FE2E64]"+csInfo.Inst.GetWeaponName(typ,pe)+"[-]";
+		str += "\r\n[FE2E64]"+csInfo.Inst.GetWeaponName(wpnType,look)+"[-]";
 		str += "\r\n"+csInfo.Inst.GetWeaponTraitString(trt);
 
 		forgeExplainLbl.text = Linguist.Inst.GetString(StringUID.FORGING);
 		// The result is shown after a one-second delay while the hammer animation plays; the
 		// bestiary update below runs at once.
-		StartCoroutine( ForgeEnd(b,weaponSpr,csData.Inst.GetWeaponStar(pe),plus,str) );
+		StartCoroutine( ForgeEnd(forgedBefore,sprName,csData.Inst.GetWeaponStar(look),plus,str) );
 		// Bestiary
-		if(b==false)
+		if(forgedBefore==false)
 		{
 			// Bestiary id packs the weapon as type*1000 + look*10 + plus, e.g. type 2, look 5,
 			// plus 3 gives 2053; plus must stay below 10 and look below 100 for ids not to
 			// collide.
-			type = typ * 1000;
-			type += pe * 10;
-			type += plus;
+			int bestiaryId = wpnType * 1000;
+			bestiaryId += look * 10;
+			bestiaryId += plus;
 			// set white
-			csGameController.Inst.SetWhitePageInWeaponBestiary(type);
-			csData.Inst.Set(csWords.WEAPON_FORGED+typ+pe+plus,true);
+			csGameController.Inst.SetWhitePageInWeaponBestiary(bestiaryId);
+			csData.Inst.Set(csWords.WEAPON_FORGED+wpnType+look+plus,true);
 		}
 		}
 	}
@@ -452,7 +452,7 @@ public class csWeaponManager : MonoBehaviour
 			itmTemplates[i].gameObject.SetActive(false);
 		}
 		// grid
-		int h = 0; int xMax = 0;
+		int weaponCount = 0; int placedCount = 0;
 		int x = -176; int y = 0;
 		// storing templates
 		for(int i=0; i<csData.numerOfItem; ++i)
@@ -466,54 +466,54 @@ public class csWeaponManager : MonoBehaviour
 			weapons[t].templates.Add(itmTemplates[i]);
 			itmTemplates[i].SetIcon(i,(WEAPON_TYPE)t);
 			itmTemplates[i].gameObject.SetActive(true);
-			++h;
+			++weaponCount;
 		}
 		// current type
 		int type = (int) weaponType;
 		
 		// displaying templates
 		// current type first
-		int p = csData.Inst.GetInt(csWords.HERO_EQUIP_WEAPON+type);
+		int equippedId = csData.Inst.GetInt(csWords.HERO_EQUIP_WEAPON+type);
 		// The selected type is laid out first from the top-left; if its equipped weapon is found
 		// it is also selected.
 		for(int i=0; i<weapons[type].templates.size; ++i)
 		{
-			if(p==weapons[type].templates[i].EssentialID)
+			if(equippedId==weapons[type].templates[i].EssentialID)
 			{
 				SetEquipper(type,weapons[type].templates[i].TmpltTf);
 				Select(weapons[type].templates[i]);
 			}
 			weapons[type].templates[i].TmpltTf.localPosition = new Vector2(x,y);
-			AdjustCoordinate(ref xMax,ref x,ref y);
+			AdjustCoordinate(ref placedCount,ref x,ref y);
 		}
 		// the others
 		for(int i=0; i<weapons.Length; ++i)
 		{
 			if(i==type)
 				continue;
-			p = csData.Inst.GetInt(csWords.HERO_EQUIP_WEAPON+i);
+			equippedId = csData.Inst.GetInt(csWords.HERO_EQUIP_WEAPON+i);
 			// Other categories get a header only when the hero's equipped value is below 1000; the
 			// same threshold marks a type as uncertified in EquipBtn.
-			if(p<1000)
+			if(equippedId<1000)
 			{
-				// The header offset depends on whether the last row was full: xMax is a multiple
+				// The header offset depends on whether the last row was full: placedCount is a multiple
 				// of 6 right after a wrap, when y has already moved down 70.
-				x = 0; y -= (xMax>0 && xMax%6==0) ? -25 : 45;
+				x = 0; y -= (placedCount>0 && placedCount%6==0) ? -25 : 45;
 				SetCategory(i,ref x,ref y);
-				x = -176; y -= 45; xMax = 0;
+				x = -176; y -= 45; placedCount = 0;
 			}
 			for(int j=0; j<weapons[i].templates.size; ++j)
 			{
-				if(p==weapons[i].templates[j].EssentialID)
+				if(equippedId==weapons[i].templates[j].EssentialID)
 				{
 					SetEquipper(i,weapons[i].templates[j].TmpltTf);
 				}
 				weapons[i].templates[j].TmpltTf.localPosition = new Vector2(x,y);
-				AdjustCoordinate(ref xMax,ref x,ref y);
+				AdjustCoordinate(ref placedCount,ref x,ref y);
 			}
 		}
 		// display how many of weapons the inventory has
-		weaponLimit.text = h+"/"+csData.numerOfItem;
+		weaponLimit.text = weaponCount+"/"+csData.numerOfItem;
 	}
 
 	/** Position hightlight on the selected item. */
@@ -741,10 +741,9 @@ public class csWeaponManager : MonoBehaviour
 		csData.Inst.Delete(csWords.WEAPON_LEVEL+itmTmplt.EssentialID);
 		csData.Inst.Delete(csWords.WEAPON_TRAIT+itmTmplt.EssentialID);
 		// decrease weight
-		string origtxt = weaponLimit.text;
 		// The weapon count is decreased from the label text, not recounted from storage.
-		int num = int.Parse(origtxt.Split('/')[0]);
-		weaponLimit.text = (num-1).ToString()+"/"+csData.numerOfItem.ToString();
+		int weaponCount = int.Parse(weaponLimit.text.Split('/')[0]);
+		weaponLimit.text = (weaponCount-1).ToString()+"/"+csData.numerOfItem.ToString();
 		// dispose cost - gold
 		long cost = long.Parse(disposeLbl.text);
 		csData.Inst.Gold += cost;
