@@ -48,8 +48,8 @@ public class csGooglePlay : MonoBehaviour
             if (!csData.Inst.GetBool(csWords.GOOGLE_PLAY))
             {
                 csData.Inst.Set(csWords.GOOGLE_PLAY, true);
-                int scroe = csData.Inst.GetInt(csWords.DISTANCE);
-                SummitScore(scroe);
+                int score = csData.Inst.GetInt(csWords.DISTANCE);
+                SummitScore(score);
                 Singleton<GooglePlaySavedGamesManager>.Instance.LoadSpanshotByName(csInfo.Inst.PKGName);
                 isRestoring = true;
                 GameObject gs = GameObject.Find("StateLabel");
@@ -444,16 +444,16 @@ public class csGooglePlay : MonoBehaviour
     {
         GP_Snapshot local = result.Snapshot;
         GP_Snapshot remote = result.ConflictingSnapshot;
-        GP_Snapshot _Snapshot = local;
+        GP_Snapshot newest = local;
 
         //resolving conflict by last modified timestamp.
         //Last modified snapshot will be saved, another will be dropped
         if (local.meta.LastModifiedTimestamp < remote.meta.LastModifiedTimestamp)
         {
-            _Snapshot = remote;
+            newest = remote;
         }
         
-        result.Resolve(_Snapshot);
+        result.Resolve(newest);
     }
     public void SaveGameData()
     {
@@ -495,14 +495,14 @@ public class csGooglePlay : MonoBehaviour
                     rowData += csData.Inst.GetInt(csWords.SKILL_LEVEL + i).ToString() + "_";
                 }
                 rowData += "/";
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)csGameController.HERO.MAX; i++)
                 {
                     /// hero lv save
                     rowData += csData.Inst.GetInt(csWords.HERO_LEVEL + i).ToString() + "_";
                 }
                 rowData += "/";
 
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)csGameController.HERO.MAX; i++)
                 {
                     /// owned weapon of hero
                     rowData += csData.Inst.GetInt(csWords.HERO_EQUIP_WEAPON + i).ToString() + "_";
@@ -515,7 +515,7 @@ public class csGooglePlay : MonoBehaviour
                 }
                 rowData += "/";
 
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)csGameController.HERO.MAX; i++)
                 {
                     if (i == 0)
                     {

@@ -14,12 +14,12 @@ public class csHammerNAnvil : MonoBehaviour
 	{
 		Transform tf = transform;
 
-		Transform pool = csObjectPool.Inst.GetParticle(9);
-		pool.parent = tf.parent;
-		pool.localScale = Vector3.one;
+		Transform particle = csObjectPool.Inst.GetParticle(9);
+		particle.parent = tf.parent;
+		particle.localScale = Vector3.one;
 		// Puts the particle under the hammer's parent, 109 units below its origin.
-		pool.localPosition = Vector3.up * -109.0f;
-		pool.gameObject.SetActive(true);
+		particle.localPosition = Vector3.up * -109.0f;
+		particle.gameObject.SetActive(true);
 	}
 
 	/// <summary>

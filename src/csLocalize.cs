@@ -10,7 +10,6 @@ public class csLocalize : MonoBehaviour
 
     void Awake()
     {
-        UILabel uilable = GetComponent<UILabel>();
-        uilable.text = Linguist.Inst.GetString(id);
+        GetComponent<UILabel>().text = Linguist.Inst.GetString(id);
     }
 }

@@ -52,8 +52,8 @@ public class csSocial : MonoBehaviour
     /// Posts the screenshot.
     /// </summary>
     /// <returns>The screenshot.</returns>
-    /// <param name="factor">Factor.</param>
-    IEnumerator PostScreenshot(int factor)
+    /// <param name="target">The share target: 0 native share, 1 Twitter, 2 Instagram.</param>
+    IEnumerator PostScreenshot(int target)
     {
         // ReadPixels must run after rendering finishes, or it captures an incomplete frame.
         yield return new WaitForEndOfFrame();
@@ -65,7 +65,7 @@ public class csSocial : MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
 
-        switch (factor)
+        switch (target)
         {
 		case 0:
             AndroidSocialGate.StartShareIntent(GetTitleText(), GetShareText(), tex);
@@ -84,9 +84,8 @@ public class csSocial : MonoBehaviour
     string GetTitleText()
     {
         // Any language other than EN gets the Korean title. GetShareText follows the same rule.
-        string titleValue = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
         "Tap Knight and The Dark Castle" : "용사는 돌파중";
-        return titleValue;
     }
 
     string GetShareText()

@@ -59,8 +59,8 @@ public class csSoundManager : MonoBehaviour
 
     public void AllStopSound()
     {
-        foreach (AudioSource k in _channels)
-            k.Stop();
+        foreach (AudioSource channel in _channels)
+            channel.Stop();
     }
 
     public int FindChannel()
@@ -75,21 +75,21 @@ public class csSoundManager : MonoBehaviour
 
     public void StopSound()
     {
-        foreach (AudioSource k in _channels)
+        foreach (AudioSource channel in _channels)
         {
             // This mutes rather than stops, so the clips keep their playback position and
             // ResumeSound can bring back the ones still playing.
-            k.mute = true;
+            channel.mute = true;
         }
     }
 
     public void ResumeSound()
     {
-        foreach (AudioSource k in _channels)
+        foreach (AudioSource channel in _channels)
         {
             // Every source is unmuted, also one whose clip ended while muted, since PlaySound
             // reuses idle channels as they are.
-            k.mute = false;
+            channel.mute = false;
         }
     }
 }

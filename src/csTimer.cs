@@ -47,18 +47,18 @@ public class csTimer : MonoBehaviour {
 	}
 	void TripTime(string t)
 	{
-		string[] dd = t.Split (' ');
-		string date = dd [0];
-		string time = dd [2];
-		string[] setDate = date.Split ('/');
-		int year = int.Parse (setDate [2]);
-		int month = int.Parse (setDate [1]);
-		int day = int.Parse (setDate [0]);
+		string[] fields = t.Split (' ');
+		string date = fields [0];
+		string time = fields [2];
+		string[] dateParts = date.Split ('/');
+		int year = int.Parse (dateParts [2]);
+		int month = int.Parse (dateParts [1]);
+		int day = int.Parse (dateParts [0]);
 
-		string[] setTIme = time.Split (':');
-		int hour = int.Parse (setTIme [0]);
-		int minute = int.Parse (setTIme [1]);
-		int second = int.Parse (setTIme [2]);
+		string[] timeParts = time.Split (':');
+		int hour = int.Parse (timeParts [0]);
+		int minute = int.Parse (timeParts [1]);
+		int second = int.Parse (timeParts [2]);
 		curTime = new DateTime (year,month,day,hour,minute,second);
 
 		if(csData.Inst.NumberOfLaunch ==1)

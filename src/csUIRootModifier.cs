@@ -6,8 +6,7 @@ public class csUIRootModifier : MonoBehaviour {
 	/// Set in Awake so the scaling style applies before the root first lays out widgets.
 	/// </summary>
 	void Awake () {
-		UIRoot uiRoot = GetComponent<UIRoot>();
-		uiRoot.scalingStyle = UIRoot.Scaling.ConstrainedOnMobiles;
+		GetComponent<UIRoot>().scalingStyle = UIRoot.Scaling.ConstrainedOnMobiles;
 	}
 
 	void Update () {

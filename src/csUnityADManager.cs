@@ -61,7 +61,7 @@ public class csUnityADManager : MonoBehaviour {
 			csGameController.Inst.adATKIncreaseFactor = 1.51f;
 			StartCoroutine("OneMinute", code);
 			break;
-		case 4:
+		case (int)AD_TYPE.SPECIAL_LETTER:
 			csItemManager.Inst.TurnOnGuardian();
 			csGuardianshipOfGK.Inst.StartCoroutine("UpdatingGuardianship");
 			break;

@@ -40,9 +40,9 @@ public class csVungleManager : MonoBehaviour {
 		return Vungle.isAdvertAvailable();
 	}
 	
-	public void ShowVungleAD(int i) {
+	public void ShowVungleAD(int rewardCode) {
 
-		code = i;
+		code = rewardCode;
       	Dictionary<string, object> options = new Dictionary<string, object>();
        	// Korean text is used for every language other than English.
        	options.Add("incentivized", true);
