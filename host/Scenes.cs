@@ -80,11 +80,11 @@ public static class Scenes
         camera.transform.position = new Vector3(0f, 1f, -10f);
 
         // The hero (index 0, tagged Player) and the seven mercenaries, hidden until hired; each has Body/weapon.
-        var stats = new csStat[8];
-        var weapons = new csWeapon[8];
-        var mercs = new csNPC[8];
-        var looks = new tk2dSprite[8];
-        for (int i = 0; i < 8; i++)
+        var stats = new csStat[(int)CLASS_TYPE.END];
+        var weapons = new csWeapon[(int)CLASS_TYPE.END];
+        var mercs = new csNPC[(int)CLASS_TYPE.END];
+        var looks = new tk2dSprite[(int)CLASS_TYPE.END];
+        for (int i = 0; i < (int)CLASS_TYPE.END; i++)
         {
             GameObject unit = Go(i == 0 ? "Hero" : ((CLASS_TYPE)i).ToString().ToLower(), null, typeof(csStat), typeof(csWeapon),
                 i == 0 ? typeof(csPlayer) : typeof(csNPC), typeof(Animation));
@@ -159,17 +159,17 @@ public static class Scenes
             Label(id.ToString(), shop, "").gameObject.AddComponent<csLocalize>().id = id;
 
         // Side windows (they slide in from the right) with their covers and sub panels, and the boxes that drop down.
-        GameObject merc = RightWindow(ui, "MercWindow");
-        foreach (string name in new[] { "WeaponPanel2", "MercLookPanel2", "BookPanel2" }) Go(name, merc).SetActive(false);
-        GameObject rightTutorial = Go("RightTutorialPanel2", merc);
+        GameObject mercWindow = RightWindow(ui, "MercWindow");
+        foreach (string name in new[] { "WeaponPanel2", "MercLookPanel2", "BookPanel2" }) Go(name, mercWindow).SetActive(false);
+        GameObject rightTutorial = Go("RightTutorialPanel2", mercWindow);
         rightTutorial.SetActive(false);
-        GameObject lookPanel = Go("LookPanel2", merc);
+        GameObject lookPanel = Go("LookPanel2", mercWindow);
         GameObject scroll = Go("LookScrollViewPanel3", lookPanel, typeof(UIPanel));
         GameObject inner = Go("Inner", scroll);
         for (int i = 0; i < 9; i++) Go(i.ToString(), inner);
         Go("LookBackground", lookPanel);
         lookPanel.SetActive(false);
-        GameObject meat = RightWindow(ui, "MeatWindow");
+        GameObject meatWindow = RightWindow(ui, "MeatWindow");
         Go("FallbackWindow", ui);
         Go("FallbackFadeout", ui, typeof(UISprite)).GetComponent<UISprite>().alpha = 0f;
         Go("Guardianship", ui).SetActive(false);
@@ -179,7 +179,7 @@ public static class Scenes
         GameObject help = Go("HelpWindow", ui);
         help.SetActive(false);
         // The forge's and the companion draw's pop-ups (their buttons pass them with these sprites and labels).
-        GameObject chests = Go("WeaponChests", merc);
+        GameObject chests = Go("WeaponChests", mercWindow);
         for (int i = 0; i < 3; i++) Go(i.ToString(), chests);
         GameObject weaponBox = Go("WeaponBox", ui);
         Go("HammerSprite", weaponBox, typeof(UISprite));
@@ -215,8 +215,8 @@ public static class Scenes
         Set(spawn, "dragonPool", new csSpawn.Pool { pooledObject = dragon });
         Set(spawn, "mapPools", Array.ConvertAll(maps, m => new csSpawn.Pool { pooledObject = m }));
         Set(spawn, "itemPools", Array.ConvertAll(items, m => new csSpawn.Pool { pooledObject = m }));
-        Button("ShowMercWindowBtn", ui, control, "ShowRightWindow", merc).AddComponent<UIToggle>();
-        Button("ShowMeatWindowBtn", ui, control, "ShowRightWindow", meat).AddComponent<UIToggle>();
+        Button("ShowMercWindowBtn", ui, control, "ShowRightWindow", mercWindow).AddComponent<UIToggle>();
+        Button("ShowMeatWindowBtn", ui, control, "ShowRightWindow", meatWindow).AddComponent<UIToggle>();
 
         csHeroManager heroes = Go("HeroManager", null, typeof(csHeroManager)).GetComponent<csHeroManager>();
         heroes.statScs = stats;
@@ -238,9 +238,9 @@ public static class Scenes
         Set(gc.GetComponent<csSkillManager>(), "skillPool",
             Array.ConvertAll(new[] { effect, effect, effect }, e => new csSkillManager.Pool { pooledObject = e }));
         Go("WeaponManager", null, typeof(csWeaponManager));
-        csLookManager look = Go("LookManager", null, typeof(csLookManager)).GetComponent<csLookManager>();
-        look.heroLooks = looks;
-        look.miscIcon = Go("miscIcon", look.gameObject, typeof(UITexture));
+        csLookManager lookManager = Go("LookManager", null, typeof(csLookManager)).GetComponent<csLookManager>();
+        lookManager.heroLooks = looks;
+        lookManager.miscIcon = Go("miscIcon", lookManager.gameObject, typeof(UITexture));
         Go("BookManager", null, typeof(csBookManager));
         Go("RebirthManager", null, typeof(csRebirthManager));
         Go("Fallback", null, typeof(csFallback));
@@ -294,13 +294,13 @@ public static class Scenes
             page.AddComponent<csBestiaryBoss>();
         }
         GameObject weapons = Go("Weapons", box);
-        for (int t = 0; t < 8; t++)
+        for (int t = 0; t < (int)WEAPON_TYPE.END; t++)
         {
-            GameObject type = Go(t.ToString(), weapons);
-            for (int look = 0; look < 14; look++)
+            GameObject typeRoot = Go(t.ToString(), weapons);
+            for (int look = 0; look < (int)csWeaponMaker.HERO.MAX_FORGE; look++)
                 for (int plus = 0; plus <= Star(look); plus++)
                 {
-                    GameObject page = Go(look + "-" + plus, type);
+                    GameObject page = Go(look + "-" + plus, typeRoot);
                     Go("Icon", page, typeof(UISprite));
                     Go("Text", page, typeof(UILabel));
                     Go("StarBestiaryLabel", page, typeof(UILabel));
@@ -308,12 +308,12 @@ public static class Scenes
                 }
         }
         GameObject mercs = Go("Mercenaries", box);
-        for (int c = 1; c < 8; c++)
+        for (int c = 1; c < (int)CLASS_TYPE.END; c++)
         {
-            GameObject type = Go(c.ToString(), mercs);
+            GameObject classRoot = Go(c.ToString(), mercs);
             for (int look = 0; look < csData.numberOfMerc; look++)
             {
-                GameObject page = Go(look.ToString(), type);
+                GameObject page = Go(look.ToString(), classRoot);
                 Go("Icon", page, typeof(UISprite));
                 Go("Text", page, typeof(UILabel));
                 page.AddComponent<csBestiaryMercenary>();
@@ -359,8 +359,8 @@ public static class Scenes
         Resources.RegisterPrefab("Particle/Snow", Go("Snow", null));
         foreach (string name in new[] { "flame", "electricityBolt", "smoke", "fountain", "flash", "tornado", "ray", "muzzle", "acid" })
             Resources.RegisterPrefab("Particle/boss_" + name, Go("boss_" + name, null));
-        for (int t = 0; t < 8; t++)
-            for (int look = 0; look < 14; look++)
+        for (int t = 0; t < (int)WEAPON_TYPE.END; t++)
+            for (int look = 0; look < (int)csWeaponMaker.HERO.MAX_FORGE; look++)
             {
                 string name = ((WEAPON_TYPE)t).ToString().ToLower() + look;
                 Resources.RegisterPrefab("Weapon/" + name, Go(name, null, typeof(tk2dSprite)));

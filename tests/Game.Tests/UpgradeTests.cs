@@ -182,7 +182,7 @@ public class UpgradeTests
         Engine.Run(40);
         Assert.Equal(50, Int(csWords.IRON));
         int unlocked = 0;
-        for (int c = 1; c < 8; c++)
+        for (int c = 1; c < (int)CLASS_TYPE.END; c++)
             for (int look = 0; look < csData.numberOfMerc; look++)
                 if (csData.Inst.GetBool(csWords.HERO_LOOK_UNLOCK + c + look)) unlocked++;
         Assert.Equal(1, unlocked);
@@ -389,7 +389,7 @@ public class UpgradeTests
         int[] weaponStars = { 1, 1, 2, 2, 3, 3, 3, 4, 4, 4, 5, 5, 5, 5 };
         int[] mercStars = { 1, 1, 1, 2, 2, 2, 3, 3, 3, 4, 4, 4, 5, 5 };
         int[] atkPerLevel = { 0, 3, 4, 6, 8, 11 };
-        for (int look = 0; look < 14; look++)
+        for (int look = 0; look < (int)csWeaponMaker.HERO.MAX_FORGE; look++)
         {
             int star = d.GetWeaponStar(look);
             Assert.Equal(weaponStars[look], star);
@@ -400,7 +400,7 @@ public class UpgradeTests
             {
                 int plus = d.GetWeaponPlus(look);
                 Assert.InRange(plus, 0, star);
-                int type = roll % 8, trait = d.GetWeaponTrait(type, look);
+                int type = roll % (int)WEAPON_TYPE.END, trait = d.GetWeaponTrait(type, look);
                 if (trait == 0) continue;
                 Assert.InRange(trait / 10, 0, star - 1);
                 Assert.InRange(trait % 10, type == 0 ? 1 : 2, type == 0 ? 3 : 4);
