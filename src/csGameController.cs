@@ -203,11 +203,11 @@ public class csGameController : MonoBehaviour
 	public void CashArrange()
     {
 		string firstTime = csData.Inst.GetString (csWords.FIRST_PLAY_TIME);
-		string[] x = firstTime.Split (':');
+		string[] parts = firstTime.Split (':');
 		// FIRST_PLAY_TIME must hold six colon separated integers
 		// (year:month:day:hour:minute:second), the same layout written to EXIT_TIME; any other
 		// form throws here and stops Start.
-		System.DateTime first = new System.DateTime(int.Parse(x[0]), int.Parse(x[1]), int.Parse(x[2]), int.Parse (x[3]), int.Parse (x[4]), int.Parse (x[5]));
+		System.DateTime first = new System.DateTime(int.Parse(parts[0]), int.Parse(parts[1]), int.Parse(parts[2]), int.Parse (parts[3]), int.Parse (parts[4]), int.Parse (parts[5]));
 
 		System.TimeSpan past = csTimer.Inst.GetCurrentTime () - first;
 		System.TimeSpan oneDay = new System.TimeSpan (24, 0, 0);
@@ -308,9 +308,9 @@ public class csGameController : MonoBehaviour
     public void MeatMeat(Vector3 vec, int num)
 	{
         csHUDManager.Inst.HUDUpdate(vec, meatSpriteName);
-        int x = csData.Inst.GetInt(csWords.MEAT);
-        x += num;
-        csRebirthManager.Inst.MeatQ(x);
+        int meat = csData.Inst.GetInt(csWords.MEAT);
+        meat += num;
+        csRebirthManager.Inst.MeatQ(meat);
     }
 
     public void KeyKey(Vector3 vec)
@@ -880,8 +880,8 @@ public class csGameController : MonoBehaviour
 		// set.
 		csAdmobManager.Inst.isCloseReady = true;
 		SaveProgress();
-		System.DateTime x = csTimer.Inst.GetCurrentTime();
-		csData.Inst.Set (csWords.EXIT_TIME, x.Year.ToString() + ":" + x.Month + ":" + x.Day + ":" + x.Hour + ":" + x.Minute + ":" + x.Second);
+		System.DateTime now = csTimer.Inst.GetCurrentTime();
+		csData.Inst.Set (csWords.EXIT_TIME, now.Year.ToString() + ":" + now.Month + ":" + now.Day + ":" + now.Hour + ":" + now.Minute + ":" + now.Second);
 	}
 
 	public void SaveAndQuit()
@@ -1096,8 +1096,8 @@ public class csGameController : MonoBehaviour
 				csTimer.Inst.MinusFactor = Time.time;
 				csTimer.Inst.ReadTime ();
 			} else {
-				System.DateTime x = csTimer.Inst.GetCurrentTime ();
-				csData.Inst.Set (csWords.EXIT_TIME, x.Year.ToString () + ":" + x.Month + ":" + x.Day + ":" + x.Hour + ":" + x.Minute + ":" + x.Second);
+				System.DateTime now = csTimer.Inst.GetCurrentTime ();
+				csData.Inst.Set (csWords.EXIT_TIME, now.Year.ToString () + ":" + now.Month + ":" + now.Day + ":" + now.Hour + ":" + now.Minute + ":" + now.Second);
 			}
 		}
 	}
